@@ -1,0 +1,30 @@
+using System;
+using TORDALOR.Resx;
+using TORDALOR.ViewModels.Base;
+using TORDALOR.ViewModels;
+using Xamarin.Forms;
+
+namespace TORDALOR.Controls
+{
+    public partial class Search : StackLayout
+    {
+        public Search()
+        {
+            InitializeComponent();
+            // Any SearchBaseViewModel sending "ShowSearch" focuses this search field.
+            MessagingCenter.Subscribe<SearchBaseViewModel>(this, "ShowSearch", sender => SetFocus());
+        }
+
+        public void SetFocus ()
+        {
+            SearchBar.Focus();
+
+            var parent = Parent;
+
+            // Must sit under a ContentPage, or the walk reaches a null parent and throws.
+            do
+                parent = parent.Parent;
+            while (!(parent is ContentPage));
+        }
+    }
+}

@@ -1,0 +1,107 @@
+using System;
+using System.Collections.ObjectModel;
+using System.Threading.Tasks;
+using System.Windows.Input;
+using Prism.Navigation;
+using TORDALOR.DataServices.Interfaces;
+using TORDALOR.Models;
+using TORDALOR.Services.Interfaces;
+using TORDALOR.ViewModels.Base;
+using Xamarin.Forms;
+
+namespace TORDALOR.ViewModels
+{
+    public class ShopListViewModel : BaseViewModel
+    {
+        private readonly IShopService _shopService;
+        private readonly IDialogService _dialogService;
+        private readonly INavigationService _navigationService;
+        private ObservableCollection<Shop> _shops;
+        public ShopListViewModel(
+            IShopService shopService, IDialogService dialogService, INavigationService navigationService)
+        {
+            _shopService = shopService;
+            _dialogService = dialogService;
+            _navigationService = navigationService;
+            // The command starts the load and returns at once, so Shops stays null until GetAll
+            // completes.
+            LoadViewModelCommand.Execute(null);
+        }
+
+        #region Properties
+
+        public ObservableCollection<Shop> Shops
+        {
+            get => GetValue<ObservableCollection<Shop>>();
+            set => SetValue(value);
+        }
+
+        #endregion
+
+        #region Commands
+
+        private ICommand _loadViewModelCommand;
+
+        public ICommand LoadViewModelCommand => _loadViewModelCommand ?? (_loadViewModelCommand = new Command(async () => await LoadViewModel()));
+
+        private ICommand _itemSelectedCommand;
+        public ICommand ItemSelectedCommand => _itemSelectedCommand ?? (_itemSelectedCommand = new Command<ListView>(async (listView) => await ItemSelected(listView)));
+
+
+        private async Task ItemSelected(ListView listView)
+        {
+            // Clearing SelectedItem below raises the selection command again with null, and this
+            // check ends that pass.
+            if (listView?.SelectedItem == null)
+            {
+                return;
+            }
+
+            if (IsBusy)
+            {
+                return;
+            }
+
+            IsBusy = true;
+
+            var selectedShop = listView.SelectedItem as Shop;
+            NavigationParameters p = new NavigationParameters { { "Shop", selectedShop } };
+            await _navigationService.NavigateAsync("ShopDetailPage", p, false);
+            // Cleared after navigating so the same shop can be tapped again later.
+            listView.SelectedItem = null;
+            IsBusy = false;
+
+        }
+
+
+        /// <summary>
+        /// On failure Shops keeps its previous value, which is null on the first load.
+        /// </summary>
+        private async Task LoadViewModel()
+        {
+            if (IsBusy)
+            {
+                return;
+            }
+
+            IsBusy = true;
+
+            try
+            {
+                var result = await _shopService.GetAll();
+                var models = result.Models;
+
+                Shops = new ObservableCollection<Shop>(models);
+            }
+            catch (Exception e)
+            {
+                // ignored
+            }
+            finally
+            {
+                IsBusy = false;
+            }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,87 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Prism.Navigation;
+using TORDALOR.Controls;
+using TORDALOR.Views.Filter;
+using TORDALOR.Views.PaintCalculator;
+using Xamarin.Forms;
+
+namespace TORDALOR.Views.Android
+{
+	/// <summary>
+	/// Each menu id keeps one navigation page, built on first selection and reused later, so a
+	/// section keeps its stack.
+	/// </summary>
+	public class RootPageAndroid : MasterDetailPage
+	{
+	    readonly Dictionary<int, NavigationPage> _pages = new Dictionary<int, NavigationPage>();
+
+		public RootPageAndroid ()
+		{
+			Master = new MenuPageAndroid (this);
+
+			// Caching id 0 here makes the startup home page the same instance the home menu item
+			// returns to.
+			_pages.Add(0, new MyNavigationPage(new HomePage()));
+
+            Detail = _pages[0];
+		}
+
+	    /// <summary>
+	    /// Id 10 swaps the whole main page for login and caches nothing.
+	    /// </summary>
+	    public async Task NavigateAsync(int menuId)
+	    {
+	        NavigationPage newPage = null;
+
+	        if (!_pages.ContainsKey(menuId))
+	        {
+                switch (menuId)
+                {
+                    case 0:
+                        _pages.Add(menuId, new MyNavigationPage(new HomePage()));
+                        break;
+                    case 1:
+                        _pages.Add(menuId, new MyNavigationPage(new ScannerPage()));
+                        break;
+                    case 2:
+                        _pages.Add(menuId, new MyNavigationPage(new FavouritesPage()));
+                        break;
+                    case 3:
+                        _pages.Add(menuId, new MyNavigationPage(new FilterCategoryPage()));
+                        break;
+                    case 8:
+                        _pages.Add(menuId, new MyNavigationPage(new PaintCalculatorPage()));
+                        break;
+                    case 6:
+                        _pages.Add(menuId, new MyNavigationPage(new ColorClickerPage()));
+                        break;
+                    case 5:
+                        _pages.Add(menuId, new MyNavigationPage(new ShoppingCartPage()));
+                        break;
+                    case 7:
+                        _pages.Add(menuId, new MyNavigationPage(new ShopsPage()));
+                        break;
+                    case 9:
+                        _pages.Add(menuId, new MyNavigationPage(new SettingsPage()));
+                        break;
+                    case 10:
+                        Application.Current.MainPage = new LoginPage();
+                        return;
+	            }
+            }
+            if (newPage == null) newPage = _pages[menuId];
+
+	        if (newPage == null) return;
+
+	        // Picking the section already shown pops it back to its root page; other sections keep
+	        // their stacks.
+	        if (Detail == newPage)
+	        {
+                var c = await newPage.Navigation.PopToRootAsync();
+	        }
+
+            Detail = newPage;		
+	    }
+	}
+}

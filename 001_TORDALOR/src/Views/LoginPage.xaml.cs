@@ -1,0 +1,15 @@
+using TORDALOR.Behavior;
+using TORDALOR.ViewModels.SideMenu;
+using Xamarin.Forms;
+
+namespace TORDALOR.Views
+{
+    public partial class LoginPage : ContentPage
+    {
+        public LoginPage()
+        {
+            // Loads the XAML, whose Appearing behavior runs the logout command.
+            InitializeComponent();
+        }
+    }
+}

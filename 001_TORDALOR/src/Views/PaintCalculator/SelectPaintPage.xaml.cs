@@ -1,0 +1,22 @@
+using Prism.Mvvm;
+using TORDALOR.Resx;
+using System;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace TORDALOR.Views.PaintCalculator
+{
+	public partial class SelectPaintPage : ContentPage
+	{
+        public SelectPaintPage()
+		{
+			InitializeComponent();
+
+            // Every "OpenAlert" message sent with a View sender is shown in this page's Alert
+            // layout.
+            MessagingCenter.Subscribe<View>(this, "OpenAlert", async (view) => {
+                await Alert.ShowAlert(view);
+            });
+        }
+    }
+}

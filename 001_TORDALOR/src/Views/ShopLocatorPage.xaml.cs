@@ -1,0 +1,27 @@
+using System;
+using SlideOverKit;
+using TORDALOR.Controls;
+using Xamarin.Forms.Xaml;
+
+namespace TORDALOR.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class ShopLocatorPage : SlideOverKit.MenuContainerPage
+    {
+        public ShopLocatorPage()
+        {
+            InitializeComponent();
+        }
+
+        private void TapGestureRecognizer_OnTapped(object sender, EventArgs e)
+        {
+            var sn = sender as QuickMenu;
+            // Opens the menu only when the sender is a QuickMenu with IsShown false; other senders
+            // are ignored.
+            if (sn != null && !sn.IsShown)
+            {
+                ShowMenu();
+            }
+        }
+    }
+}
