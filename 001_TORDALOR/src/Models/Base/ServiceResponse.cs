@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+
+namespace TORDALOR.Models.Base
+{
+    /// <summary>
+    /// What the category and article services give back: the items, or a message when the request
+    /// failed.
+    /// </summary>
+    public class ServiceResponse<T>
+    {
+        public bool Success { get; set; }
+        public List<T> Data { get; set; }
+        public string Message { get; set; }
+    }
+}
