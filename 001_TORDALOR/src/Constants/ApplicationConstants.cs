@@ -45,7 +45,7 @@ namespace TORDALOR.Constants
         
         #region Url's
 
-        public const string VersionUri = "https://version.example/version.txt";
+        public static string VersionUri = "https://version.example/version.txt";
         public const string CategoriesRequest = "/api/modules/tordalor/category/query";
         public const string ArticlesRequest = "/api/modules/tordalor/article/query";
         public const string FilterRequest = "/api/modules/tordalor/article/getArticleProperties";

@@ -12,7 +12,7 @@ namespace TORDALOR.DataServices
     public class InfoService : IInfoService
     {
         /// <summary>
-        /// Reads the version list from a fixed host outside RootUri.
+        /// Reads the version list from VersionUri, a host outside RootUri.
         /// </summary>
         public async Task<List<AppVersion>> GetVersionInfo()
         {
@@ -21,7 +21,7 @@ namespace TORDALOR.DataServices
                 Timeout = ApplicationConstants.WebApiTimeout
             };
 
-            HttpResponseMessage httpResponseMessage = await httpClient.GetAsync("https://api-appserver-version.vendor.example/version.txt");
+            HttpResponseMessage httpResponseMessage = await httpClient.GetAsync(ApplicationConstants.VersionUri);
             if (!httpResponseMessage.IsSuccessStatusCode)
             {
                 // A failing status becomes an exception here, unlike the services that return

@@ -127,6 +127,25 @@ namespace TORDALOR.DataServices
             return await _requestProvider.PostAsync<Query, ResponseModel<Article>>(ApplicationConstants.RootUri + "/api/modules/tordalor/article/query", query);
         }
 
+        public async Task<ResponseModel<Article>> GetArticlesByParentArticleNumber(string parentArticleNumber)
+        {
+            var query = new Query
+            {
+                Filters = new List<Filter>()
+                {
+                    new Filter
+                    {
+                        Type = "string",
+                        Name = "ParentArticleNumber",
+                        Operator = "EQ",
+                        Value = parentArticleNumber
+                    }
+                }
+            };
+
+            return await _requestProvider.PostAsync<Query, ResponseModel<Article>>(ApplicationConstants.RootUri + "/api/modules/tordalor/article/query", query);
+        }
+
         public async Task<ResponseModel<Article>> GetArticleByEan(string ean)
         {
             var query = new Query

@@ -10,7 +10,6 @@ using TORDALOR.Interfaces;
 using TORDALOR.Managers;
 using TORDALOR.Resx;
 using TORDALOR.Services.Interfaces;
-using TORDALOR.Validations;
 using TORDALOR.ViewModels.Base;
 using TORDALOR.Views.Android;
 using TORDALOR.Views.iOS;

@@ -111,9 +111,9 @@ namespace TORDALOR.ViewModels
 
             try
             {
-                var result = await _searchService.SearchForArticleByBarcode(Result.Text);
+                var result = await _searchService.GetArticleByEan(Result.Text);
                 // When several articles are returned, only the first one is opened.
-                if (result.Models.Count == 0)
+                if (result.Model.Count == 0)
                 {
                     await _dialogService.ShowErrorDialogAsync(AppResources.ProductNotFound, AppResources.ProductNotFoundSubtitle);
                     return;
@@ -121,7 +121,7 @@ namespace TORDALOR.ViewModels
 
                 NavigationParameters p = new NavigationParameters();
                 p.Add("Details", true);
-                p.Add("Article", result.Models[0]);
+                p.Add("Article", result.Model[0]);
 
                 // Navigation is queued on the UI thread and this method does not wait for it, so
                 // IsBusy may be cleared before the page is pushed.

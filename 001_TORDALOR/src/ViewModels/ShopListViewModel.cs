@@ -23,7 +23,7 @@ namespace TORDALOR.ViewModels
             _shopService = shopService;
             _dialogService = dialogService;
             _navigationService = navigationService;
-            // The command starts the load and returns at once, so Shops stays null until GetAll
+            // The command starts the load and returns at once, so Shops stays null until GetShops
             // completes.
             LoadViewModelCommand.Execute(null);
         }
@@ -88,8 +88,8 @@ namespace TORDALOR.ViewModels
 
             try
             {
-                var result = await _shopService.GetAll();
-                var models = result.Models;
+                var result = await _shopService.GetShops();
+                var models = result.Model;
 
                 Shops = new ObservableCollection<Shop>(models);
             }

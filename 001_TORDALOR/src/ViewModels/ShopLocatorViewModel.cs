@@ -10,7 +10,6 @@ using TORDALOR.Constants;
 using TORDALOR.Controls;
 using TORDALOR.DataServices;
 using TORDALOR.DataServices.Interfaces;
-using TORDALOR.Extensions;
 using TORDALOR.Models;
 using TORDALOR.Models.Base;
 using TORDALOR.Resx;
@@ -194,8 +193,8 @@ namespace TORDALOR.ViewModels
 
             try
             {
-                var result = await _shopService.GetAll();
-                Shops = new ObservableCollection<Shop>(result.Models);
+                var result = await _shopService.GetShops();
+                Shops = new ObservableCollection<Shop>(result.Model);
                 // These copies are kept apart from Shops, so filtering, which replaces Shops,
                 // never changes the full list.
                 _shops = new ObservableCollection<Shop>(Shops);

@@ -135,7 +135,7 @@ namespace TORDALOR.ViewModels
 
             try
             {
-                var shoppingCartArticles = await App.Database.GetArticles();
+                var shoppingCartArticles = await App.Database.GetArticles(0);
 
                 //Get all parentArticleNumbers from the shoppingCartArticles
                 var parentArticleNumbers = shoppingCartArticles.Select(x => x.ParentArticleNumber).Distinct();

@@ -1,5 +1,4 @@
 using TORDALOR.Behavior;
-using TORDALOR.ViewModels.SideMenu;
 using Xamarin.Forms;
 
 namespace TORDALOR.Views

@@ -1,5 +1,4 @@
 using Prism.Mvvm;
-using TORDALOR.Shared;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

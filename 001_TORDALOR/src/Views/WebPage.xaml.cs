@@ -1,4 +1,3 @@
-using TORDALOR.Shared;
 using Newtonsoft.Json;
 
 using Xamarin.Forms;

@@ -95,7 +95,7 @@ namespace TORDALOR.ViewModels.Filter
             {
                 await
                     _dialogService.ShowWarningDialogAsync(
-                        $"{AppResources.ErrorLoadMessages} {AppResources.ErrorRetryMessage}", AppResources.Ok);
+                        $"{AppResources.ErrorLoadMessages} {AppResources.ErrorRetryMessage}", AppResources.OK);
             }
         }
 

@@ -1,0 +1,11 @@
+using System.Threading.Tasks;
+using TORDALOR.Models;
+using TORDALOR.Models.Base;
+
+namespace TORDALOR.DataServices.Interfaces
+{
+    public interface IShopService
+    {
+        Task<ResponseModel<Shop>> GetShops();
+    }
+}

@@ -1,0 +1,7 @@
+namespace TORDALOR.Interfaces
+{
+    public interface IMethods
+    {
+        void CloseApp();
+    }
+}

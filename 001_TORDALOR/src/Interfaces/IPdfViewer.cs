@@ -1,0 +1,7 @@
+namespace TORDALOR.Interfaces
+{
+    public interface IPdfViewer
+    {
+        void OpenFile(string uri);
+    }
+}

@@ -1,0 +1,7 @@
+namespace TORDALOR.Interfaces
+{
+    public interface IToast
+    {
+        void ShowToast(string message);
+    }
+}

@@ -1,0 +1,7 @@
+namespace TORDALOR.Interfaces
+{
+    public interface IToolbar
+    {
+        void ChangeToolbarColor(string hex);
+    }
+}
