@@ -1,0 +1,81 @@
+using System;
+using System.Reflection;
+using System.Windows.Input;
+using Xamarin.Forms;
+
+namespace TORDALOR.Behavior
+{
+    /// <summary>
+    /// Runs Command with CommandParameter whenever the event named EventName fires on the element
+    /// it is attached to. It attaches to pages as well as views, so Appearing and Disappearing work.
+    /// </summary>
+    public class EventToCommandBehavior : Behavior<VisualElement>
+    {
+        public static readonly BindableProperty EventNameProperty =
+            BindableProperty.Create(nameof(EventName), typeof(string), typeof(EventToCommandBehavior));
+
+        public static readonly BindableProperty CommandProperty =
+            BindableProperty.Create(nameof(Command), typeof(ICommand), typeof(EventToCommandBehavior));
+
+        public static readonly BindableProperty CommandParameterProperty =
+            BindableProperty.Create(nameof(CommandParameter), typeof(object), typeof(EventToCommandBehavior));
+
+        private VisualElement _associatedObject;
+        private EventInfo _eventInfo;
+        private Delegate _eventHandler;
+
+        public string EventName
+        {
+            get { return (string)GetValue(EventNameProperty); }
+            set { SetValue(EventNameProperty, value); }
+        }
+
+        public ICommand Command
+        {
+            get { return (ICommand)GetValue(CommandProperty); }
+            set { SetValue(CommandProperty, value); }
+        }
+
+        public object CommandParameter
+        {
+            get { return GetValue(CommandParameterProperty); }
+            set { SetValue(CommandParameterProperty, value); }
+        }
+
+        protected override void OnAttachedTo(VisualElement bindable)
+        {
+            base.OnAttachedTo(bindable);
+            _associatedObject = bindable;
+
+            // A behavior does not inherit the binding context, so it follows the element's.
+            BindingContext = bindable.BindingContext;
+            bindable.BindingContextChanged += OnBindingContextChanged;
+
+            _eventInfo = bindable.GetType().GetRuntimeEvent(EventName);
+            _eventHandler = typeof(EventToCommandBehavior).GetTypeInfo().GetDeclaredMethod(nameof(OnEvent))
+                                                          .CreateDelegate(_eventInfo.EventHandlerType, this);
+            _eventInfo.AddEventHandler(bindable, _eventHandler);
+        }
+
+        protected override void OnDetachingFrom(VisualElement bindable)
+        {
+            _eventInfo.RemoveEventHandler(bindable, _eventHandler);
+            bindable.BindingContextChanged -= OnBindingContextChanged;
+            _associatedObject = null;
+            base.OnDetachingFrom(bindable);
+        }
+
+        private void OnBindingContextChanged(object sender, EventArgs e)
+        {
+            BindingContext = _associatedObject.BindingContext;
+        }
+
+        private void OnEvent(object sender, EventArgs e)
+        {
+            if (Command != null && Command.CanExecute(CommandParameter))
+            {
+                Command.Execute(CommandParameter);
+            }
+        }
+    }
+}

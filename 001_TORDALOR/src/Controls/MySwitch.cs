@@ -1,0 +1,8 @@
+using Xamarin.Forms;
+
+namespace TORDALOR.Controls
+{
+    public class MySwitch : Switch
+    {
+    }
+}
