@@ -89,7 +89,7 @@ namespace TORDALOR
 			Container.RegisterTypeForNavigation<SelectPaintPage, SelectPaintViewModel>();
 			Container.RegisterTypeForNavigation<ShoppingCartPage, ShoppingCartViewModel>();
 
-			Container.RegisterTypeForNavigation<FilterPage, FilterViewModel>();
+			Container.RegisterTypeForNavigation<FilterPage, FilterRefinementViewModel>();
 			Container.RegisterTypeForNavigation<HomePage, HomeViewModel>();
             Container.RegisterTypeForNavigation<ColorClickerPage, ColorClickerViewModel>();
 			Container.RegisterTypeForNavigation<WebPage, WebPageViewModel>();
@@ -98,7 +98,7 @@ namespace TORDALOR
 
 
 			Container.RegisterTypeForNavigation<LoadingPage, LoadingPageViewModel>();
-			Container.RegisterTypeForNavigation<IosLoginPage, IosLoginViewModel>();
+			Container.RegisterTypeForNavigation<IosLoginPage, LoginViewModel>();
 			
 			Container.RegisterTypeForNavigation<SelectCategoryPage, SelectCategoryViewModel>();
 
@@ -106,7 +106,7 @@ namespace TORDALOR
 
 
 			// Filter Stack View Model
-			Container.RegisterTypeForNavigation<FilterHomePage, FilterHomeViewModel>();
+			Container.RegisterTypeForNavigation<FilterHomePage, FilterCategoryViewModel>();
 			Container.RegisterTypeForNavigation<FilterCategoryPage, FilterCategoryViewModel>();
 			Container.RegisterTypeForNavigation<FilterRefinementPage, FilterRefinementViewModel>();
 			Container.RegisterTypeForNavigation<FilterResultPage, FilterResultViewModel>();

@@ -170,8 +170,8 @@ namespace TORDALOR.ViewModels
                     Device.OpenUri(
                         new Uri($"geo:0,0?q={WebUtility.UrlEncode(address)}"));
                     break;
-                case Device.Windows:
-                case Device.WinPhone:
+                case "Windows":
+                case "WinPhone":
                     Device.OpenUri(new Uri($"bingmaps:?where={Uri.EscapeDataString(address)}"));
                     break;
             }

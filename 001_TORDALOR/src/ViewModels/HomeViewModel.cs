@@ -1,4 +1,5 @@
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Prism.Navigation;
@@ -19,6 +20,7 @@ namespace TORDALOR.ViewModels
     public class HomeViewModel : BaseViewModel
     {
         private readonly IPromotionService _promotionService;
+        private readonly ISearchService _searchService;
         private readonly INavigationService _navigationService;
         private readonly DialogService _dialogService;
         private ICommand _itemSelectedCommand;
@@ -26,10 +28,12 @@ namespace TORDALOR.ViewModels
         private ICommand _navigateToArticleCommand;
 
         public HomeViewModel(IPromotionService promotionService,
+            ISearchService searchService,
             INavigationService navigationService,
             DialogService dialogService)
         {
             _promotionService = promotionService;
+            _searchService = searchService;
             _navigationService = navigationService;
             _dialogService = dialogService;
 
@@ -71,6 +75,13 @@ namespace TORDALOR.ViewModels
 
         private async Task NavigateToArticle(Promotion promotion)
         {
+            var result = await _searchService.GetArticleByEan(promotion.ArticleGtin);
+            var article = result.Model.FirstOrDefault();
+
+            if (article != null)
+            {
+                await _navigationService.NavigateAsync(nameof(Views.ArticlePage), new NavigationParameters { { "Article", article } });
+            }
         }
 
         private async Task LoadItems()
@@ -103,11 +114,6 @@ namespace TORDALOR.ViewModels
                     Promotions = new ObservableCollection<Promotion>(promotionsResult.Model);
                 }
 
-                // Pricing and My Projects are shown only to logged-in users. The login state is
-                // read once per load, so logging in later changes nothing until LoadItems runs
-                // again.
-                var isLoggedIn = UserManager.LoggedIn;
-
                 NavigationItems = new ObservableCollection<NavigationItem>
                 {
                     new NavigationItem
@@ -115,51 +121,13 @@ namespace TORDALOR.ViewModels
                         // Page holds the navigation name handed to NavigateAsync in ItemSelected.
                         Title = AppResources.Products,
                         FileName = "products.png",
-                        Page = nameof(Views.ProductsPage)
+                        Page = nameof(Views.BrowsingCategoryPage)
                     },
                     new NavigationItem
                     {
                         Title = AppResources.PaintCalculatorTitle,
                         FileName = "paintcalculator.png",
                         Page = nameof(Views.PaintCalculator.PaintCalculatorPage)
-                    },
-                    new NavigationItem
-                    {
-                        Title = AppResources.Pricing,
-                        FileName = "pricing.png",
-                        Page = nameof(Views.PricingPage),
-                        Visible = isLoggedIn
-                    },
-                    new NavigationItem
-                    {
-                        Title = AppResources.ToolsAndMaterials,
-                        FileName = "toolsandmaterials.png",
-                        Page = nameof(Views.ToolsAndMaterialsPage)
-                    },
-                    new NavigationItem
-                    {
-                        Title = AppResources.MyProjects,
-                        FileName = "myproject.png",
-                        Page = nameof(Views.MyProjectPage),
-                        Visible = isLoggedIn
-                    },
-                    new NavigationItem
-                    {
-                        Title = AppResources.News,
-                        FileName = "news.png",
-                        Page = nameof(Views.NewsPage)
-                    },
-                    new NavigationItem
-                    {
-                        Title = AppResources.Actions,
-                        FileName = "actions.png",
-                        Page = nameof(Views.ActionsPage)
-                    },
-                    new NavigationItem
-                    {
-                        Title = AppResources.Help,
-                        FileName = "help.png",
-                        Page = nameof(Views.HelpPage)
                     }
                 };
             }

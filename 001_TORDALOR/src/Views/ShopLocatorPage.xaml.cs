@@ -11,6 +11,11 @@ namespace TORDALOR.Views
         public ShopLocatorPage()
         {
             InitializeComponent();
+
+            SlideMenu = new QuickMenu();
+            var tapGestureRecognizer = new Xamarin.Forms.TapGestureRecognizer();
+            tapGestureRecognizer.Tapped += TapGestureRecognizer_OnTapped;
+            SlideMenu.GestureRecognizers.Add(tapGestureRecognizer);
         }
 
         private void TapGestureRecognizer_OnTapped(object sender, EventArgs e)

@@ -78,7 +78,7 @@ namespace TORDALOR.Views.Android
 	        // their stacks.
 	        if (Detail == newPage)
 	        {
-                var c = await newPage.Navigation.PopToRootAsync();
+                await newPage.Navigation.PopToRootAsync();
 	        }
 
             Detail = newPage;		
