@@ -20,7 +20,7 @@ using Console = System.Console;
 
 namespace TORDALOR.Droid
 {
-    [Activity (Label = "Product App", 
+    [Activity (Label = "Product App", MainLauncher = true,
 		Icon = "@drawable/Logo",
 		Theme  = "@style/MainTheme",
 		ScreenOrientation = Android.Content.PM.ScreenOrientation.Portrait,

@@ -1,0 +1,206 @@
+// Stands in for the small parts of Mono.Android that the head names: Java.Lang.Object, Android.Runtime,
+// android.R, Android.OS (Bundle, Build), Android.Util, Android.Net.Uri, Android.Graphics and Android.Webkit.
+using System;
+
+namespace Java.Lang
+{
+	/// <summary>Base of every Java-side object. Here there is no Java side: the handle constructor is kept for
+	/// subclasses that chain to it.</summary>
+	public class Object : global::Android.Runtime.IJavaObject, IDisposable
+	{
+		public Object() { }
+
+		protected Object(IntPtr javaReference, global::Android.Runtime.JniHandleOwnership transfer) { }
+
+		public void Dispose()
+		{
+			Dispose(true);
+		}
+
+		protected virtual void Dispose(bool disposing) { }
+	}
+}
+
+namespace Android
+{
+	public sealed class Resource
+	{
+		public sealed class Id
+		{
+			/// <summary>android.R.id.content: the root of an activity's content.</summary>
+			public const int Content = 16908290;
+		}
+	}
+}
+
+namespace Android.Runtime
+{
+	public interface IJavaObject { }
+
+	public enum JniHandleOwnership { DoNotTransfer = 0, TransferLocalRef = 1, TransferGlobalRef = 2 }
+
+	[AttributeUsage(AttributeTargets.Parameter | AttributeTargets.ReturnValue)]
+	public sealed class GeneratedEnumAttribute : Attribute { }
+
+	/// <summary>Names the app's Resource class, as the generated Resource.designer.cs does.</summary>
+	[AttributeUsage(AttributeTargets.Assembly)]
+	public sealed class ResourceDesignerAttribute : Attribute
+	{
+		public ResourceDesignerAttribute(string fullName)
+		{
+			FullName = fullName;
+		}
+
+		public string FullName { get; }
+		public bool IsApplication { get; set; }
+	}
+
+	public static class Extensions
+	{
+		public static TResult JavaCast<TResult>(this IJavaObject instance) where TResult : class, IJavaObject
+		{
+			return instance == null ? null : (TResult)instance;
+		}
+	}
+}
+
+namespace Android.OS
+{
+	public sealed class Bundle : Java.Lang.Object { }
+
+	/// <summary>What the device says about itself; the phone may change these.</summary>
+	public static class Build
+	{
+		public static string Manufacturer = "Stand-in";
+		public static string Model = "Phone";
+
+		public static class VERSION
+		{
+			public static string Release = "8.1.0";
+			public static string Sdk = "27";
+		}
+	}
+}
+
+namespace Android.Util
+{
+	public interface IAttributeSet
+	{
+		string GetAttributeValue(string namespaceUri, string name);
+	}
+
+	/// <summary>The screen: 1080 x 1920 pixels at 3 pixels per dp (480 dpi) unless the phone says otherwise.</summary>
+	public sealed class DisplayMetrics : Java.Lang.Object
+	{
+		public int DensityDpi { get; set; } = 480;
+		public float Density { get; set; } = 3f;
+		public int WidthPixels { get; set; } = 1080;
+		public int HeightPixels { get; set; } = 1920;
+	}
+}
+
+namespace Android.Net
+{
+	public sealed class Uri : Java.Lang.Object
+	{
+		readonly string _uri;
+
+		Uri(string uri)
+		{
+			_uri = uri;
+		}
+
+		public static Uri Parse(string uriString)
+		{
+			return new Uri(uriString ?? throw new ArgumentNullException(nameof(uriString)));
+		}
+
+		public override string ToString()
+		{
+			return _uri;
+		}
+	}
+}
+
+namespace Android.Graphics
+{
+	public struct Color
+	{
+		public byte A, R, G, B;
+
+		public Color(int r, int g, int b) : this(r, g, b, 255) { }
+
+		public Color(int r, int g, int b, int a)
+		{
+			R = (byte)r;
+			G = (byte)g;
+			B = (byte)b;
+			A = (byte)a;
+		}
+
+		public static Color White => new Color(255, 255, 255);
+	}
+
+	public class PorterDuff : Java.Lang.Object
+	{
+		public sealed class Mode : Java.Lang.Object
+		{
+			public static readonly Mode SrcAtop = new Mode();
+		}
+	}
+
+	/// <summary>A decoded image; here it keeps where it came from and its size in bytes.</summary>
+	public sealed class Bitmap : Java.Lang.Object
+	{
+		public Bitmap(string source, int byteCount)
+		{
+			Source = source;
+			ByteCount = byteCount;
+		}
+
+		public string Source { get; }
+		public int ByteCount { get; }
+	}
+}
+
+namespace Android.Graphics.Drawables
+{
+	public class Drawable : Java.Lang.Object
+	{
+		public Color? ColorFilter { get; private set; }
+
+		public void SetColorFilter(Color color, PorterDuff.Mode mode)
+		{
+			ColorFilter = color;
+		}
+	}
+}
+
+namespace Android.Webkit
+{
+	public enum CacheModes { Default = -1, Normal = 0, CacheElseNetwork = 1, NoCache = 2, CacheOnly = 3 }
+
+	public sealed class WebSettings : Java.Lang.Object
+	{
+		public bool JavaScriptEnabled { get; set; }
+		public bool LoadsImagesAutomatically { get; set; } = true;
+		public bool AllowFileAccessFromFileURLs { get; set; }
+		public bool AllowUniversalAccessFromFileURLs { get; set; }
+		public bool BuiltInZoomControls { get; set; }
+		public CacheModes CacheMode { get; set; } = CacheModes.Default;
+	}
+
+	/// <summary>Shows no page: it keeps the address it was told to load.</summary>
+	public class WebView : global::Android.Views.View
+	{
+		public WebView(global::Android.Content.Context context) : base(context) { }
+
+		public WebSettings Settings { get; } = new WebSettings();
+		public string Url { get; private set; }
+
+		public void LoadUrl(string url)
+		{
+			Url = url;
+		}
+	}
+}
