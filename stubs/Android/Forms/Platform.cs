@@ -27,6 +27,9 @@ namespace Xamarin.Forms.Platform.Android
 
 		internal Platform(Application application)
 		{
+			// A new app starts with no renderers and no dialogs of an app loaded before it.
+			Renderers.Clear();
+			Alerts.Clear();
 			Current = this;
 			_application = application;
 			application.NavigationProxy.Inner = this;

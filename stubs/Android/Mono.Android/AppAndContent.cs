@@ -203,11 +203,13 @@ namespace Android.App
 	{
 		AView _content;
 
-		/// <summary>The thread that makes an activity is the app's main thread, as on Android.</summary>
+		/// <summary>The thread that makes an activity is the app's main thread, as on Android. The app's personal
+		/// folder (Environment.SpecialFolder.Personal: $HOME/Documents here) exists, as an installed app's does.</summary>
 		public Activity()
 		{
 			Looper.Prepare();
 			Application.AppAssembly = GetType().Assembly;
+			Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.Create);
 		}
 
 		public bool IsFinishing { get; private set; }
