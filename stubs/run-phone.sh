@@ -1,0 +1,19 @@
+#!/usr/bin/env bash
+# Starts the web service stand-in (stubs/Api) in the background and the phone stand-in (stubs/Phone) in
+# the foreground, on this machine only; the service stops when the phone does.
+# Usage: stubs/run-phone.sh [--data DIR]   (API=http://127.0.0.1:PORT to use another port)
+set -e
+cd "$(dirname "$0")/.."
+API=${API:-http://127.0.0.1:5080}
+dotnet build stubs/Api/Api.csproj -nologo -v q -clp:ErrorsOnly
+dotnet build stubs/Phone/Phone.csproj -nologo -v q -clp:ErrorsOnly
+dotnet stubs/Api/bin/Debug/net10.0/Api.dll --urls "$API" &
+SERVICE=$!
+trap 'kill $SERVICE 2>/dev/null' EXIT
+HOSTPORT=${API#*://}; HOSTPORT=${HOSTPORT%%/*}
+for i in $(seq 1 150); do
+	(exec 3<>"/dev/tcp/${HOSTPORT%:*}/${HOSTPORT##*:}") 2>/dev/null && break
+	kill -0 $SERVICE 2>/dev/null || { echo "the web service did not start" >&2; exit 1; }
+	sleep 0.2
+done
+dotnet stubs/Phone/bin/Debug/net10.0/Phone.dll --api "$API" "$@"
