@@ -44,10 +44,14 @@ namespace PhoneStandIn
 			Platform.Alerts.Clear();
 			_snackbars = Snackbar.Shown.Count;
 			activity.PerformCreate(null);
+			// The banner of an AlertLayout is the view it adds on ShowAlert (while IsDialogBoxActive).
 			Application.Current.DescendantAdded += (s, e) =>
 			{
-				if (e.Element.Parent is AlertLayout al && e.Element != al.Content && Walker.Texts(e.Element) is string t && t.Length > 0)
-					phone.BannersSeen.Add(t);
+				if (e.Element.Parent is AlertLayout al && al.IsDialogBoxActive && e.Element != al.Content)
+				{
+					Banners.Add(e.Element);
+					phone.BannersSeen.Add(Walker.Texts(e.Element));
+				}
 			};
 			return activity;
 		}
@@ -79,6 +83,7 @@ namespace PhoneStandIn
 				?? throw new InvalidOperationException("the head has no launcher activity (MAIN/LAUNCHER in the manifest or MainLauncher = true)");
 		}
 
+		internal static readonly HashSet<Element> Banners = new HashSet<Element>();
 		static List<OpenDialog> _old = new List<OpenDialog>();
 		static int _snackbars;
 
@@ -161,10 +166,8 @@ namespace PhoneStandIn
 					foreach (var p in m.Pins.ToList()) Add("pin", p.Label + (string.IsNullOrEmpty(p.Address) ? "" : " — " + p.Address), p, p.SendTap);
 					_depth--;
 					return true;
-				case AlertLayout al when al.IsDialogBoxActive:
-					foreach (var c in ((IElementController)al).LogicalChildren)
-						if (c == al.Content) WalkView(c);
-						else _banners.Add(Texts(c));
+				case View banner when Host.Banners.Contains(banner):
+					_banners.Add(Texts(banner));
 					return true;
 			}
 			return false;

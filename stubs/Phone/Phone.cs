@@ -63,6 +63,7 @@ namespace PhoneStandIn
 				_errors.Clear();
 				_intents = Host.IntentCount;
 				SnackbarsBefore = Host.SnackbarCount;
+				_command = command;
 				string note;
 				try { note = Run(command); }
 				catch (Exception e) { note = Crash(e); }
@@ -91,6 +92,10 @@ namespace PhoneStandIn
 			{
 				case "": case "screen": return null;
 				case "help": return Help;
+			}
+			if (Finished) return "the app is closed (its activity has finished): quit and start the phone again";
+			switch (cmd)
+			{
 				case "wait":
 					Host.RunFor(TimeSpan.FromSeconds(double.TryParse(arg, out var s) ? s : 3));
 					return null;
@@ -134,6 +139,8 @@ namespace PhoneStandIn
 			if (!item.Enabled) return $"{item} is disabled";
 			if (item.Tap != null) item.Tap();
 			else if (item.Select != null) item.Select();
+			else if (item.Type != null) return $"{item} is typed into: type {item.Number} TEXT";
+			else if (item.Choose != null) return $"{item} is picked from: pick {item.Number} VALUE";
 			else return $"{item} does nothing when tapped";
 			return null;
 		}
@@ -239,13 +246,10 @@ namespace PhoneStandIn
 			return null;
 		}
 
-		/// <summary>The last intent started, with "(new)" when the last command started it.</summary>
-		internal string IntentLine()
-		{
-			var last = Host.LastIntent;
-			if (last == null) return null;
-			return last + (Host.IntentCount != _intents ? " (new)" : "");
-		}
+		/// <summary>Whether the last command started an intent; its line is printed then, or on "screen".</summary>
+		internal bool NewIntent => Host.IntentCount != _intents;
+		internal bool ShowIntent => NewIntent || _command == "screen";
+		string _command;
 
 		public void Dispose()
 		{

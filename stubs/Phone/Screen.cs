@@ -39,6 +39,7 @@ namespace PhoneStandIn
 		public IReadOnlyList<string> Dialogs { get; internal set; }
 		public string Loading { get; internal set; }
 		public IReadOnlyList<string> Banners { get; internal set; }
+		/// <summary>The last intent the app started (printed only when the command started it, or on "screen").</summary>
 		public string Intent { get; internal set; }
 		public string Text { get; internal set; }
 
@@ -84,7 +85,7 @@ namespace PhoneStandIn
 				WalkPage(modal ?? root);
 			}
 			Extras(phone);
-			Intent = phone.IntentLine();
+			Intent = Host.LastIntent;
 			foreach (var b in phone.BannersSeen)
 				if (!_banners.Contains(b)) _banners.Add(b + " (gone)");
 			var sb = new StringBuilder();
@@ -101,7 +102,7 @@ namespace PhoneStandIn
 			foreach (var d in _dialogs) sb.Append("-- ").AppendLine(d);
 			if (Loading != null) sb.Append("-- loading: ").AppendLine(Loading);
 			foreach (var b in _banners) sb.Append("-- banner: ").AppendLine(b);
-			if (Intent != null) sb.Append("-- intent: ").AppendLine(Intent);
+			if (Intent != null && phone.ShowIntent) sb.Append("-- intent: ").Append(Intent).AppendLine(phone.NewIntent ? " (new)" : "");
 			if (phone.StillBusy) sb.AppendLine("-- (the app is still busy)");
 			if (phone.Finished) sb.AppendLine("-- the activity has finished (the app is closed)");
 			return new Screen
@@ -260,9 +261,13 @@ namespace PhoneStandIn
 			item.Type = s => { ((IElementController)e).SetValueFromRenderer(text, s); after?.Invoke(); };
 		}
 
+		static readonly System.Reflection.FieldInfo Tapped = typeof(TapGestureRecognizer).GetField("Tapped",
+			System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+
+		/// <summary>A tap on the view's recognizers that would do something (a command or a Tapped handler).</summary>
 		static Action TapOf(View v)
 		{
-			var taps = v.GestureRecognizers.OfType<TapGestureRecognizer>().ToList();
+			var taps = v.GestureRecognizers.OfType<TapGestureRecognizer>().Where(t => t.Command != null || Tapped?.GetValue(t) != null).ToList();
 			if (taps.Count == 0) return null;
 			return () => taps.ForEach(t => t.SendTapped(v));
 		}
