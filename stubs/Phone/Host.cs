@@ -108,7 +108,14 @@ namespace PhoneStandIn
 
 		public static bool Finished(object activity) => ((Activity)activity).IsFinishing;
 
-		public static void Stop(object activity) { }
+		/// <summary>Switching the phone off closes its dialogs, so that no operation of this app stays open
+		/// on the main-thread queue (the next phone in the same process shares it).</summary>
+		public static void Stop(object activity)
+		{
+			foreach (var d in Confirms) d.Answer(false);
+			foreach (var a in Platform.Alerts.ToList()) Platform.Answer(a, false);
+			Looper.RunUntilIdle(TimeSpan.FromSeconds(5));
+		}
 
 		public static int IntentCount => Context.StartedIntents.Count;
 
@@ -142,11 +149,11 @@ namespace PhoneStandIn
 			return true;
 		}
 
-		public static void Scan(object scanner, string code)
+		public static bool Scan(object scanner, string code)
 		{
 			var format = code.All(char.IsDigit) ? code.Length == 13 ? ZXing.BarcodeFormat.EAN_13 : code.Length == 8
 				? ZXing.BarcodeFormat.EAN_8 : code.Length == 12 ? ZXing.BarcodeFormat.UPC_A : ZXing.BarcodeFormat.CODE_128 : ZXing.BarcodeFormat.QR_CODE;
-			((ZXingScannerView)scanner).RaiseScanResult(new ZXing.Result(code, null, null, format));
+			return ((ZXingScannerView)scanner).RaiseScanResult(new ZXing.Result(code, null, null, format));
 		}
 	}
 

@@ -118,8 +118,7 @@ namespace PhoneStandIn
 					var scanner = Screen.Items.FirstOrDefault(i => i.Kind == "scanner");
 					if (scanner == null) return "no camera scanner on the screen";
 					if (arg.Length == 0) return "scan what? scan CODE";
-					Host.Scan(scanner.Target, arg);
-					return null;
+					return Host.Scan(scanner.Target, arg) ? null : "the camera is not scanning";
 				default: return "unknown command " + cmd + "; " + Help;
 			}
 		}
