@@ -5,8 +5,8 @@
 set -e
 cd "$(dirname "$0")/.."
 API=${API:-http://127.0.0.1:5080}
-dotnet build stubs/Api/Api.csproj -nologo -v q -clp:ErrorsOnly
-dotnet build stubs/Phone/Phone.csproj -nologo -v q -clp:ErrorsOnly
+dotnet build stubs/Api/Api.csproj -nologo -v q -clp:"ErrorsOnly;NoSummary"
+dotnet build stubs/Phone/Phone.csproj -nologo -v q -clp:"ErrorsOnly;NoSummary"
 dotnet stubs/Api/bin/Debug/net10.0/Api.dll --urls "$API" &
 SERVICE=$!
 trap 'kill $SERVICE 2>/dev/null' EXIT
