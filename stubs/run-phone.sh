@@ -5,8 +5,9 @@
 set -e
 cd "$(dirname "$0")/.."
 API=${API:-http://127.0.0.1:5080}
-dotnet build stubs/Api/Api.csproj -nologo -v q -clp:"ErrorsOnly;NoSummary"
-dotnet build stubs/Phone/Phone.csproj -nologo -v q -clp:"ErrorsOnly;NoSummary"
+for project in stubs/Api/Api.csproj stubs/Phone/Phone.csproj; do
+	out=$(dotnet build "$project" -nologo -v q 2>&1) || { echo "$out" >&2; exit 1; }
+done
 dotnet stubs/Api/bin/Debug/net10.0/Api.dll --urls "$API" &
 SERVICE=$!
 trap 'kill $SERVICE 2>/dev/null' EXIT
