@@ -1,0 +1,55 @@
+using System;
+using System.IO;
+using System.Linq;
+using Microsoft.AspNetCore.Builder;
+using Api;
+using PhoneStandIn;
+using Xunit;
+
+// The app, the Android stand-in and Xamarin.Forms keep process-wide state: one phone at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace TORDALOR.Tests
+{
+	/// <summary>
+	/// Each test gets its own web service (on a free loopback port, with its own data folder) and
+	/// its own phone (with its own personal folder), started from the app's launcher activity.
+	/// </summary>
+	public abstract class AppTest : IDisposable
+	{
+		protected readonly string ApiData = Directory.CreateTempSubdirectory("tordalor-api").FullName;
+		protected readonly string PhoneData = Directory.CreateTempSubdirectory("tordalor-phone").FullName;
+		protected readonly WebApplication Api;
+		protected Phone Phone = new Phone();
+
+		protected AppTest()
+		{
+			Api = ApiServer.Start("http://127.0.0.1:0", ApiData);
+		}
+
+		protected string ApiUrl => Api.Urls.First();
+
+		/// <summary>Starts (or starts again) the phone; returns the first screen.</summary>
+		protected string StartPhone()
+		{
+			if (Phone.IsOn)
+			{
+				Phone.Do("quit");
+				Phone = new Phone();
+			}
+			return Phone.Start(ApiUrl, PhoneData);
+		}
+
+		/// <summary>Runs one phone command and returns the screen after it.</summary>
+		protected string Do(string command) => Phone.Do(command);
+
+		protected Screen Screen => Phone.Screen;
+
+		public virtual void Dispose()
+		{
+			Phone.Dispose();
+			Api.StopAsync().Wait();
+			Assert.Empty(Phone.Errors);
+		}
+	}
+}
