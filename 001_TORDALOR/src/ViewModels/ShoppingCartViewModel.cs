@@ -84,6 +84,7 @@ namespace TORDALOR.ViewModels
             {
                 var article = (Article)viewCell.BindingContext;
                 await _articleDatabaseService.DeleteArticle(article);
+                IsBusy = false;
                 await LoadShoppingCart();
             }
             catch (Exception)
@@ -193,6 +194,8 @@ namespace TORDALOR.ViewModels
             {
                 IsBusy = false;
             }
+
+            IsVisible = ShoppingCartArticles.Count > 0;
         }
 
         /// <summary>
