@@ -72,7 +72,7 @@ namespace TORDALOR.ViewModels
 
             IsBusy = true;
 
-            Device.OpenUri(new Uri("tel: " + this.Shop?.TelephoneNumber));
+            Device.OpenUri(new Uri("tel:" + this.Shop?.TelephoneNumber));
 
             IsBusy = false;
         }

@@ -1,0 +1,127 @@
+using System.Linq;
+using TORDALOR.Views;
+using Xunit;
+
+namespace TORDALOR.Tests
+{
+	/// <summary>Jobs 12–14: colour clicker, shops (map, switches, list, detail), settings and about.</summary>
+	public class ShopsSettingsTests : AppTest
+	{
+		void Open(string section)
+		{
+			StartPhone();
+			Do("tap Overslaan");
+			Do("menu " + section);
+		}
+
+		string[] Pins => Screen.Items.Where(i => i.Kind == "pin").Select(i => i.Text.Split(" — ")[0]).ToArray();
+
+		/// <summary>Taps the n-th trade switch of the quick menu (0 Schilder, 1 Stukadoor, 2 Finess).</summary>
+		void Switch(int n) => Do("tap " + Screen.Items.Where(i => i.Kind == "switch").ElementAt(n).Number);
+
+		[Fact]
+		public void ColourClickerOpensRegistrationAndStore()
+		{
+			Open("ColorClicker");
+			Assert.IsType<ColorClickerPage>(Screen.Page);
+			Do("tap Download hier de registratiecode");
+			Assert.Contains("act=android.intent.action.VIEW dat=http://register.example/", Screen.Intent);
+			Do("tap google_play_badge.png");
+			Assert.Contains("dat=market://details?id=com.example.colorclicker", Screen.Intent);
+		}
+
+		[Fact]
+		public void MapPinsFollowTradeSwitchesAndPinOpensShop()
+		{
+			Open("Verkooppunten");
+			Assert.IsType<ShopLocatorPage>(Screen.Page);
+			Assert.Equal(6, Pins.Length);
+			Do("tap QuickMenu");
+			Assert.Equal(3, Screen.Items.Count(i => i.Kind == "switch"));
+			Switch(0);
+			Assert.Equal(new[] { "Schildersbedrijf De Kwast", "Verfhandel Kleurrijk", "Afwerking & Co", "Bouwmaterialen Centraal" }, Pins);
+			Switch(1);
+			Assert.Equal(new[] { "Verfhandel Kleurrijk", "Bouwmaterialen Centraal" }, Pins);
+			Do("tap Bouwmaterialen Centraal");
+			Assert.IsType<ShopDetailPage>(Screen.Page);
+			Assert.Equal("Bouwmaterialen Centraal", Screen.Title);
+			Assert.True(Screen.Shows("Tel: 026-4420033"));
+		}
+
+		[Fact]
+		public void SwitchTurnedOffAgainLeavesNoPins()
+		{
+			Open("Verkooppunten");
+			Do("tap QuickMenu");
+			Switch(2);
+			Assert.Equal(new[] { "Finess Studio Noord", "Afwerking & Co", "Bouwmaterialen Centraal" }, Pins);
+			Switch(2);
+			Assert.Empty(Pins);
+			Assert.Equal(new[] { "off", "off", "off" }, Screen.Items.Where(i => i.Kind == "switch").Select(i => i.Text));
+		}
+
+		[Fact]
+		public void ShopListOpensShopWithRouteAndCall()
+		{
+			Open("Verkooppunten");
+			Do("tap Lijst");
+			Assert.IsType<ShopListPage>(Screen.Page);
+			Assert.Equal(6, Screen.Items.Count(i => i.Kind == "row"));
+			Do("select Stukadoorsbedrijf Glad");
+			Assert.IsType<ShopDetailPage>(Screen.Page);
+			Do("tap Route");
+			Assert.Contains("dat=geo:0,0?q=Biltstraat+80+3572+BG+Utrecht", Screen.Intent);
+			Do("tap Bellen");
+			Assert.Contains("dat=tel:030-2719876 ", Screen.Intent);
+		}
+
+		[Fact]
+		public void SettingsShowVersionDeliveryTextsReviewAndFeedback()
+		{
+			Open("Instellingen");
+			Assert.IsType<SettingsPage>(Screen.Page);
+			Assert.NotNull(Screen.Find("1.0.1.20"));
+			Do("tap Levertijden");
+			Assert.IsType<DeliveryTimePage>(Screen.Page);
+			Assert.True(Screen.Shows("voor 14.00 uur binnen zijn, leveren wij de volgende werkdag"));
+			Do("back");
+			Do("tap Leveringsvoorwaarden");
+			Assert.IsType<DeliveryConditionsPage>(Screen.Page);
+			Assert.True(Screen.Shows("Levering franco vanaf 250 euro per bestelling"));
+			Do("back");
+			Do("tap Beoordeel de app");
+			Assert.Contains("dat=market://details?id=com.example.tordalor", Screen.Intent);
+			Do("tap Feedback");
+			Assert.Contains("act=android.intent.action.SEND typ=message/rfc822 android.intent.extra.EMAIL=[support@vendor.example]", Screen.Intent);
+			Assert.Contains("SUBJECT=Feedback for Android com.example.tordalor 1, connected to " + ApiUrl + ", sent from ", Screen.Intent);
+		}
+
+		[Fact]
+		public void AboutShowsServiceTextAndContactRowsStartIntents()
+		{
+			Open("Instellingen");
+			Do("tap Over");
+			Assert.IsType<AboutPage>(Screen.Page);
+			Assert.True(Screen.Shows("TORDALOR maakt sinds 1952 verf"));
+			Do("tap https://www.tordalor.example");
+			Assert.Contains("dat=https://www.tordalor.example/", Screen.Intent);
+			Do("tap Verfstraat 12");
+			Assert.Contains("dat=geo:0,0?q=Verfstraat+12%2C+3811+AB+Amersfoort", Screen.Intent);
+		}
+
+		[Fact]
+		public async System.Threading.Tasks.Task AboutWithServiceRefusingStaysUsable()
+		{
+			Open("Instellingen");
+			await Api.StopAsync();
+			Do("tap Over");
+			Assert.IsType<AboutPage>(Screen.Page);
+			Assert.False(Screen.Shows("TORDALOR maakt sinds 1952"));
+			Assert.Empty(Screen.Dialogs);
+			Do("tap www.nortenix.be");
+			Assert.Contains("dat=http://www.vendor.example/", Screen.Intent);
+			Do("back");
+			Assert.IsType<SettingsPage>(Screen.Page);
+		}
+	}
+}
