@@ -19,3 +19,4 @@ using TORDALOR.Droid.Renderers;
 [assembly: ExportRenderer(typeof(TORDALOR.Controls.NavigationView), typeof(NavigationViewRenderer))]
 [assembly: ExportRenderer(typeof(TORDALOR.Controls.CarouselControl), typeof(CarouselControlRenderer))]
 [assembly: ExportRenderer(typeof(TORDALOR.Controls.GridView), typeof(GridViewRenderer))]
+[assembly: ExportRenderer(typeof(TORDALOR.Controls.FloatingActionButtonView), typeof(FloatingActionButtonViewRenderer))]

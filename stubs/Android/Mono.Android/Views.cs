@@ -300,6 +300,13 @@ namespace Android.Widget
 		public string Text { get; set; }
 	}
 
+	public class Button : TextView
+	{
+		public Button(Context context) : base(context) { }
+
+		public Button(Context context, IAttributeSet attrs) : base(context, attrs) { }
+	}
+
 	public class ImageView : View
 	{
 		public ImageView(Context context) : base(context) { }
