@@ -47,6 +47,8 @@ namespace PhoneStandIn
 			// The banner of an AlertLayout is the view it adds on ShowAlert (while IsDialogBoxActive).
 			Application.Current.DescendantAdded += (s, e) =>
 			{
+				// The phone's camera has a torch: the scanner view learns it when its camera is attached.
+				if (e.Element is ZXingScannerView camera) camera.HasTorch = true;
 				if (e.Element.Parent is AlertLayout al && al.IsDialogBoxActive && e.Element != al.Content)
 				{
 					Banners.Add(e.Element);
@@ -165,7 +167,7 @@ namespace PhoneStandIn
 			switch (e)
 			{
 				case ZXingScannerView z:
-					Add("scanner", z.IsScanning ? "(camera, scanning: scan CODE)" : "(camera, not scanning)", z, null, true);
+					Add("scanner", (z.IsScanning ? "(camera, scanning: scan CODE" : "(camera, not scanning") + (z.IsTorchOn ? ", torch on)" : ")"), z, null, true);
 					return true;
 				case Map m:
 					Add("map", m.Pins.Count + " pins", m, null, true);
