@@ -15,15 +15,25 @@ namespace Android.OS
 		static readonly HashSet<Timer> Timers = new HashSet<Timer>();
 		static readonly Stopwatch Clock = Stopwatch.StartNew();
 		static Thread _thread;
-		static int _operations, _busy;
+		static int _operations, _busy, _app;
 		static long _lastWork;
 
 		/// <summary>Makes the calling thread the app's main thread, with a SynchronizationContext that posts
-		/// to the queue and counts async void operations.</summary>
+		/// to the queue and counts async void operations. A new app in the same process starts clean: the
+		/// last one's queued work, timers and counts go, and its timers and operations count no more.</summary>
 		public static void Prepare()
 		{
+			lock (Gate)
+			{
+				_app++;
+				Queue.Clear();
+				foreach (var t in Timers)
+					t.Dispose();
+				Timers.Clear();
+				_operations = _busy = 0;
+			}
 			_thread = Thread.CurrentThread;
-			SynchronizationContext.SetSynchronizationContext(new MainThreadContext());
+			SynchronizationContext.SetSynchronizationContext(new MainThreadContext { App = _app });
 			HttpWatch.Start();
 		}
 
@@ -58,9 +68,12 @@ namespace Android.OS
 			bool counts = interval <= TimeSpan.FromSeconds(1);
 			if (counts)
 				Busy(1);
+			int app = _app;
 			Timer timer = null;
 			timer = new Timer(_ => Post(() =>
 			{
+				if (app != _app)
+					return;
 				bool again = false;
 				try
 				{
@@ -141,6 +154,8 @@ namespace Android.OS
 
 		sealed class MainThreadContext : SynchronizationContext
 		{
+			public int App;
+
 			public override void Post(SendOrPostCallback d, object state)
 			{
 				Looper.Post(() => d(state));
@@ -167,14 +182,16 @@ namespace Android.OS
 			public override void OperationStarted()
 			{
 				lock (Gate)
-					_operations++;
+					if (App == _app)
+						_operations++;
 			}
 
 			public override void OperationCompleted()
 			{
 				lock (Gate)
 				{
-					_operations--;
+					if (App == _app)
+						_operations--;
 					_lastWork = Clock.ElapsedMilliseconds;
 					Monitor.PulseAll(Gate);
 				}
