@@ -1,14 +1,11 @@
 using System;
 using System.Collections.ObjectModel;
-using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Prism.Navigation;
-using TORDALOR.Constants;
 using TORDALOR.DataServices.Interfaces;
 using TORDALOR.Models;
 using TORDALOR.ViewModels.Base;
-using TORDALOR.Views;
 using Xamarin.Forms;
 
 namespace TORDALOR.ViewModels
@@ -74,28 +71,10 @@ namespace TORDALOR.ViewModels
             }
         }
 
-        /// <summary>
-        /// A favourite holds only a few fields, so its article is fetched by number first.
-        /// </summary>
         private async Task FavouriteSelected(ListView listView)
         {
-            if (listView.SelectedItem == null || IsBusy)
-                return;
-
-            IsBusy = true;
-
-            try
-            {
-                var favourite = (Favourite)listView.SelectedItem;
-                var result = await _searchService.GetArticleByArticleNumber(favourite.ArtNr);
-                var navigationParams = new NavigationParameters { { ApplicationConstants.ArticleParameter, result.Model.FirstOrDefault() } };
-                await _navigationService.NavigateAsync(nameof(ArticlePage), navigationParams);
-            }
-            finally
-            {
-                listView.SelectedItem = null;
-                IsBusy = false;
-            }
+            if (listView.SelectedItem != null)
+                await OpenArticle(listView, ((Favourite)listView.SelectedItem).ArtNr, _searchService, _navigationService);
         }
 
         private async Task DeleteFavourite(ViewCell viewCell)

@@ -147,29 +147,10 @@ namespace TORDALOR.ViewModels.Base
             await Search();
         }
 
-        /// <summary>
-        /// The results hold only a few fields, so the article is fetched whole by its number before
-        /// its page opens.
-        /// </summary>
         private async Task ItemSelected(ListView listView)
         {
-            if (listView.SelectedItem == null || IsBusy)
-                return;
-
-            IsBusy = true;
-
-            try
-            {
-                var selectedArticle = (Article)listView.SelectedItem;
-                var result = await _searchService.GetArticleByArticleNumber(selectedArticle.ArticleNumber);
-                var navigationParams = new NavigationParameters { { ApplicationConstants.ArticleParameter, result.Model.FirstOrDefault() } };
-                await _navigationService.NavigateAsync(nameof(ArticlePage), navigationParams);
-            }
-            finally
-            {
-                listView.SelectedItem = null;
-                IsBusy = false;
-            }
+            if (listView.SelectedItem != null)
+                await OpenArticle(listView, ((Article)listView.SelectedItem).ArticleNumber, _searchService, _navigationService);
         }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.ObjectModel;
-using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Prism.Navigation;
@@ -9,7 +8,6 @@ using TORDALOR.DataServices.Interfaces;
 using TORDALOR.Models;
 using TORDALOR.Models.Queries;
 using TORDALOR.ViewModels.Base;
-using TORDALOR.Views;
 using Xamarin.Forms;
 
 namespace TORDALOR.ViewModels.Filter
@@ -63,29 +61,10 @@ namespace TORDALOR.ViewModels.Filter
             }
         }
 
-        /// <summary>
-        /// The results hold only a few fields, so the article is fetched whole by its number before
-        /// its page opens.
-        /// </summary>
         private async Task ItemSelected(ListView listView)
         {
-            if (listView.SelectedItem == null || IsBusy)
-                return;
-
-            IsBusy = true;
-
-            try
-            {
-                var selectedArticle = (Article)listView.SelectedItem;
-                var result = await _searchService.GetArticleByArticleNumber(selectedArticle.ArticleNumber);
-                var navigationParams = new NavigationParameters { { ApplicationConstants.ArticleParameter, result.Model.FirstOrDefault() } };
-                await _navigationService.NavigateAsync(nameof(ArticlePage), navigationParams);
-            }
-            finally
-            {
-                listView.SelectedItem = null;
-                IsBusy = false;
-            }
+            if (listView.SelectedItem != null)
+                await OpenArticle(listView, ((Article)listView.SelectedItem).ArticleNumber, _searchService, _navigationService);
         }
 
         public void OnNavigatedFrom(NavigationParameters parameters)
