@@ -4,10 +4,6 @@ namespace TORDALOR.Interfaces
 {
     public interface ISQLite
     {
-        string GetDbPath(string filename);
-
-        SQLiteAsyncConnection GetArticleDbConnection();
-
         SQLiteAsyncConnection GetConnection();
     }
 }

@@ -2,6 +2,5 @@ namespace TORDALOR.Interfaces
 {
     public interface IToast
     {
-        void ShowToast(string message);
     }
 }

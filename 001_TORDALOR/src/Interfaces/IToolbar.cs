@@ -2,6 +2,5 @@ namespace TORDALOR.Interfaces
 {
     public interface IToolbar
     {
-        void ChangeToolbarColor(string hex);
     }
 }

@@ -7,7 +7,6 @@ namespace TORDALOR.Models
     {
         public string Id { get; set; }
         public string ArtNr { get; set; }
-        public string ArtId { get; set; }
         public string Name { get; set; }
         public string Description { get; set; }
 

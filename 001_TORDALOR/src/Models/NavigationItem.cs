@@ -10,7 +10,6 @@ namespace TORDALOR.Models
         public string Title { get; set; }
         public string FileName { get; set; }
         public string Page { get; set; }
-        public bool Visible { get; set; }
 
         public ImageSource Image => ImageSource.FromFile(FileName);
     }

@@ -17,7 +17,5 @@ namespace TORDALOR.DataServices.Interfaces
         Task<ResponseModel<Article>> GetArticlesByParentArticleNumber(string parentArticleNumber);
 
         Task<ResponseModel<Article>> GetArticleByEan(string ean);
-
-        Task<ResponseModel<Article>> GetArticleById(string id);
     }
 }
