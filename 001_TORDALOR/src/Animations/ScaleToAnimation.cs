@@ -4,11 +4,16 @@ using Xamarin.Forms;
 
 namespace TORDALOR.Animations
 {
-    public class ScaleToAnimation : AnimationBase
+    /// <summary>
+    /// Scales Target to Scale; Duration is in milliseconds.
+    /// </summary>
+    public class ScaleToAnimation
     {
+        public VisualElement Target { get; set; }
+        public string Duration { get; set; }
         public double Scale { get; set; }
 
-        public override Task Begin()
+        public Task Begin()
         {
             return Target.ScaleTo(Scale, Convert.ToUInt32(Duration));
         }

@@ -6,11 +6,11 @@ namespace TORDALOR.Animations
     /// <summary>
     /// Runs its animations one after the other.
     /// </summary>
-    public class StoryBoard : AnimationBase
+    public class StoryBoard
     {
-        public List<AnimationBase> Animations { get; } = new List<AnimationBase>();
+        public List<ScaleToAnimation> Animations { get; } = new List<ScaleToAnimation>();
 
-        public override async Task Begin()
+        public async Task Begin()
         {
             foreach (var animation in Animations)
             {
