@@ -1,16 +1,9 @@
-using Xamarin.Forms;
-
 namespace TORDALOR.Controls
 {
     /// <summary>
-    /// A one-unit line in the app's Divider colour.
+    /// The same line as HeaderDivider.
     /// </summary>
-    public class FooterDivider : BoxView
+    public class FooterDivider : HeaderDivider
     {
-        public FooterDivider()
-        {
-            HeightRequest = 1;
-            SetDynamicResource(ColorProperty, "Divider");
-        }
     }
 }

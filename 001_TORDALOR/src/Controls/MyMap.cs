@@ -36,9 +36,6 @@ namespace TORDALOR.Controls
             var map = (MyMap)bindable;
             map.Pins.Clear();
 
-            if (map.Shops == null)
-                return;
-
             foreach (var shop in map.Shops)
             {
                 var pin = new Pin
@@ -48,7 +45,7 @@ namespace TORDALOR.Controls
                     Position = new Position(shop.Latitude, shop.Longitude),
                     BindingContext = shop
                 };
-                pin.Clicked += (sender, e) => map.NavigateToShop?.Execute(pin);
+                pin.Clicked += (sender, e) => map.NavigateToShop.Execute(pin);
                 map.Pins.Add(pin);
             }
         }

@@ -3,14 +3,12 @@ using Xamarin.Forms;
 namespace TORDALOR.Controls
 {
     /// <summary>
-    /// A WebView whose address is a bindable string. The Android renderer loads Uri itself; the
-    /// other platforms show it through Source.
+    /// A WebView whose address is a bindable string, which the platform renderer loads.
     /// </summary>
     public class MyWebView : WebView
     {
         public static readonly BindableProperty UriProperty =
-            BindableProperty.Create(nameof(Uri), typeof(string), typeof(MyWebView), null,
-                                    propertyChanged: (bindable, oldvalue, newvalue) => ((MyWebView)bindable).Source = (string)newvalue);
+            BindableProperty.Create(nameof(Uri), typeof(string), typeof(MyWebView));
 
         public string Uri
         {
