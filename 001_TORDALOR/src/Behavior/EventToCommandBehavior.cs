@@ -11,24 +11,13 @@ namespace TORDALOR.Behavior
     /// </summary>
     public class EventToCommandBehavior : Behavior<VisualElement>
     {
-        public static readonly BindableProperty EventNameProperty =
-            BindableProperty.Create(nameof(EventName), typeof(string), typeof(EventToCommandBehavior));
-
         public static readonly BindableProperty CommandProperty =
             BindableProperty.Create(nameof(Command), typeof(ICommand), typeof(EventToCommandBehavior));
 
-        public static readonly BindableProperty CommandParameterProperty =
-            BindableProperty.Create(nameof(CommandParameter), typeof(object), typeof(EventToCommandBehavior));
-
-        private VisualElement _associatedObject;
         private EventInfo _eventInfo;
         private Delegate _eventHandler;
 
-        public string EventName
-        {
-            get { return (string)GetValue(EventNameProperty); }
-            set { SetValue(EventNameProperty, value); }
-        }
+        public string EventName { get; set; }
 
         public ICommand Command
         {
@@ -36,16 +25,11 @@ namespace TORDALOR.Behavior
             set { SetValue(CommandProperty, value); }
         }
 
-        public object CommandParameter
-        {
-            get { return GetValue(CommandParameterProperty); }
-            set { SetValue(CommandParameterProperty, value); }
-        }
+        public object CommandParameter { get; set; }
 
         protected override void OnAttachedTo(VisualElement bindable)
         {
             base.OnAttachedTo(bindable);
-            _associatedObject = bindable;
 
             // A behavior does not inherit the binding context, so it follows the element's.
             BindingContext = bindable.BindingContext;
@@ -61,13 +45,12 @@ namespace TORDALOR.Behavior
         {
             _eventInfo.RemoveEventHandler(bindable, _eventHandler);
             bindable.BindingContextChanged -= OnBindingContextChanged;
-            _associatedObject = null;
             base.OnDetachingFrom(bindable);
         }
 
         private void OnBindingContextChanged(object sender, EventArgs e)
         {
-            BindingContext = _associatedObject.BindingContext;
+            BindingContext = ((BindableObject)sender).BindingContext;
         }
 
         private void OnEvent(object sender, EventArgs e)
