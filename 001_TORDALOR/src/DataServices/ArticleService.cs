@@ -21,8 +21,8 @@ namespace TORDALOR.DataServices
         }
 
         /// <summary>
-        /// The articles of a category. A failed request or an empty reply gives Success false with
-        /// a message to show.
+        /// The articles of a category. A request that throws or a reply with an empty body gives
+        /// Success false with a message to show.
         /// </summary>
         public async Task<ServiceResponse<Article>> GetArticles(string categoryId)
         {

@@ -49,7 +49,8 @@ namespace TORDALOR.DataServices
         }
 
         /// <summary>
-        /// A failed request or an empty reply gives Success false with a message to show.
+        /// A request that throws or a reply with an empty body gives Success false with a message
+        /// to show.
         /// </summary>
         private async Task<ServiceResponse<Category>> GetCategories(Filter filter)
         {

@@ -106,7 +106,7 @@ namespace TORDALOR.DataServices
 
 
         /// <summary>
-        /// These three lookups share one query endpoint and differ only in the single filter sent.
+        /// These four lookups share one query endpoint and differ only in the single filter sent.
         /// </summary>
         public async Task<ResponseModel<Article>> GetArticleByArticleNumber(string articleNumber)
         {

@@ -69,7 +69,7 @@ namespace TORDALOR.Models
 
         public string ContentsWithUom => $"{Contents} {ContentUom}";
 
-        public double TotalPrice => Convert.ToDouble(Price?.Replace(",", "."), CultureInfo.InvariantCulture) * Quantity;
+        public double TotalPrice => Convert.ToDouble(Price.Replace(",", "."), CultureInfo.InvariantCulture) * Quantity;
 
         public string Image => $"{ApplicationConstants.RootUri}{ApplicationConstants.ArticleImageRequest}{ArticleNumber}{ApplicationConstants.ImageResolution}{DeviceManager.CurrentScreenResolution}";
 

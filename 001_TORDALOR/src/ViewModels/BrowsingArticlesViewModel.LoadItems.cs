@@ -7,12 +7,11 @@ namespace TORDALOR.ViewModels
     public partial class BrowsingArticlesViewModel
     {
         /// <summary>
-        /// Fills Articles with the articles of the selected category. Without a category there is
-        /// nothing to load.
+        /// Fills Articles with the articles of the selected category.
         /// </summary>
         private async Task LoadItems()
         {
-            if (SelectedCategory == null || IsBusy)
+            if (IsBusy)
                 return;
 
             IsBusy = true;

@@ -81,7 +81,7 @@ namespace TORDALOR.ViewModels
                 var currentVersion = new Version(ApplicationConstants.VersionNumber);
                 var versions = await _infoService.GetVersionInfo();
 
-                return versions != null && versions.Any(x => new Version(x.Version) > currentVersion);
+                return versions.Any(x => new Version(x.Version) > currentVersion);
             }
             catch (Exception)
             {

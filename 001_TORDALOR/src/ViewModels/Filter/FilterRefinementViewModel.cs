@@ -165,7 +165,7 @@ namespace TORDALOR.ViewModels.Filter
     /// </summary>
     public class PropertyGroup : List<PropertyValue>
     {
-        public PropertyGroup(Property property) : base(property.Values ?? new List<PropertyValue>())
+        public PropertyGroup(Property property) : base(property.Values)
         {
             Id = property.Id;
         }
