@@ -32,11 +32,23 @@ namespace TORDALOR.Models
             {
                 _layers = value;
                 OnPropertyChanged();
-                Calculate();
+                OnPropertyChanged(nameof(Total));
             }
         }
 
-        public double Total { get; private set; }
+        public double Total
+        {
+            get
+            {
+                var surface = 0.0;
+                foreach (var element in InteriorElementCollection)
+                {
+                    surface += element.Type == InteriorTypes.Wall ? element.Dimensions.Total : -element.Dimensions.Total;
+                }
+                int layers;
+                return System.Math.Round(surface * (int.TryParse(Layers, out layers) ? layers : 1), 2);
+            }
+        }
 
         private void InteriorElementCollection_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
@@ -44,21 +56,9 @@ namespace TORDALOR.Models
             {
                 foreach (InteriorElement element in e.NewItems)
                 {
-                    element.Dimensions.PropertyChanged += (s, args) => Calculate();
+                    element.Dimensions.PropertyChanged += (s, args) => OnPropertyChanged(nameof(Total));
                 }
             }
-            Calculate();
-        }
-
-        private void Calculate()
-        {
-            var surface = 0.0;
-            foreach (var element in InteriorElementCollection)
-            {
-                surface += element.Type == InteriorTypes.Wall ? element.Dimensions.Total : -element.Dimensions.Total;
-            }
-            int layers;
-            Total = System.Math.Round(surface * (int.TryParse(Layers, out layers) ? layers : 1), 2);
             OnPropertyChanged(nameof(Total));
         }
 
