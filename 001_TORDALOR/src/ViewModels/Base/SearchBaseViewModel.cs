@@ -29,6 +29,7 @@ namespace TORDALOR.ViewModels.Base
         /// </summary>
         private ObservableCollection<Refinement> _filterRefinements;
 
+        private ICommand _searchCommand;
         private ICommand _showSearchCommand;
         private ICommand _openFilterCommand;
         private ICommand _deleteFilterCommand;
@@ -86,7 +87,6 @@ namespace TORDALOR.ViewModels.Base
             set => SetValue(value);
         }
 
-        private ICommand _searchCommand;
         private ICommand SearchCommand => _searchCommand ?? (_searchCommand = new Command(async () => await Search()));
 
         public ICommand ShowSearchCommand => _showSearchCommand ?? (_showSearchCommand = new Command(ShowSearch));
