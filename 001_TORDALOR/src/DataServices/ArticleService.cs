@@ -45,7 +45,7 @@ namespace TORDALOR.DataServices
                 var response = await _requestProvider.PostAsync<Query, ResponseModel<Article>>(ApplicationConstants.RootUri + ApplicationConstants.ArticlesRequest, query);
                 if (response != null)
                 {
-                    return new ServiceResponse<Article> { Success = true, Data = response.Model };
+                    return new ServiceResponse<Article> { Data = response.Model };
                 }
             }
             catch (Exception)

@@ -64,7 +64,7 @@ namespace TORDALOR.DataServices
                 var response = await _requestProvider.PostAsync<Query, ResponseModel<Category>>(ApplicationConstants.RootUri + ApplicationConstants.CategoriesRequest, query);
                 if (response != null)
                 {
-                    return new ServiceResponse<Category> { Success = true, Data = response.Model };
+                    return new ServiceResponse<Category> { Data = response.Model };
                 }
             }
             catch (Exception)

@@ -8,8 +8,8 @@ namespace TORDALOR.Models.Base
     /// </summary>
     public class ServiceResponse<T>
     {
-        public bool Success { get; set; }
         public List<T> Data { get; set; }
+        public bool Success => Data != null;
         public string Message { get; set; }
     }
 }
