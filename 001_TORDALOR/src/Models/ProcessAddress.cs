@@ -1,8 +1,7 @@
 namespace TORDALOR.Models
 {
     /// <summary>
-    /// The delivery address of an order. The app sends it empty: the web service delivers to the
-    /// address it holds for the user.
+    /// The delivery address of an order; the app sends it empty.
     /// </summary>
     public class ProcessAddress
     {
