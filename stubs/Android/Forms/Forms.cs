@@ -20,8 +20,9 @@ namespace Xamarin.Forms
 	{
 		static readonly object AlertSubscriber = new object();
 
+		static bool _initialized;
+
 		public static Context Context { get; private set; }
-		public static bool IsInitialized { get; private set; }
 
 		public static void Init(Context activity, Bundle bundle)
 		{
@@ -31,9 +32,9 @@ namespace Xamarin.Forms
 			Device.SetIdiom(TargetIdiom.Phone);
 			DependencyService.Register<ISystemResourcesProvider, SystemResourcesProvider>();
 			Registrar.RegisterAll(new[] { typeof(ExportRendererAttribute) });
-			if (!IsInitialized)
+			if (!_initialized)
 				MessagingCenter.Subscribe<Page, AlertArguments>(AlertSubscriber, "Xamarin.SendAlert", (page, alert) => Platform.Android.Platform.Alerts.Add(alert));
-			IsInitialized = true;
+			_initialized = true;
 		}
 	}
 
@@ -94,7 +95,6 @@ namespace Xamarin.Forms.Platform.Android
 		public void OpenUriAction(Uri uri)
 		{
 			var intent = new Intent(Intent.ActionView, global::Android.Net.Uri.Parse(uri.AbsoluteUri));
-			intent.SetFlags(ActivityFlags.ClearTop);
 			intent.SetFlags(ActivityFlags.NewTask);
 			Forms.Context.StartActivity(intent);
 		}

@@ -1,7 +1,8 @@
 // Stands in for Xamarin.Forms.Platform.Android's platform and activity: LoadApplication shows the app's MainPage
 // (and follows it when it changes), keeps the modal stack, sends Appearing/Disappearing to the pages shown,
-// enables its pages (so that their alerts are sent), creates a renderer for each element whose type has an exported renderer (and disposes it when the element
-// leaves), passes the back button to the pages, and keeps the open Page.DisplayAlert dialogs.
+// enables its pages (so that their alerts are sent), creates a renderer for each element whose type has an
+// exported renderer (and disposes it when the element leaves), passes the back button to the pages, and keeps
+// the open Page.DisplayAlert dialogs.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -30,7 +31,6 @@ namespace Xamarin.Forms.Platform.Android
 			// A new app starts with no renderers and no dialogs of an app loaded before it.
 			Renderers.Clear();
 			Alerts.Clear();
-			Current = this;
 			_application = application;
 			application.NavigationProxy.Inner = this;
 			application.PropertyChanged += (s, e) =>
@@ -51,14 +51,9 @@ namespace Xamarin.Forms.Platform.Android
 			SetPage();
 		}
 
-		public static Platform Current { get; private set; }
-
-		/// <summary>The pages that have appeared, from the top-most root (the last modal, else MainPage) down.</summary>
-		public IReadOnlyList<Page> ShownPages => _shown;
-
 		public static IVisualElementRenderer GetRenderer(VisualElement element)
 		{
-			return element != null && Renderers.TryGetValue(element, out var renderer) ? renderer : null;
+			return Renderers.TryGetValue(element, out var renderer) ? renderer : null;
 		}
 
 		public static void Answer(AlertArguments alert, bool accept)
@@ -81,12 +76,14 @@ namespace Xamarin.Forms.Platform.Android
 			Schedule();
 		}
 
+		/// <summary>The top-most root: the last modal page, else MainPage.</summary>
+		Page Top => _modals.Count > 0 ? _modals[_modals.Count - 1] : _application.MainPage;
+
 		internal bool SendBackButtonPressed()
 		{
-			var top = _modals.Count > 0 ? _modals[_modals.Count - 1] : _application.MainPage;
-			if (top == null)
+			if (Top == null)
 				return false;
-			if (top.SendBackButtonPressed())
+			if (Top.SendBackButtonPressed())
 				return true;
 			if (_modals.Count == 0)
 				return false;
@@ -117,7 +114,7 @@ namespace Xamarin.Forms.Platform.Android
 				if (!(e is VisualElement visual) || Renderers.ContainsKey(visual))
 					return;
 				var type = Registrar.Registered.GetHandlerType(visual.GetType());
-				if (type == null || !typeof(IVisualElementRenderer).IsAssignableFrom(type))
+				if (type == null)
 					return;
 				var renderer = (IVisualElementRenderer)Activator.CreateInstance(type);
 				Renderers[visual] = renderer;
@@ -163,7 +160,7 @@ namespace Xamarin.Forms.Platform.Android
 				else if (page is IPageContainer<Page> container)
 					Add(container.CurrentPage);
 			}
-			Add(_modals.Count > 0 ? _modals[_modals.Count - 1] : _application.MainPage);
+			Add(Top);
 			var gone = _shown.Except(shown).Reverse().ToList();
 			var come = shown.Except(_shown).ToList();
 			_shown = shown;
@@ -202,7 +199,8 @@ namespace Xamarin.Forms.Platform.Android
 			return Task.FromResult(modal);
 		}
 
-		static InvalidOperationException Global(string what) => new InvalidOperationException(what + " is not supported globally on Android, please use a NavigationPage.");
+		/// <summary>The window keeps only the modal stack; page navigation is a NavigationPage's.</summary>
+		static InvalidOperationException Global(string what) => new InvalidOperationException(what + " needs a NavigationPage.");
 
 		IReadOnlyList<Page> INavigation.ModalStack => _modals;
 		IReadOnlyList<Page> INavigation.NavigationStack => new List<Page>();
@@ -236,8 +234,6 @@ namespace Xamarin.Forms.Platform.Android
 
 		protected void LoadApplication(Application application)
 		{
-			if (application == null)
-				throw new ArgumentNullException(nameof(application));
 			_platform = new Platform(application);
 			Looper.Post(application.SendStart);
 		}
@@ -245,7 +241,7 @@ namespace Xamarin.Forms.Platform.Android
 		/// <summary>The back button goes to the pages first; if none takes it, the activity finishes.</summary>
 		public override void OnBackPressed()
 		{
-			if (_platform != null && _platform.SendBackButtonPressed())
+			if (_platform.SendBackButtonPressed())
 				return;
 			base.OnBackPressed();
 		}

@@ -11,7 +11,6 @@ namespace Xamarin.Forms.Platform.Android
 {
 	public interface IVisualElementRenderer : IDisposable
 	{
-		VisualElement Element { get; }
 		AView View { get; }
 		void SetElement(VisualElement element);
 	}
@@ -33,46 +32,25 @@ namespace Xamarin.Forms.Platform.Android
 		public VisualElementChangedEventArgs(VisualElement oldElement, VisualElement newElement) : base(oldElement, newElement) { }
 	}
 
-	public abstract class VisualElementRenderer<TElement> : global::Android.Views.ViewGroup, IVisualElementRenderer where TElement : VisualElement
+	public abstract class ViewRenderer<TView, TNativeView> : global::Android.Views.ViewGroup, IVisualElementRenderer where TView : View where TNativeView : AView
 	{
-		protected VisualElementRenderer() : base(Forms.Context) { }
+		protected ViewRenderer() : base(Forms.Context) { }
 
-		public TElement Element { get; private set; }
-		VisualElement IVisualElementRenderer.Element => Element;
+		public TView Element { get; private set; }
+		public TNativeView Control { get; private set; }
 		AView IVisualElementRenderer.View => this;
 
-		public void SetElement(TElement element)
+		/// <summary>Each renderer gets one element, once.</summary>
+		void IVisualElementRenderer.SetElement(VisualElement element)
 		{
-			var oldElement = Element;
-			if (oldElement != null)
-				oldElement.PropertyChanged -= OnElementPropertyChanged;
-			Element = element;
-			if (element != null)
-				element.PropertyChanged += OnElementPropertyChanged;
-			OnElementChanged(new ElementChangedEventArgs<TElement>(oldElement, element));
+			Element = (TView)element;
+			Element.PropertyChanged += OnElementPropertyChanged;
+			OnElementChanged(new ElementChangedEventArgs<TView>(null, Element));
 		}
 
-		void IVisualElementRenderer.SetElement(VisualElement element) => SetElement((TElement)element);
-
-		protected virtual void OnElementChanged(ElementChangedEventArgs<TElement> e) { }
+		protected virtual void OnElementChanged(ElementChangedEventArgs<TView> e) { }
 
 		protected virtual void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e) { }
-
-		protected override void Dispose(bool disposing)
-		{
-			if (disposing)
-			{
-				RemoveAllViews();
-				if (Element != null)
-					Element.PropertyChanged -= OnElementPropertyChanged;
-			}
-			base.Dispose(disposing);
-		}
-	}
-
-	public abstract class ViewRenderer<TView, TNativeView> : VisualElementRenderer<TView> where TView : View where TNativeView : AView
-	{
-		public TNativeView Control { get; private set; }
 
 		protected void SetNativeControl(TNativeView control)
 		{
@@ -80,6 +58,16 @@ namespace Xamarin.Forms.Platform.Android
 				RemoveView(Control);
 			Control = control;
 			AddView(control);
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+			{
+				RemoveAllViews();
+				Element.PropertyChanged -= OnElementPropertyChanged;
+			}
+			base.Dispose(disposing);
 		}
 	}
 
@@ -91,17 +79,15 @@ namespace Xamarin.Forms.Platform.Android
 		public VisualElement Element { get; private set; }
 		AView IVisualElementRenderer.View => this;
 
-		public void SetElement(VisualElement element)
+		void IVisualElementRenderer.SetElement(VisualElement element)
 		{
-			var oldElement = Element;
 			Element = element;
-			OnElementChanged(new VisualElementChangedEventArgs(oldElement, element));
+			OnElementChanged(new VisualElementChangedEventArgs(null, element));
 		}
 
 		protected virtual void OnElementChanged(VisualElementChangedEventArgs e)
 		{
-			if (e.NewElement != null && ChildCount == 0)
-				AddView(new global::Android.Widget.FrameLayout(Context));
+			AddView(new global::Android.Widget.FrameLayout(Context));
 		}
 	}
 
@@ -110,8 +96,7 @@ namespace Xamarin.Forms.Platform.Android
 		protected override void OnElementChanged(ElementChangedEventArgs<WebView> e)
 		{
 			base.OnElementChanged(e);
-			if (e.NewElement != null && Control == null)
-				SetNativeControl(new global::Android.Webkit.WebView(Context));
+			SetNativeControl(new global::Android.Webkit.WebView(Context));
 		}
 	}
 
@@ -132,15 +117,9 @@ namespace Xamarin.Forms.Platform.Android.AppCompat
 		protected override void OnElementChanged(ElementChangedEventArgs<Switch> e)
 		{
 			base.OnElementChanged(e);
-			if (e.NewElement == null)
-				return;
-			if (Control == null)
-			{
-				var control = new SwitchCompat(Context);
-				control.CheckedChange += (s, a) => ((IElementController)Element).SetValueFromRenderer(Switch.IsToggledProperty, Control.Checked);
-				SetNativeControl(control);
-			}
-			Control.Checked = Element.IsToggled;
+			var control = new SwitchCompat(Context) { Checked = Element.IsToggled };
+			control.CheckedChange += (s, a) => ((IElementController)Element).SetValueFromRenderer(Switch.IsToggledProperty, Control.Checked);
+			SetNativeControl(control);
 		}
 
 		protected override void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e)

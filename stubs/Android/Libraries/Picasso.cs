@@ -20,8 +20,6 @@ namespace Square.Picasso
 
 		public RequestCreator Load(string path)
 		{
-			if (path != null && path.Trim().Length == 0)
-				throw new ArgumentException("Path must not be empty.");
 			return new RequestCreator(path);
 		}
 
@@ -29,8 +27,8 @@ namespace Square.Picasso
 		{
 			try
 			{
-				var bytes = await Http.GetByteArrayAsync(path);
-				target.SetImageBitmap(new Bitmap(path, bytes.Length));
+				await Http.GetByteArrayAsync(path);
+				target.SetImageBitmap(new Bitmap(path));
 			}
 			catch (Exception)
 			{

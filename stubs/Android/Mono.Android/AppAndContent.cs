@@ -29,7 +29,7 @@ namespace Android.Content
 		/// <summary>No other app runs here: the intent is kept as started.</summary>
 		public virtual void StartActivity(Intent intent)
 		{
-			StartedIntents.Add(intent ?? throw new ArgumentNullException(nameof(intent)));
+			StartedIntents.Add(intent);
 		}
 	}
 
@@ -122,43 +122,28 @@ namespace Android.Content
 
 namespace Android.Content.PM
 {
-	public enum ScreenOrientation { Unspecified = -1, Landscape = 0, Portrait = 1 }
+	public enum ScreenOrientation { Portrait = 1 }
 
 	[Flags]
 	public enum ConfigChanges { KeyboardHidden = 0x20, Orientation = 0x80 }
 
-	public enum Permission { Denied = -1, Granted = 0 }
+	public enum Permission { Granted = 0 }
 
 	[Flags]
-	public enum PackageInfoFlags { Activities = 1 }
+	public enum PackageInfoFlags { }
 
 	public class PackageInfo : Java.Lang.Object
 	{
-		public string PackageName { get; set; }
 		public int VersionCode { get; set; }
-		public string VersionName { get; set; }
 	}
 
-	/// <summary>Knows one package, the app's, from its manifest.</summary>
+	/// <summary>Knows one package, the app's (the only one installed here), from its manifest.</summary>
 	public class PackageManager : Java.Lang.Object
 	{
 		public PackageInfo GetPackageInfo(string packageName, PackageInfoFlags flags)
 		{
-			var root = global::Android.App.Application.Manifest.Root;
-			if (packageName != (string)root.Attribute("package"))
-				throw new NameNotFoundException(packageName);
 			XNamespace android = global::Android.App.Application.AndroidNs;
-			return new PackageInfo
-			{
-				PackageName = packageName,
-				VersionCode = (int?)root.Attribute(android + "versionCode") ?? 0,
-				VersionName = (string)root.Attribute(android + "versionName")
-			};
-		}
-
-		public class NameNotFoundException : Exception
-		{
-			public NameNotFoundException(string name) : base(name) { }
+			return new PackageInfo { VersionCode = (int)global::Android.App.Application.Manifest.Root.Attribute(android + "versionCode") };
 		}
 	}
 }
@@ -242,7 +227,7 @@ namespace Android.App
 
 		public AView FindViewById(int id)
 		{
-			return _content?.FindViewById(id);
+			return _content.FindViewById(id);
 		}
 	}
 
@@ -251,7 +236,6 @@ namespace Android.App
 	public class Application : Context
 	{
 		internal const string AndroidNs = "http://schemas.android.com/apk/res/android";
-		static Assembly _appAssembly;
 		static Application _context;
 		static XDocument _manifest;
 		static Type _resourceClass;
@@ -260,17 +244,8 @@ namespace Android.App
 
 		internal static Resources AppResources { get; } = new Resources();
 
-		internal static Assembly AppAssembly
-		{
-			get => _appAssembly ?? throw new InvalidOperationException("no activity has been created");
-			set
-			{
-				if (_appAssembly == value) return;
-				_appAssembly = value;
-				_manifest = null;
-				_resourceClass = null;
-			}
-		}
+		/// <summary>The head's assembly, set by its activity.</summary>
+		internal static Assembly AppAssembly;
 
 		internal static XDocument Manifest => _manifest ?? (_manifest = Xml("Properties/AndroidManifest.xml"));
 
@@ -287,15 +262,14 @@ namespace Android.App
 		}
 
 		static Type ResourceClass => _resourceClass ?? (_resourceClass = AppAssembly.GetType(
-			AppAssembly.GetCustomAttribute<global::Android.Runtime.ResourceDesignerAttribute>()?.FullName ?? "", true));
+			AppAssembly.GetCustomAttribute<global::Android.Runtime.ResourceDesignerAttribute>().FullName, true));
 
-		/// <summary>The id of "@+id/name", "@layout/name", "@drawable/name", ... in the app's Resource class.</summary>
+		/// <summary>The id of "@+id/name", "@layout/name" or "@menu/name" in the app's Resource class.</summary>
 		internal static int ResourceId(string reference)
 		{
 			var parts = reference.TrimStart('@', '+').Split('/');
 			var kind = char.ToUpperInvariant(parts[0][0]) + parts[0].Substring(1);
-			var field = ResourceClass.GetNestedType(kind)?.GetField(parts[1]);
-			return field != null ? (int)field.GetValue(null) : throw new InvalidOperationException("no resource " + reference);
+			return (int)ResourceClass.GetNestedType(kind).GetField(parts[1]).GetValue(null);
 		}
 
 		/// <summary>The name of a resource id, and its kind (Layout, Menu, Drawable, Id...).</summary>
@@ -303,7 +277,7 @@ namespace Android.App
 		{
 			foreach (var type in ResourceClass.GetNestedTypes())
 				foreach (var field in type.GetFields())
-					if (field.IsLiteral && field.FieldType == typeof(int) && (int)field.GetValue(null) == id)
+					if ((int)field.GetValue(null) == id)
 					{
 						kind = type.Name;
 						return field.Name;

@@ -37,7 +37,7 @@ namespace Android.Runtime
 {
 	public interface IJavaObject { }
 
-	public enum JniHandleOwnership { DoNotTransfer = 0, TransferLocalRef = 1, TransferGlobalRef = 2 }
+	public enum JniHandleOwnership { DoNotTransfer = 0 }
 
 	[AttributeUsage(AttributeTargets.Parameter | AttributeTargets.ReturnValue)]
 	public sealed class GeneratedEnumAttribute : Attribute { }
@@ -59,7 +59,7 @@ namespace Android.Runtime
 	{
 		public static TResult JavaCast<TResult>(this IJavaObject instance) where TResult : class, IJavaObject
 		{
-			return instance == null ? null : (TResult)instance;
+			return (TResult)instance;
 		}
 	}
 }
@@ -68,16 +68,16 @@ namespace Android.OS
 {
 	public sealed class Bundle : Java.Lang.Object { }
 
-	/// <summary>What the device says about itself; the phone may change these.</summary>
+	/// <summary>What the device says about itself.</summary>
 	public static class Build
 	{
-		public static string Manufacturer = "Stand-in";
-		public static string Model = "Phone";
+		public const string Manufacturer = "Stand-in";
+		public const string Model = "Phone";
 
 		public static class VERSION
 		{
-			public static string Release = "8.1.0";
-			public static string Sdk = "27";
+			public const string Release = "8.1.0";
+			public const string Sdk = "27";
 		}
 	}
 }
@@ -89,13 +89,13 @@ namespace Android.Util
 		string GetAttributeValue(string namespaceUri, string name);
 	}
 
-	/// <summary>The screen: 1080 x 1920 pixels at 3 pixels per dp (480 dpi) unless the phone says otherwise.</summary>
+	/// <summary>The screen: 1080 x 1920 pixels at 3 pixels per dp (480 dpi).</summary>
 	public sealed class DisplayMetrics : Java.Lang.Object
 	{
-		public int DensityDpi { get; set; } = 480;
-		public float Density { get; set; } = 3f;
-		public int WidthPixels { get; set; } = 1080;
-		public int HeightPixels { get; set; } = 1920;
+		public int DensityDpi => 480;
+		public float Density => 3f;
+		public int WidthPixels => 1080;
+		public int HeightPixels => 1920;
 	}
 }
 
@@ -112,7 +112,7 @@ namespace Android.Net
 
 		public static Uri Parse(string uriString)
 		{
-			return new Uri(uriString ?? throw new ArgumentNullException(nameof(uriString)));
+			return new Uri(uriString);
 		}
 
 		public override string ToString()
@@ -149,17 +149,15 @@ namespace Android.Graphics
 		}
 	}
 
-	/// <summary>A decoded image; here it keeps where it came from and its size in bytes.</summary>
+	/// <summary>A decoded image; here it keeps where it came from.</summary>
 	public sealed class Bitmap : Java.Lang.Object
 	{
-		public Bitmap(string source, int byteCount)
+		public Bitmap(string source)
 		{
 			Source = source;
-			ByteCount = byteCount;
 		}
 
 		public string Source { get; }
-		public int ByteCount { get; }
 	}
 }
 
@@ -178,16 +176,16 @@ namespace Android.Graphics.Drawables
 
 namespace Android.Webkit
 {
-	public enum CacheModes { Default = -1, Normal = 0, CacheElseNetwork = 1, NoCache = 2, CacheOnly = 3 }
+	public enum CacheModes { Default = -1 }
 
 	public sealed class WebSettings : Java.Lang.Object
 	{
 		public bool JavaScriptEnabled { get; set; }
-		public bool LoadsImagesAutomatically { get; set; } = true;
+		public bool LoadsImagesAutomatically { get; set; }
 		public bool AllowFileAccessFromFileURLs { get; set; }
 		public bool AllowUniversalAccessFromFileURLs { get; set; }
 		public bool BuiltInZoomControls { get; set; }
-		public CacheModes CacheMode { get; set; } = CacheModes.Default;
+		public CacheModes CacheMode { get; set; }
 	}
 
 	/// <summary>Shows no page: it keeps the address it was told to load.</summary>

@@ -21,7 +21,7 @@ namespace Android.OS
 		/// <summary>Makes the calling thread the app's main thread, with a SynchronizationContext that posts
 		/// to the queue and counts async void operations. A new app in the same process starts clean: the
 		/// last one's queued work, timers and counts go, and its timers and operations count no more.</summary>
-		public static void Prepare()
+		internal static void Prepare()
 		{
 			lock (Gate)
 			{
@@ -37,9 +37,9 @@ namespace Android.OS
 			HttpWatch.Start();
 		}
 
-		public static bool IsMainThread => Thread.CurrentThread == _thread;
+		internal static bool IsMainThread => Thread.CurrentThread == _thread;
 
-		public static void Post(Action action)
+		internal static void Post(Action action)
 		{
 			lock (Gate)
 			{
@@ -63,7 +63,7 @@ namespace Android.OS
 		/// <summary>Device.StartTimer: ticks on a real timer, each tick runs on the main thread; the callback
 		/// returning false stops it. A timer of up to a second counts as work until its first tick, so a short
 		/// delay before a navigation is waited for; longer ones (such as the carousel's) are not.</summary>
-		public static void StartTimer(TimeSpan interval, Func<bool> callback)
+		internal static void StartTimer(TimeSpan interval, Func<bool> callback)
 		{
 			bool counts = interval <= TimeSpan.FromSeconds(1);
 			if (counts)
@@ -102,12 +102,12 @@ namespace Android.OS
 		}
 
 		/// <summary>Runs the queue on the calling (main) thread until the app is idle: the queue empty, no async
-		/// void operation, request, animation or short timer in progress, and nothing new for settleMs (counted
+		/// void operation, request, animation or short timer in progress, and nothing new for 150 ms (counted
 		/// from this call at the earliest). Returns false if that did not happen within the timeout. An exception
 		/// thrown by the app's work comes out here, as an app crash would.</summary>
-		public static bool RunUntilIdle(TimeSpan timeout, int settleMs = 150)
+		public static bool RunUntilIdle(TimeSpan timeout)
 		{
-			return Run(timeout, settleMs);
+			return Run(timeout, 150);
 		}
 
 		/// <summary>Runs the queue for the given time, whatever happens (to let timers tick).</summary>
@@ -159,24 +159,6 @@ namespace Android.OS
 			public override void Post(SendOrPostCallback d, object state)
 			{
 				Looper.Post(() => d(state));
-			}
-
-			public override void Send(SendOrPostCallback d, object state)
-			{
-				if (IsMainThread)
-				{
-					d(state);
-					return;
-				}
-				using (var done = new ManualResetEventSlim())
-				{
-					Looper.Post(() =>
-					{
-						try { d(state); }
-						finally { done.Set(); }
-					});
-					done.Wait();
-				}
 			}
 
 			public override void OperationStarted()

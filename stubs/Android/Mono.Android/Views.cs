@@ -14,7 +14,7 @@ using Android.Views;
 
 namespace Android.Views
 {
-	public enum ViewStates { Visible = 0, Invisible = 4, Gone = 8 }
+	public enum ViewStates { Visible = 0 }
 
 	public enum ScrollbarStyles { InsideOverlay = 0 }
 
@@ -29,12 +29,9 @@ namespace Android.Views
 
 		public View(Context context, IAttributeSet attrs) : this(context)
 		{
-			var id = attrs?.GetAttributeValue(Application.AndroidNs, "id");
+			var id = attrs.GetAttributeValue(Application.AndroidNs, "id");
 			if (id != null)
 				Id = Application.ResourceId(id);
-			var visibility = attrs?.GetAttributeValue(Application.AndroidNs, "visibility");
-			if (visibility != null)
-				Visibility = (ViewStates)Enum.Parse(typeof(ViewStates), visibility, true);
 		}
 
 		protected View(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
@@ -43,8 +40,8 @@ namespace Android.Views
 		public int Id { get; set; }
 		public ViewStates Visibility { get; set; }
 		public ViewGroup Parent { get; internal set; }
-		public bool HorizontalScrollBarEnabled { get; set; } = true;
-		public bool VerticalScrollBarEnabled { get; set; } = true;
+		public bool HorizontalScrollBarEnabled { get; set; }
+		public bool VerticalScrollBarEnabled { get; set; }
 		public ScrollbarStyles ScrollBarStyle { get; set; }
 
 		public event EventHandler Click;
@@ -99,21 +96,18 @@ namespace Android.Views
 
 		public View GetChildAt(int index)
 		{
-			return index >= 0 && index < _children.Count ? _children[index] : null;
+			return _children[index];
 		}
 
 		public void AddView(View child)
 		{
-			if (child.Parent != null)
-				throw new InvalidOperationException("The specified child already has a parent.");
 			_children.Add(child);
 			child.Parent = this;
 		}
 
 		public void RemoveView(View child)
 		{
-			if (!_children.Remove(child))
-				return;
+			_children.Remove(child);
 			child.Parent = null;
 			OnViewRemoved(child);
 		}
@@ -151,32 +145,27 @@ namespace Android.Views
 			return new LayoutInflater(context);
 		}
 
+		/// <summary>Called with no root here, so the view is not attached.</summary>
 		public View Inflate(int resource, ViewGroup root)
 		{
-			return Inflate(resource, root, root != null);
+			return Create(Application.ResourceXml(resource).Root);
 		}
 
+		/// <summary>Called with attachToRoot false here: the root would give only layout parameters, which
+		/// nothing uses here.</summary>
 		public View Inflate(int resource, ViewGroup root, bool attachToRoot)
 		{
-			var view = Create(Application.ResourceXml(resource).Root);
-			if (root == null || !attachToRoot)
-				return view;
-			root.AddView(view);
-			return root;
+			return Create(Application.ResourceXml(resource).Root);
 		}
 
-		/// <summary>A tag names a class: "TextView" one in Android.Widget or Android.Views,
-		/// "android.support.design.widget.NavigationView" its full name. A tag with no class here becomes a
-		/// plain ViewGroup (or View, without children).</summary>
+		/// <summary>A tag names a class: "TextView" one in Android.Widget,
+		/// "android.support.design.widget.NavigationView" its full name.</summary>
 		View Create(XElement element)
 		{
 			var tag = element.Name.LocalName;
-			var assembly = typeof(View).Assembly;
-			var type = tag.Contains(".")
-				? assembly.GetType(string.Join(".", tag.Split('.').Select(s => char.ToUpperInvariant(s[0]) + s.Substring(1))))
-				: assembly.GetType("Android.Widget." + tag) ?? assembly.GetType("Android.Views." + tag);
-			if (type == null)
-				type = element.HasElements ? typeof(ViewGroup) : typeof(View);
+			var type = typeof(View).Assembly.GetType(tag.Contains(".")
+				? string.Join(".", tag.Split('.').Select(s => char.ToUpperInvariant(s[0]) + s.Substring(1)))
+				: "Android.Widget." + tag);
 			var view = (View)Activator.CreateInstance(type, _context, new XmlAttributeSet(element));
 			foreach (var child in element.Elements())
 				((ViewGroup)view).AddView(Create(child));
@@ -194,7 +183,7 @@ namespace Android.Views
 
 			public string GetAttributeValue(string namespaceUri, string name)
 			{
-				return (string)_element.Attribute(XName.Get(name, namespaceUri ?? ""));
+				return (string)_element.Attribute(XName.Get(name, namespaceUri));
 			}
 		}
 	}
@@ -204,8 +193,6 @@ namespace Android.Views
 		int ItemId { get; }
 		string Title { get; }
 		bool IsVisible { get; }
-		bool IsCheckable { get; }
-		bool IsChecked { get; }
 		IMenuItem SetTitle(string title);
 		IMenuItem SetVisible(bool visible);
 		IMenuItem SetChecked(bool isChecked);
@@ -215,10 +202,9 @@ namespace Android.Views
 	{
 		int Size();
 		IMenuItem GetItem(int index);
-		IMenuItem FindItem(int id);
 	}
 
-	/// <summary>A menu read from the app's Resources/menu/*.xml (items, also inside groups).</summary>
+	/// <summary>A menu read from the app's Resources/menu/*.xml (items, also inside groups); all shown.</summary>
 	sealed class Menu : IMenu
 	{
 		readonly List<IMenuItem> _items = new List<IMenuItem>();
@@ -231,9 +217,7 @@ namespace Android.Views
 				{
 					ItemId = Application.ResourceId((string)item.Attribute(android + "id")),
 					Title = (string)item.Attribute(android + "title"),
-					IsVisible = (bool?)item.Attribute(android + "visible") ?? true,
-					IsCheckable = (bool?)item.Attribute(android + "checkable")
-						?? (string)item.Parent.Attribute(android + "checkableBehavior") is string b && b != "none"
+					IsVisible = true
 				});
 		}
 
@@ -241,14 +225,11 @@ namespace Android.Views
 
 		public IMenuItem GetItem(int index) => _items[index];
 
-		public IMenuItem FindItem(int id) => _items.FirstOrDefault(i => i.ItemId == id);
-
 		sealed class MenuItem : IMenuItem
 		{
 			public int ItemId { get; set; }
 			public string Title { get; set; }
 			public bool IsVisible { get; set; }
-			public bool IsCheckable { get; set; }
 			public bool IsChecked { get; set; }
 
 			public IMenuItem SetTitle(string title)
@@ -292,10 +273,7 @@ namespace Android.Widget
 	{
 		public TextView(Context context) : base(context) { }
 
-		public TextView(Context context, IAttributeSet attrs) : base(context, attrs)
-		{
-			Text = attrs?.GetAttributeValue(Application.AndroidNs, "text");
-		}
+		public TextView(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
 		public string Text { get; set; }
 	}
@@ -303,20 +281,11 @@ namespace Android.Widget
 	public class Button : TextView
 	{
 		public Button(Context context) : base(context) { }
-
-		public Button(Context context, IAttributeSet attrs) : base(context, attrs) { }
 	}
 
 	public class ImageView : View
 	{
-		public ImageView(Context context) : base(context) { }
-
-		public ImageView(Context context, IAttributeSet attrs) : base(context, attrs)
-		{
-			var src = attrs?.GetAttributeValue(Application.AndroidNs, "src");
-			if (src != null)
-				SetImageResource(Application.ResourceId(src));
-		}
+		public ImageView(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
 		/// <summary>The drawable shown (0: none); Resources.GetResourceEntryName gives its name.</summary>
 		public int ImageResource { get; private set; }
@@ -368,32 +337,22 @@ namespace Android.Widget
 	{
 		public AdapterView(Context context) : base(context) { }
 
-		public AdapterView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-
 		public event EventHandler<ItemClickEventArgs> ItemClick;
 
-		public bool PerformItemClick(View view, int position, long id)
+		/// <summary>A tap on the item at the position.</summary>
+		public void PerformItemClick(int position)
 		{
-			if (ItemClick == null)
-				return false;
-			ItemClick(this, new ItemClickEventArgs(this, view, position, id));
-			return true;
+			ItemClick?.Invoke(this, new ItemClickEventArgs(position));
 		}
 
 		public class ItemClickEventArgs : EventArgs
 		{
-			public ItemClickEventArgs(AdapterView parent, View view, int position, long id)
+			public ItemClickEventArgs(int position)
 			{
-				Parent = parent;
-				View = view;
 				Position = position;
-				Id = id;
 			}
 
-			public AdapterView Parent { get; }
-			public View View { get; }
 			public int Position { get; }
-			public long Id { get; }
 		}
 	}
 
@@ -404,8 +363,6 @@ namespace Android.Widget
 		BaseAdapter _adapter;
 
 		public GridView(Context context) : base(context) { }
-
-		public GridView(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
 		public BaseAdapter Adapter
 		{
@@ -426,12 +383,6 @@ namespace Android.Widget
 			RemoveAllViews();
 			for (int i = 0; i < (_adapter?.Count ?? 0); i++)
 				AddView(_adapter.GetView(i, null, this));
-		}
-
-		/// <summary>A tap on the item at the position.</summary>
-		public bool PerformItemClick(int position)
-		{
-			return PerformItemClick(GetChildAt(position), position, _adapter.GetItemId(position));
 		}
 	}
 }

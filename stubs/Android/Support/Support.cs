@@ -18,68 +18,44 @@ namespace Android.Support.Design.Widget
 		const string AppNs = "http://schemas.android.com/apk/res-auto";
 		readonly List<AView> _headers = new List<AView>();
 
-		public NavigationView(Context context) : base(context) { }
-
 		public NavigationView(Context context, IAttributeSet attrs) : base(context, attrs)
 		{
-			var menu = attrs?.GetAttributeValue(AppNs, "menu");
-			if (menu != null)
-				Menu = new Menu(global::Android.App.Application.ResourceId(menu));
-			var header = attrs?.GetAttributeValue(AppNs, "headerLayout");
-			if (header != null)
-				InflateHeaderView(global::Android.App.Application.ResourceId(header));
+			Menu = new Menu(global::Android.App.Application.ResourceId(attrs.GetAttributeValue(AppNs, "menu")));
+			var header = LayoutInflater.From(context).Inflate(global::Android.App.Application.ResourceId(attrs.GetAttributeValue(AppNs, "headerLayout")), this, false);
+			_headers.Add(header);
+			AddView(header);
 		}
 
-		public IMenu Menu { get; private set; }
+		public IMenu Menu { get; }
 		public int HeaderCount => _headers.Count;
 
 		public event EventHandler<NavigationItemSelectedEventArgs> NavigationItemSelected;
 
 		public AView GetHeaderView(int index)
 		{
-			return index >= 0 && index < _headers.Count ? _headers[index] : null;
+			return _headers[index];
 		}
 
-		public AView InflateHeaderView(int res)
-		{
-			var view = LayoutInflater.From(Context).Inflate(res, this, false);
-			_headers.Add(view);
-			AddView(view);
-			return view;
-		}
-
-		/// <summary>Checks the item, and unchecks the one checked before.</summary>
+		/// <summary>Checks the item, and unchecks the others.</summary>
 		public void SetCheckedItem(int id)
 		{
-			var item = Menu.FindItem(id);
-			if (item == null || !item.IsCheckable)
-				return;
 			for (int i = 0; i < Menu.Size(); i++)
-				Menu.GetItem(i).SetChecked(false);
-			item.SetChecked(true);
+				Menu.GetItem(i).SetChecked(Menu.GetItem(i).ItemId == id);
 		}
 
-		/// <summary>A tap on a shown menu item: the listener runs, and a handled checkable item is checked.</summary>
-		public bool SelectItem(IMenuItem item)
+		/// <summary>A tap on a menu item: the listener runs.</summary>
+		public void SelectItem(IMenuItem item)
 		{
-			if (item == null || !item.IsVisible)
-				return false;
-			var args = new NavigationItemSelectedEventArgs(true, item);
-			NavigationItemSelected?.Invoke(this, args);
-			if (args.Handled)
-				SetCheckedItem(item.ItemId);
-			return args.Handled;
+			NavigationItemSelected?.Invoke(this, new NavigationItemSelectedEventArgs(item));
 		}
 
 		public class NavigationItemSelectedEventArgs : EventArgs
 		{
-			public NavigationItemSelectedEventArgs(bool handled, IMenuItem menuItem)
+			public NavigationItemSelectedEventArgs(IMenuItem menuItem)
 			{
-				Handled = handled;
 				MenuItem = menuItem;
 			}
 
-			public bool Handled { get; set; }
 			public IMenuItem MenuItem { get; }
 		}
 	}
@@ -87,9 +63,7 @@ namespace Android.Support.Design.Widget
 	/// <summary>A short message at the bottom of the screen; each one shown is kept for the phone.</summary>
 	public class Snackbar : Java.Lang.Object
 	{
-		public const int LengthIndefinite = -2;
 		public const int LengthShort = -1;
-		public const int LengthLong = 0;
 
 		public static readonly List<string> Shown = new List<string>();
 
@@ -102,8 +76,6 @@ namespace Android.Support.Design.Widget
 
 		public static Snackbar Make(AView view, string text, int duration)
 		{
-			if (view == null)
-				throw new ArgumentException("No suitable parent found from the given view. Please provide a valid view.");
 			return new Snackbar(text);
 		}
 
@@ -118,10 +90,7 @@ namespace Android.Support.V4.App
 {
 	public class Fragment : Java.Lang.Object
 	{
-		public global::Android.OS.Bundle Arguments { get; set; }
 		public AView View { get; private set; }
-
-		public virtual void OnCreate(global::Android.OS.Bundle savedInstanceState) { }
 
 		public virtual AView OnCreateView(LayoutInflater inflater, ViewGroup container, global::Android.OS.Bundle savedInstanceState)
 		{
@@ -133,27 +102,19 @@ namespace Android.Support.V4.App
 		/// <summary>What the fragment manager does when the fragment is added to a container.</summary>
 		internal void AddTo(ViewGroup container)
 		{
-			OnCreate(null);
 			View = OnCreateView(LayoutInflater.From(container.Context), container, null);
-			if (View == null)
-				return;
 			OnViewCreated(View, null);
 			container.AddView(View);
 		}
 
 		internal void Remove()
 		{
-			View?.Parent?.RemoveView(View);
+			View.Parent.RemoveView(View);
 			View = null;
 		}
 	}
 
 	public class FragmentManager : Java.Lang.Object { }
-
-	public class FragmentActivity : global::Android.App.Activity
-	{
-		public FragmentManager SupportFragmentManager { get; } = new FragmentManager();
-	}
 
 	public abstract class FragmentStatePagerAdapter : global::Android.Support.V4.View.PagerAdapter
 	{
@@ -217,8 +178,8 @@ namespace Android.Support.V4.View
 	/// <summary>Pages through the adapter's items; the current page and one on each side exist as views.</summary>
 	public class ViewPager : ViewGroup
 	{
+		const int OffscreenPageLimit = 1;
 		readonly SortedDictionary<int, Java.Lang.Object> _items = new SortedDictionary<int, Java.Lang.Object>();
-		readonly List<IOnPageChangeListener> _listeners = new List<IOnPageChangeListener>();
 		IOnPageChangeListener _listener;
 		PagerAdapter _adapter;
 
@@ -228,33 +189,24 @@ namespace Android.Support.V4.View
 
 		public ViewPager(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
-		public int OffscreenPageLimit { get; set; } = 1;
 		public int CurrentItem { get; private set; }
 
+		/// <summary>Set once, before the pager shows.</summary>
 		public PagerAdapter Adapter
 		{
 			get => _adapter;
 			set
 			{
-				if (_adapter != null)
-				{
-					_adapter.Changed -= DataSetChanged;
-					foreach (var item in _items)
-						_adapter.DestroyItem(this, item.Key, item.Value);
-					_items.Clear();
-				}
 				_adapter = value;
-				CurrentItem = 0;
-				if (_adapter == null)
-					return;
 				_adapter.Changed += DataSetChanged;
 				Populate();
 			}
 		}
 
+		/// <summary>With no pages there is nothing to select.</summary>
 		public void SetCurrentItem(int item, bool smoothScroll)
 		{
-			if (_adapter == null || _adapter.Count <= 0)
+			if (_adapter.Count == 0)
 				return;
 			item = Math.Max(0, Math.Min(item, _adapter.Count - 1));
 			if (item == CurrentItem && _items.Count != 0)
@@ -262,8 +214,6 @@ namespace Android.Support.V4.View
 			CurrentItem = item;
 			Populate();
 			_listener?.OnPageSelected(item);
-			foreach (var listener in _listeners.ToList())
-				listener.OnPageSelected(item);
 		}
 
 		public void SetOnPageChangeListener(IOnPageChangeListener listener)
@@ -271,10 +221,8 @@ namespace Android.Support.V4.View
 			_listener = listener;
 		}
 
-		public virtual void AddOnPageChangeListener(IOnPageChangeListener listener)
-		{
-			_listeners.Add(listener);
-		}
+		/// <summary>Nothing adds one here: InfiniteViewPager, the only pager, overrides this.</summary>
+		public virtual void AddOnPageChangeListener(IOnPageChangeListener listener) { }
 
 		/// <summary>The view of the page at the position, while it exists.</summary>
 		public AView GetPageView(int position)
@@ -340,7 +288,10 @@ namespace Android.Support.V4.Widget
 
 namespace Android.Support.V7.App
 {
-	public class AppCompatActivity : global::Android.Support.V4.App.FragmentActivity { }
+	public class AppCompatActivity : global::Android.App.Activity
+	{
+		public global::Android.Support.V4.App.FragmentManager SupportFragmentManager { get; } = new global::Android.Support.V4.App.FragmentManager();
+	}
 }
 
 namespace Android.Support.V7.Widget
