@@ -18,23 +18,6 @@ namespace TORDALOR.Droid
 	public partial class Resource
 	{
 		
-		public partial class Color
-		{
-			
-			// aapt resource value: 0x7F040000
-			public const int accent = 2130968576;
-			
-			// aapt resource value: 0x7F040001
-			public const int primary = 2130968577;
-			
-			// aapt resource value: 0x7F040002
-			public const int primaryDark = 2130968578;
-			
-			private Color()
-			{
-			}
-		}
-		
 		public partial class Drawable
 		{
 			
@@ -103,15 +86,6 @@ namespace TORDALOR.Droid
 			// aapt resource value: 0x7F07000E
 			public const int imageView1 = 2131165198;
 			
-			// aapt resource value: 0x7F07000F
-			public const int navigation_view = 2131165199;
-			
-			// aapt resource value: 0x7F070010
-			public const int sliding_tabs = 2131165200;
-			
-			// aapt resource value: 0x7F070011
-			public const int toolbar = 2131165201;
-			
 			private Id()
 			{
 			}
@@ -159,9 +133,6 @@ namespace TORDALOR.Droid
 			
 			// aapt resource value: 0x7F050000
 			public const int MainTheme = 2131034112;
-			
-			// aapt resource value: 0x7F050001
-			public const int MainTheme_Base = 2131034113;
 			
 			private Style()
 			{
