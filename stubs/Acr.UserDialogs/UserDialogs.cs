@@ -1,17 +1,17 @@
 // Stand-in for Acr.UserDialogs (UserDialogs, IUserDialogs, ConfirmConfig, MaskType): the loading
 // indicator and the confirm dialog that the view models show. Nothing is drawn here; the dialogs are
 // kept as public state on UserDialogs.Instance, which the phone reads (LoadingTitle, OpenDialogs)
-// and answers (OpenDialog.Answer), and so completes the awaiting task.
+// and answers (OpenDialog.Answer), and so completes the awaiting task. All of it runs on the app's
+// main thread, as the phone does.
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 
 namespace Acr.UserDialogs
 {
+    /// <summary>The callers pass no mask type (null), so it has no values here.</summary>
     public enum MaskType
     {
-        Black,
-        Clear
     }
 
     public class ConfirmConfig
@@ -60,7 +60,7 @@ namespace Acr.UserDialogs
 
     public interface IUserDialogs
     {
-        void ShowLoading(string title = null, MaskType? maskType = null);
+        void ShowLoading(string title);
         void HideLoading();
         IDisposable Loading(string title = null, Action onCancel = null, string cancelText = null,
             bool show = true, MaskType? maskType = null);
@@ -77,39 +77,28 @@ namespace Acr.UserDialogs
     {
         public static IUserDialogs Instance { get; } = new UserDialogsImplementation();
 
-        /// <summary>What gives the activity on top, handed over by the Android head.</summary>
-        public static Func<object> TopActivity { get; private set; }
-
+        /// <summary>The Android head hands over what gives the activity on top; nothing is drawn here, so it is not kept.</summary>
         public static void Init(Func<object> topActivity)
         {
-            TopActivity = topActivity;
         }
     }
 
     internal class UserDialogsImplementation : IUserDialogs
     {
-        private readonly object _lock = new object();
         private readonly List<OpenDialog> _dialogs = new List<OpenDialog>();
-        private string _loadingTitle;
 
-        public string LoadingTitle
-        {
-            get { lock (_lock) return _loadingTitle; }
-        }
+        public string LoadingTitle { get; private set; }
 
-        public IReadOnlyList<OpenDialog> OpenDialogs
-        {
-            get { lock (_lock) return _dialogs.ToArray(); }
-        }
+        public IReadOnlyList<OpenDialog> OpenDialogs => _dialogs.ToArray();
 
-        public void ShowLoading(string title = null, MaskType? maskType = null)
+        public void ShowLoading(string title)
         {
-            lock (_lock) _loadingTitle = title ?? string.Empty;
+            LoadingTitle = title ?? string.Empty;
         }
 
         public void HideLoading()
         {
-            lock (_lock) _loadingTitle = null;
+            LoadingTitle = null;
         }
 
         // The callers give no cancel action, so the indicator has no cancel button.
@@ -118,7 +107,7 @@ namespace Acr.UserDialogs
         {
             if (show)
             {
-                ShowLoading(title, maskType);
+                ShowLoading(title);
             }
             return new LoadingHandle(this);
         }
@@ -126,13 +115,13 @@ namespace Acr.UserDialogs
         public Task<bool> ConfirmAsync(ConfirmConfig config)
         {
             var dialog = new OpenDialog(this, config);
-            lock (_lock) _dialogs.Add(dialog);
+            _dialogs.Add(dialog);
             return dialog.Task;
         }
 
         internal void Close(OpenDialog dialog)
         {
-            lock (_lock) _dialogs.Remove(dialog);
+            _dialogs.Remove(dialog);
         }
 
         private class LoadingHandle : IDisposable

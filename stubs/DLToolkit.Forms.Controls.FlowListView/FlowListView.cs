@@ -1,10 +1,10 @@
 // Stand-in for DLToolkit.Forms.Controls' FlowListView: a ListView that shows FlowItemsSource in rows
 // of FlowColumnCount cells, each cell made from FlowColumnTemplate with its item as BindingContext.
-// The ListView's own items are the rows (lists of items). A tap on a cell (its TapGestureRecognizer,
-// or FlowPerformTap(item)) sets FlowLastTappedItem and runs FlowItemTappedCommand with the item.
+// The ListView's own items are the rows (lists of items), made anew whenever FlowItemsSource is set
+// (the app sets a new collection each time). A tap on a cell (its TapGestureRecognizer) sets
+// FlowLastTappedItem and runs FlowItemTappedCommand with the item.
 using System.Collections;
 using System.Collections.Generic;
-using System.Collections.Specialized;
 using System.Windows.Input;
 using Xamarin.Forms;
 
@@ -18,7 +18,7 @@ namespace DLToolkit.Forms.Controls
 
         public static readonly BindableProperty FlowItemsSourceProperty = BindableProperty.Create(
             nameof(FlowItemsSource), typeof(IEnumerable), typeof(FlowListView), null,
-            propertyChanged: (b, o, n) => ((FlowListView)b).ItemsSourceChanged(o, n));
+            propertyChanged: (b, o, n) => ((FlowListView)b).BuildRows());
 
         public static readonly BindableProperty FlowColumnTemplateProperty = BindableProperty.Create(
             nameof(FlowColumnTemplate), typeof(DataTemplate), typeof(FlowListView), null,
@@ -66,46 +66,14 @@ namespace DLToolkit.Forms.Controls
             set => SetValue(FlowLastTappedItemProperty, value);
         }
 
-        /// <summary>
-        /// What a tap on the cell of item does.
-        /// </summary>
-        public void FlowPerformTap(object item)
-        {
-            FlowLastTappedItem = item;
-            var command = FlowItemTappedCommand;
-            if (command != null && command.CanExecute(item))
-            {
-                command.Execute(item);
-            }
-        }
-
-        private void ItemsSourceChanged(object oldValue, object newValue)
-        {
-            if (oldValue is INotifyCollectionChanged oldItems)
-            {
-                oldItems.CollectionChanged -= OnItemsChanged;
-            }
-            if (newValue is INotifyCollectionChanged newItems)
-            {
-                newItems.CollectionChanged += OnItemsChanged;
-            }
-            BuildRows();
-        }
-
-        private void OnItemsChanged(object sender, NotifyCollectionChangedEventArgs e)
-        {
-            BuildRows();
-        }
-
         private void BuildRows()
         {
             var rows = new List<List<object>>();
             if (FlowItemsSource != null)
             {
-                var columns = FlowColumnCount < 1 ? 1 : FlowColumnCount;
                 foreach (var item in FlowItemsSource)
                 {
-                    if (rows.Count == 0 || rows[rows.Count - 1].Count == columns)
+                    if (rows.Count == 0 || rows[rows.Count - 1].Count == FlowColumnCount)
                     {
                         rows.Add(new List<object>());
                     }
@@ -117,14 +85,16 @@ namespace DLToolkit.Forms.Controls
 
         internal View CreateColumnView(object item)
         {
-            var template = FlowColumnTemplate;
-            if (template is DataTemplateSelector selector)
-            {
-                template = selector.SelectTemplate(item, this);
-            }
-            var view = (View)template.CreateContent();
+            var view = (View)FlowColumnTemplate.CreateContent();
             view.BindingContext = item;
-            view.GestureRecognizers.Add(new TapGestureRecognizer { Command = new Command(() => FlowPerformTap(item)) });
+            view.GestureRecognizers.Add(new TapGestureRecognizer { Command = new Command(() =>
+            {
+                FlowLastTappedItem = item;
+                if (FlowItemTappedCommand?.CanExecute(item) == true)
+                {
+                    FlowItemTappedCommand.Execute(item);
+                }
+            }) });
             return view;
         }
     }
@@ -145,8 +115,7 @@ namespace DLToolkit.Forms.Controls
         {
             base.OnBindingContextChanged();
             var grid = new Grid { ColumnSpacing = 0 };
-            var columns = _owner.FlowColumnCount < 1 ? 1 : _owner.FlowColumnCount;
-            for (var i = 0; i < columns; i++)
+            for (var i = 0; i < _owner.FlowColumnCount; i++)
             {
                 grid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
             }

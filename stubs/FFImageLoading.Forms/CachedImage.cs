@@ -14,7 +14,6 @@ namespace FFImageLoading.Forms
         public static readonly BindableProperty DownsampleToViewSizeProperty = BindableProperty.Create(
             nameof(DownsampleToViewSize), typeof(bool), typeof(CachedImage), false);
 
-        [TypeConverter(typeof(ImageSourceConverter))]
         public ImageSource ErrorPlaceholder
         {
             get => (ImageSource)GetValue(ErrorPlaceholderProperty);

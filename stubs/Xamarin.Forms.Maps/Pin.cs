@@ -6,34 +6,13 @@ namespace Xamarin.Forms.Maps
 {
     public class Pin : Element
     {
-        public static readonly BindableProperty LabelProperty = BindableProperty.Create(
-            nameof(Label), typeof(string), typeof(Pin), default(string));
-
-        public static readonly BindableProperty AddressProperty = BindableProperty.Create(
-            nameof(Address), typeof(string), typeof(Pin), default(string));
-
-        public static readonly BindableProperty PositionProperty = BindableProperty.Create(
-            nameof(Position), typeof(Position), typeof(Pin), default(Position));
-
         public event EventHandler Clicked;
 
-        public string Label
-        {
-            get => (string)GetValue(LabelProperty);
-            set => SetValue(LabelProperty, value);
-        }
+        public string Label { get; set; }
 
-        public string Address
-        {
-            get => (string)GetValue(AddressProperty);
-            set => SetValue(AddressProperty, value);
-        }
+        public string Address { get; set; }
 
-        public Position Position
-        {
-            get => (Position)GetValue(PositionProperty);
-            set => SetValue(PositionProperty, value);
-        }
+        public Position Position { get; set; }
 
         public void SendTap()
         {

@@ -7,8 +7,6 @@ using Xamarin.Forms;
 
 namespace ZXing.Net.Mobile.Forms
 {
-    public delegate void ScanResultDelegate(Result result);
-
     public class ZXingScannerView : View
     {
         public static readonly BindableProperty ScanResultCommandProperty = BindableProperty.Create(
@@ -25,8 +23,6 @@ namespace ZXing.Net.Mobile.Forms
 
         public static readonly BindableProperty HasTorchProperty = BindableProperty.Create(
             nameof(HasTorch), typeof(bool), typeof(ZXingScannerView), false);
-
-        public event ScanResultDelegate OnScanResult;
 
         public ICommand ScanResultCommand
         {
@@ -59,8 +55,7 @@ namespace ZXing.Net.Mobile.Forms
         }
 
         /// <summary>
-        /// A decoded barcode: while scanning, sets Result, raises OnScanResult and runs
-        /// ScanResultCommand with the result. Returns false (and does nothing) when not scanning.
+        /// A decoded barcode: while scanning, sets Result and runs ScanResultCommand with the result. Returns false (and does nothing) when not scanning.
         /// </summary>
         public bool RaiseScanResult(Result result)
         {
@@ -69,7 +64,6 @@ namespace ZXing.Net.Mobile.Forms
                 return false;
             }
             Result = result;
-            OnScanResult?.Invoke(result);
             var command = ScanResultCommand;
             if (command != null && command.CanExecute(result))
             {

@@ -18,6 +18,7 @@ namespace Prism.Mvvm
 		/// </summary>
 		internal static readonly Dictionary<Type, Type> ViewModelTypes = new Dictionary<Type, Type>();
 
+		// XamlC reads the attached property's type from this getter.
 		public static bool GetAutowireViewModel(BindableObject bindable)
 		{
 			return (bool)bindable.GetValue(AutowireViewModelProperty);

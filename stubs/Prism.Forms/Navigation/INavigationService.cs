@@ -8,6 +8,6 @@ namespace Prism.Navigation
 		/// <summary>
 		/// Opens the page registered under name on top of the page this service belongs to.
 		/// </summary>
-		Task NavigateAsync(string name, NavigationParameters parameters = null, bool? useModalNavigation = null, bool animated = true);
+		Task NavigateAsync(string name, NavigationParameters parameters = null, bool? useModalNavigation = null);
 	}
 }

@@ -23,11 +23,12 @@ namespace Prism.Navigation
 		}
 
 		/// <summary>
-		/// Pushes the page registered under name on the navigation page this service's page sits in;
-		/// modally when it sits in none or when asked. The view model left hears OnNavigatedFrom, the
-		/// new one OnNavigatedTo, both with the same parameters (empty when none are given).
+		/// Pushes the page registered under name on the navigation page this service's page sits in
+		/// (every page the app navigates from sits in one; the callers never ask for a modal page). The
+		/// view model left hears OnNavigatedFrom, the new one OnNavigatedTo, both with the same
+		/// parameters (empty when none are given).
 		/// </summary>
-		public async Task NavigateAsync(string name, NavigationParameters parameters = null, bool? useModalNavigation = null, bool animated = true)
+		public async Task NavigateAsync(string name, NavigationParameters parameters = null, bool? useModalNavigation = null)
 		{
 			var page = PrismHooks.CreatePage(name);
 			// Pages without the AutowireViewModel flag get their view model here.
@@ -38,24 +39,8 @@ namespace Prism.Navigation
 				parameters = new NavigationParameters();
 
 			var navigationPage = FindNavigationPage(_page);
-			if (navigationPage == null || useModalNavigation == true)
-			{
-				EventHandler<ModalPoppedEventArgs> popped = null;
-				popped = (sender, e) =>
-				{
-					if (e.Modal != page)
-						return;
-					Application.Current.ModalPopped -= popped;
-					ShownAgain(_page);
-				};
-				Application.Current.ModalPopped += popped;
-				await _page.Navigation.PushModalAsync(page, animated);
-			}
-			else
-			{
-				Follow(navigationPage);
-				await navigationPage.PushAsync(page, animated);
-			}
+			Follow(navigationPage);
+			await navigationPage.PushAsync(page);
 
 			(_page.BindingContext as INavigationAware)?.OnNavigatedFrom(parameters);
 			(page.BindingContext as INavigationAware)?.OnNavigatedTo(parameters);
@@ -80,13 +65,10 @@ namespace Prism.Navigation
 			if (Followed.TryGetValue(navigationPage, out _))
 				return;
 			Followed.Add(navigationPage, null);
-			navigationPage.Popped += (sender, e) => ShownAgain(navigationPage.CurrentPage);
-			navigationPage.PoppedToRoot += (sender, e) => ShownAgain(navigationPage.CurrentPage);
-		}
-
-		static void ShownAgain(Page page)
-		{
-			(page.BindingContext as INavigationAware)?.OnNavigatedTo(new NavigationParameters());
+			EventHandler<NavigationEventArgs> shownAgain = (sender, e) =>
+				(navigationPage.CurrentPage.BindingContext as INavigationAware)?.OnNavigatedTo(new NavigationParameters());
+			navigationPage.Popped += shownAgain;
+			navigationPage.PoppedToRoot += shownAgain;
 		}
 	}
 }
