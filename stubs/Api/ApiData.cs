@@ -1,6 +1,7 @@
 // Replaces the maker's web service: its data (seed files in data/, a data dir may replace any of
 // them), the signed-in users' tokens, the favourites per user, the orders received, and the query
-// language of its POST .../query calls (Filters EQ/CT, Sorts ASC/DESC, Projections, Limit).
+// language of its POST .../query calls as the app uses it (Filters EQ, CT on arrays, Sorts ASC,
+// Include projections, Limit).
 using System.Collections.Concurrent;
 using System.Security.Cryptography;
 using System.Text.Json.Nodes;
@@ -62,7 +63,7 @@ public sealed class ApiData
 
 	public static IEnumerable<JsonNode> Items(JsonNode node) => node as JsonArray ?? new JsonArray();
 
-	/// <summary>Filters (all must hold), then Sorts, then Limit (0 or none: all).</summary>
+	/// <summary>Filters (all must hold), then Sorts (as text), then Limit (0 or none: all).</summary>
 	public static IEnumerable<JsonObject> Apply(IEnumerable<JsonObject> docs, JsonNode query)
 	{
 		foreach (var filter in Items(query?["Filters"]))
@@ -70,19 +71,17 @@ public sealed class ApiData
 		IOrderedEnumerable<JsonObject> sorted = null;
 		foreach (var sort in Items(query?["Sorts"]))
 		{
-			string name = Str(sort["Name"]), op = Str(sort["Operator"])?.ToUpperInvariant();
-			if (op != "ASC" && op != "DESC")
-				throw new ArgumentException("unknown sort operator " + op);
-			var comparer = Str(sort["Type"])?.ToLowerInvariant() == "string" ? (IComparer<JsonNode>)new TextOrder() : new ValueOrder();
-			Func<JsonObject, JsonNode> key = d => d[name];
-			sorted = sorted == null
-				? (op == "ASC" ? docs.OrderBy(key, comparer) : docs.OrderByDescending(key, comparer))
-				: (op == "ASC" ? sorted.ThenBy(key, comparer) : sorted.ThenByDescending(key, comparer));
+			if (Str(sort["Operator"])?.ToUpperInvariant() != "ASC")
+				throw new ArgumentException("unknown sort operator " + Str(sort["Operator"]));
+			var name = Str(sort["Name"]);
+			sorted = sorted == null ? docs.OrderBy(d => Str(d[name]), Text) : sorted.ThenBy(d => Str(d[name]), Text);
 		}
 		docs = sorted ?? docs;
 		var limit = query?["Limit"] is JsonValue l && l.TryGetValue(out int n) ? n : 0;
 		return limit > 0 ? docs.Take(limit) : docs;
 	}
+
+	static readonly StringComparer Text = StringComparer.InvariantCultureIgnoreCase;
 
 	static bool Matches(JsonObject doc, JsonNode filter)
 	{
@@ -93,36 +92,21 @@ public sealed class ApiData
 			case "EQ":
 				return field is not JsonArray && Str(field) == value;
 			case "CT":
-				return field is JsonArray array
-					? array.Any(x => Str(x) == value)
-					: value != null && Str(field)?.Contains(value, StringComparison.OrdinalIgnoreCase) == true;
+				return Items(field).Any(x => Str(x) == value);
 			default:
 				throw new ArgumentException("unknown filter operator " + Str(filter["Operator"]));
 		}
 	}
 
-	/// <summary>Include keeps the named fields and Id; Exclude drops the named ones.</summary>
+	/// <summary>Include projections keep the named fields and Id; none keeps all.</summary>
 	public static JsonObject Project(JsonObject doc, JsonNode query)
 	{
 		var copy = (JsonObject)doc.DeepClone();
-		var projections = Items(query?["Projections"]).ToList();
-		var include = projections.Where(p => Str(p["Operator"])?.ToUpperInvariant() == "INCLUDE").Select(p => Str(p["Name"])).ToHashSet(StringComparer.OrdinalIgnoreCase);
-		var exclude = projections.Where(p => Str(p["Operator"])?.ToUpperInvariant() == "EXCLUDE").Select(p => Str(p["Name"])).ToHashSet(StringComparer.OrdinalIgnoreCase);
-		foreach (var key in copy.Select(p => p.Key).ToList())
-			if (exclude.Contains(key) || (include.Count > 0 && key != "Id" && !include.Contains(key)))
+		var include = Items(query?["Projections"]).Where(p => Str(p["Operator"])?.ToUpperInvariant() == "INCLUDE")
+			.Select(p => Str(p["Name"])).ToHashSet(StringComparer.OrdinalIgnoreCase);
+		if (include.Count > 0)
+			foreach (var key in copy.Select(p => p.Key).Where(k => k != "Id" && !include.Contains(k)).ToList())
 				copy.Remove(key);
 		return copy;
-	}
-
-	sealed class TextOrder : IComparer<JsonNode>
-	{
-		public int Compare(JsonNode x, JsonNode y) => string.Compare(Str(x), Str(y), StringComparison.InvariantCultureIgnoreCase);
-	}
-
-	sealed class ValueOrder : IComparer<JsonNode>
-	{
-		public int Compare(JsonNode x, JsonNode y) =>
-			double.TryParse(Str(x), System.Globalization.CultureInfo.InvariantCulture, out var a) && double.TryParse(Str(y), System.Globalization.CultureInfo.InvariantCulture, out var b)
-				? a.CompareTo(b) : new TextOrder().Compare(x, y);
 	}
 }

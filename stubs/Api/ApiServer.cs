@@ -34,23 +34,10 @@ public static class ApiServer
 
 	static void Map(WebApplication app, ApiData data)
 	{
-		// A body or query the service cannot read: 400 with the reason.
-		app.Use(async (c, next) =>
-		{
-			try
-			{
-				await next(c);
-			}
-			catch (Exception e) when (e is ArgumentException || e is InvalidOperationException || e is System.Text.Json.JsonException)
-			{
-				c.Response.StatusCode = 400;
-				await c.Response.WriteAsync(e.Message);
-			}
-		});
 		app.MapPost(Tordalor + "/article/query", Query((q, c) => Apply(data.Articles, q)));
 		app.MapPost(Tordalor + "/category/query", Query((q, c) => Apply(VisibleCategories(data, User(data, c)), q)));
 		app.MapPost(Tordalor + "/article/getFilteredArticlesResults", Query((q, c) => Apply(Search(data, q?["RefinementFilter"]), q)));
-		app.MapPost(Tordalor + "/article/getArticleProperties", Query((q, c) => Facets(Search(data, q?["RefinementFilter"])), false));
+		app.MapPost(Tordalor + "/article/getArticleProperties", Query((q, c) => Facets(Search(data, q?["RefinementFilter"]))));
 		app.MapPost("/api/modules/store/query", Query((q, c) => Apply(data.Shops, q)));
 		app.MapPost("/api/modules/promotion/query", Query((q, c) => Apply(data.Promotions, q)));
 		app.MapPost("/api/about/query", Query((q, c) => Apply(data.Contact, q)));
@@ -58,8 +45,6 @@ public static class ApiServer
 
 		app.MapPost("/api/modules/user-management/authentication/usernameAndPassword", async (HttpContext c) =>
 		{
-			if (!c.Request.HasFormContentType)
-				return Results.BadRequest();
 			var form = await c.Request.ReadFormAsync();
 			var user = data.Users.FirstOrDefault(u => string.Equals(Str(u["Username"]), form["Username"], StringComparison.OrdinalIgnoreCase)
 				&& Str(u["Password"]) == form["Password"]);
@@ -80,27 +65,20 @@ public static class ApiServer
 			var user = User(data, c);
 			if (user == null)
 				return Results.Unauthorized();
-			var post = await Body(c) as JsonObject;
-			var article = data.Articles.FirstOrDefault(a => Str(a["ArticleNumber"]) == Str(post?["ArtNr"]));
-			if (article == null)
-				return Results.NotFound();
+			// The app looks a favourite up by ArticleNumber and shows its ArtNr (picture), Name and Description.
+			var post = await Body(c);
+			var favourite = new JsonObject
+			{
+				["Id"] = data.NewId(),
+				["ArticleNumber"] = Str(post["ArtNr"]),
+				["ArtNr"] = Str(post["ArtNr"]),
+				["Name"] = Str(post["Name"]),
+				["Description"] = Str(post["Description"])
+			};
 			var list = FavouritesOf(data, user);
 			lock (list)
-			{
-				var favourite = list.FirstOrDefault(f => Str(f["ArticleNumber"]) == Str(article["ArticleNumber"]));
-				if (favourite == null)
-					list.Add(favourite = new JsonObject
-					{
-						["Id"] = data.NewId(),
-						["ArticleNumber"] = Str(article["ArticleNumber"]),
-						["ArtNr"] = Str(post["ArtNr"]),
-						["ArtId"] = Str(post["ArtId"]),
-						["Gtin"] = post["Gtin"]?.DeepClone(),
-						["Name"] = Str(post["Name"]) ?? Str(article["ArticleName"]),
-						["Description"] = Str(post["Description"]) ?? Str(article["Description"])
-					});
-				return Json(new JsonObject { ["Id"] = Str(favourite["Id"]) });
-			}
+				list.Add(favourite);
+			return Json(new JsonObject { ["Id"] = Str(favourite["Id"]) });
 		});
 
 		app.MapPost("/api/modules/favorite/delete", async (HttpContext c) =>
@@ -119,12 +97,8 @@ public static class ApiServer
 			var user = User(data, c);
 			if (user == null)
 				return Results.Unauthorized();
-			var cart = await Body(c) as JsonObject;
-			var fault = CartFault(data, user, cart);
-			if (fault != null)
-				return Results.Text($"orderId=&status=failed&reason={fault}", Plain);
 			var id = data.NewId();
-			data.Orders.Enqueue(new JsonObject { ["OrderId"] = id, ["User"] = user, ["Cart"] = cart });
+			data.Orders.Enqueue(new JsonObject { ["OrderId"] = id, ["User"] = user, ["Cart"] = await Body(c) });
 			return Results.Text($"orderId={id}&status=success", Plain);
 		});
 
@@ -133,12 +107,12 @@ public static class ApiServer
 
 		app.MapGet("/version.txt", () => Results.Text(data.VersionsJson, "application/json"));
 
-		app.MapGet(Tordalor + "/article/getImage", (string identifier, string dimension) =>
-			Picture(FindArticle(data, identifier) != null, identifier, dimension));
-		app.MapGet(Tordalor + "/category/getImage", (string identifier, string dimension) =>
-			Picture(data.Categories.Any(x => Str(x["Id"]) == identifier || Str(x["AppId"]) == identifier), identifier, dimension));
-		app.MapGet("/api/modules/promotion/getImage", (string promotionId, string dimension) =>
-			Picture(data.Promotions.Any(x => Str(x["Id"]) == promotionId), promotionId, dimension));
+		app.MapGet(Tordalor + "/article/getImage", (string identifier) =>
+			Picture(data.Articles.Any(a => Str(a["ArticleNumber"]) == identifier), identifier));
+		app.MapGet(Tordalor + "/category/getImage", (string identifier) =>
+			Picture(data.Categories.Any(x => Str(x["Id"]) == identifier), identifier));
+		app.MapGet("/api/modules/promotion/getImage", (string promotionId) =>
+			Picture(data.Promotions.Any(x => Str(x["Id"]) == promotionId), promotionId));
 
 		app.MapGet("/docs/{number}/{sheet}.pdf", (string number, string sheet) =>
 		{
@@ -150,14 +124,14 @@ public static class ApiServer
 		});
 	}
 
-	static Delegate Query(Func<JsonNode, HttpContext, IEnumerable<JsonObject>> run, bool project = true)
+	static Delegate Query(Func<JsonNode, HttpContext, IEnumerable<JsonObject>> run)
 	{
 		Func<HttpContext, Task<IResult>> handler = async c =>
 		{
 			var query = await Body(c);
 			var found = run(query, c).ToList();
 			var origin = $"{c.Request.Scheme}://{c.Request.Host}";
-			return Json(new JsonObject { ["Model"] = new JsonArray(found.Select(d => (JsonNode)Absolute(project ? Project(d, query) : d, origin)).ToArray()) });
+			return Json(new JsonObject { ["Model"] = new JsonArray(found.Select(d => (JsonNode)Absolute(Project(d, query), origin)).ToArray()) });
 		};
 		return handler;
 	}
@@ -201,9 +175,6 @@ public static class ApiServer
 		return allowed == null ? data.Categories : data.Categories.Where(x => Items(allowed).Any(a => Str(a) == Str(x["AppId"])));
 	}
 
-	static JsonObject FindArticle(ApiData data, string code) =>
-		data.Articles.FirstOrDefault(a => Str(a["ArticleNumber"]) == code || Str(a["Id"]) == code || Items(a["ArticleScannableEanNumber"]).Any(e => Str(e) == code));
-
 	/// <summary>Articles of the group (a category AppId), holding every word of the text, and a value of each refinement.</summary>
 	static IEnumerable<JsonObject> Search(ApiData data, JsonNode filter)
 	{
@@ -238,33 +209,6 @@ public static class ApiServer
 					.Select(v => (JsonNode)new JsonObject { ["Val"] = v.Key, ["Count"] = v.Count() }).ToArray())
 			});
 
-	/// <summary>
-	/// Why a cart cannot be ordered, or null: it must be the user's and hold lines, each a known article (by
-	/// GTIN; a line of the paint calculator may have none, then by name) in an amount up to its packaging unit.
-	/// </summary>
-	static string CartFault(ApiData data, string user, JsonObject cart)
-	{
-		if (cart == null)
-			return "body";
-		if (!string.Equals(Str(cart["UserName"]), user, StringComparison.OrdinalIgnoreCase))
-			return "user";
-		var lines = Items(cart["ShoppingCartArticles"]).ToList();
-		if (lines.Count == 0)
-			return "empty";
-		foreach (var line in lines)
-		{
-			var gtin = Str(line?["Gtin"]);
-			var article = string.IsNullOrEmpty(gtin)
-				? data.Articles.FirstOrDefault(a => Str(a["ArticleName"]) == Str(line?["ArticleName"]))
-				: FindArticle(data, gtin);
-			if (article == null)
-				return "article";
-			if (!int.TryParse(Str(line["Amount"]), out var amount) || amount < 1 || amount > (int)article["MaxPackagingUnit"])
-				return "amount";
-		}
-		return null;
-	}
-
-	static IResult Picture(bool known, string identifier, string dimension) =>
-		known ? Results.Bytes(Files.Bmp(identifier, int.TryParse(dimension, out var size) ? Math.Clamp(size, 1, 512) : 64), "image/bmp") : Results.NotFound();
+	static IResult Picture(bool known, string identifier) =>
+		known ? Results.Bytes(Files.Bmp(identifier, 64), "image/bmp") : Results.NotFound();
 }
