@@ -1,19 +1,16 @@
-// Stands in for the Android system around the app: starts the launcher activity that the head's manifest
-// names (as Android does), and reads what the Android stand-in and the library stand-ins keep for the
-// phone (main-thread queue, renderers' native views, dialogs, the loading indicator, intents, the camera).
+// Stands in for the Android system around the app: starts the head's launcher activity (as Android does),
+// and reads what the Android stand-in and the library stand-ins keep for the phone (main-thread queue,
+// renderers' native views, dialogs, the loading indicator, intents, the camera).
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Xml.Linq;
 using Acr.UserDialogs;
 using Android.App;
 using Android.Content;
 using Android.OS;
 using Android.Support.Design.Widget;
 using Android.Support.V4.View;
-using Android.Support.V7.Widget;
 using Android.Views;
 using Android.Widget;
 using TORDALOR.Constants;
@@ -40,9 +37,6 @@ namespace PhoneStandIn
 			ApplicationConstants.VersionUri = api + "/version.txt";
 			// The thread that creates the activity becomes the app's main thread (Looper.Prepare).
 			var activity = (Activity)Activator.CreateInstance(LauncherActivity());
-			_old = UserDialogs.Instance.OpenDialogs.ToList();
-			Platform.Alerts.Clear();
-			_snackbars = Snackbar.Shown.Count;
 			activity.PerformCreate(null);
 			// The banner of an AlertLayout is the view it adds on ShowAlert (while IsDialogBoxActive).
 			Application.Current.DescendantAdded += (s, e) =>
@@ -58,39 +52,18 @@ namespace PhoneStandIn
 			return activity;
 		}
 
-		/// <summary>The activity whose intent-filter is MAIN/LAUNCHER in the manifest, else the one marked
-		/// MainLauncher (Xamarin writes that into the manifest at build time).</summary>
+		/// <summary>The activity marked MainLauncher: the one Xamarin's build writes into the manifest with
+		/// the MAIN/LAUNCHER intent-filter, which Android starts.</summary>
 		static Type LauncherActivity()
 		{
-			var head = typeof(TORDALOR.Droid.Resource).Assembly;
-			var activities = head.GetTypes().Where(t => typeof(Android.App.Activity).IsAssignableFrom(t) && !t.IsAbstract).ToList();
-			XNamespace android = "http://schemas.android.com/apk/res/android";
-			// The manifest as the package holds it: embedded in the head's assembly.
-			var entry = head.GetManifestResourceNames().First(n => n.Replace('\\', '/').EndsWith("Properties/AndroidManifest.xml"));
-			XDocument manifest;
-			using (var stream = head.GetManifestResourceStream(entry)) manifest = XDocument.Load(stream);
-			var package = (string)manifest.Root.Attribute("package");
-			var name = manifest.Descendants("activity").Where(a => a.Descendants("intent-filter").Any(f =>
-					f.Elements("action").Any(x => (string)x.Attribute(android + "name") == "android.intent.action.MAIN")
-					&& f.Elements("category").Any(x => (string)x.Attribute(android + "name") == "android.intent.category.LAUNCHER")))
-				.Select(a => (string)a.Attribute(android + "name")).FirstOrDefault();
-			if (name != null)
-			{
-				if (name.StartsWith(".")) name = package + name;
-				var byName = activities.FirstOrDefault(t => string.Equals(t.FullName, name, StringComparison.OrdinalIgnoreCase)
-					|| name.EndsWith("." + t.Name, StringComparison.Ordinal));
-				if (byName != null) return byName;
-			}
-			return activities.FirstOrDefault(t => t.GetCustomAttribute<Android.App.ActivityAttribute>()?.MainLauncher == true)
-				?? throw new InvalidOperationException("the head has no launcher activity (MAIN/LAUNCHER in the manifest or MainLauncher = true)");
+			return typeof(TORDALOR.Droid.Resource).Assembly.GetTypes()
+				.First(t => typeof(Activity).IsAssignableFrom(t) && t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
 		}
 
 		internal static readonly HashSet<Element> Banners = new HashSet<Element>();
-		static List<OpenDialog> _old = new List<OpenDialog>();
-		static int _snackbars;
 
-		/// <summary>Confirms of this run (one left open by an earlier phone in the same process is not on this screen).</summary>
-		internal static List<OpenDialog> Confirms => UserDialogs.Instance.OpenDialogs.Except(_old).ToList();
+		/// <summary>The open confirms (an earlier phone in the same process answered its own when it was switched off).</summary>
+		internal static IReadOnlyList<OpenDialog> Confirms => UserDialogs.Instance.OpenDialogs;
 
 		public static bool DialogOpen => Confirms.Count > 0 || Platform.Alerts.Count > 0;
 
@@ -123,8 +96,8 @@ namespace PhoneStandIn
 
 		public static string LastIntent => Context.StartedIntents.LastOrDefault()?.ToString();
 
-		/// <summary>Snackbars shown since the start (they stay on screen for a moment only).</summary>
-		internal static IEnumerable<string> Snackbars(int from) => Snackbar.Shown.Skip(Math.Max(from, _snackbars));
+		/// <summary>Snackbars shown since the given count (they stay on screen for a moment only).</summary>
+		internal static IEnumerable<string> Snackbars(int from) => Snackbar.Shown.Skip(from);
 
 		internal static int SnackbarCount => Snackbar.Shown.Count;
 
@@ -153,8 +126,8 @@ namespace PhoneStandIn
 
 		public static bool Scan(object scanner, string code)
 		{
-			var format = code.All(char.IsDigit) ? code.Length == 13 ? ZXing.BarcodeFormat.EAN_13 : code.Length == 8
-				? ZXing.BarcodeFormat.EAN_8 : code.Length == 12 ? ZXing.BarcodeFormat.UPC_A : ZXing.BarcodeFormat.CODE_128 : ZXing.BarcodeFormat.QR_CODE;
+			// The app reads the text only; the format is what a camera would report for such a code.
+			var format = code.Length == 13 && code.All(char.IsDigit) ? ZXing.BarcodeFormat.EAN_13 : ZXing.BarcodeFormat.CODE_128;
 			return ((ZXingScannerView)scanner).RaiseScanResult(new ZXing.Result(code, null, null, format));
 		}
 	}
@@ -193,8 +166,6 @@ namespace PhoneStandIn
 			Walk(e);
 			return string.Join(" | ", texts);
 		}
-
-		void PageExtras(Page page) { }
 
 		void Extras(Phone phone)
 		{
@@ -240,9 +211,6 @@ namespace PhoneStandIn
 					var count = pager.Adapter?.Count ?? 0;
 					if (count > 0) Group("page", pager, () => { var p = pager.GetPageView(pager.CurrentItem); for (var x = p; x != null && !x.Tap(); x = x.Parent) { } },
 						() => WalkNative(pager.GetPageView(pager.CurrentItem)));
-					return;
-				case SwitchCompat sw:
-					Add("switch", sw.Checked ? "on" : "off", sw, () => sw.PerformClick());
 					return;
 				case TextView text:
 					if (!string.IsNullOrWhiteSpace(text.Text)) Add("label", text.Text, text, tap);

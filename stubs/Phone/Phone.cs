@@ -45,6 +45,7 @@ namespace PhoneStandIn
 			return OnMain(() =>
 			{
 				_intents = Host.IntentCount;
+				SnackbarsBefore = Host.SnackbarCount;
 				_activity = Host.Launch(apiUrl.TrimEnd('/'), dataDir, this);
 				return Look().Text;
 			});

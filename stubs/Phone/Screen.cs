@@ -14,7 +14,7 @@ namespace PhoneStandIn
 	public sealed class Item
 	{
 		public int Number { get; internal set; }
-		/// <summary>label, button, entry, picker, switch, search, image, row, tap, toolbar, tab, menu, pin, scanner, web, busy, native…</summary>
+		/// <summary>label, button, entry, picker, switch, search, image, row, group, tap, toolbar, tab, menu, map, pin, scanner, web, busy, item (grid), page (carousel)</summary>
 		public string Kind { get; internal set; }
 		public string Text { get; internal set; }
 		/// <summary>The Forms element, cell, toolbar item, pin, menu item or native view behind it.</summary>
@@ -78,12 +78,7 @@ namespace PhoneStandIn
 		{
 			var app = Application.Current;
 			var root = app?.MainPage;
-			if (root != null)
-			{
-				var modal = root.Navigation.ModalStack.LastOrDefault();
-				if (modal != null) _marks += " [back]";
-				WalkPage(modal ?? root);
-			}
+			if (root != null) WalkPage(root);
 			Extras(phone);
 			Intent = Host.LastIntent;
 			foreach (var b in phone.BannersSeen)
@@ -167,9 +162,6 @@ namespace PhoneStandIn
 					}
 					if (tp.CurrentPage != null) WalkPage(tp.CurrentPage);
 					return;
-				case CarouselPage cp:
-					if (cp.CurrentPage != null) WalkPage(cp.CurrentPage);
-					return;
 			}
 			_page = page;
 			for (Element e = page; e != null; e = e.Parent)
@@ -181,7 +173,6 @@ namespace PhoneStandIn
 					}
 			if (page is ContentPage content) WalkView(content.Content);
 			else foreach (var e in ((IElementController)page).LogicalChildren) WalkView(e);
-			PageExtras(page);
 		}
 
 		void WalkView(Element e)
@@ -193,14 +184,10 @@ namespace PhoneStandIn
 			switch (e)
 			{
 				case Label l:
-					var text = l.FormattedText != null ? string.Concat(l.FormattedText.Spans.Select(s => s.Text)) : l.Text;
-					if (!string.IsNullOrWhiteSpace(text) || tap != null) Add("label", text, l, tap);
+					if (!string.IsNullOrWhiteSpace(l.Text) || tap != null) Add("label", l.Text, l, tap);
 					return;
 				case Button b:
 					Add("button", b.Text ?? Short(b.ImageSource), b, b.SendClicked);
-					return;
-				case ImageButton ib:
-					Add("button", Short(ib.Source), ib, ib.SendClicked);
 					return;
 				case Image i:
 					var src = Short(i.Source);
@@ -214,9 +201,6 @@ namespace PhoneStandIn
 					var shown = en.IsPassword ? new string('*', en.Text?.Length ?? 0) : en.Text;
 					Typed(Add("entry", $"\"{en.Placeholder}\": {shown}", en, tap, true), en, Entry.TextProperty, null);
 					return;
-				case Editor ed:
-					Typed(Add("editor", $"\"{ed.Placeholder}\": {ed.Text}", ed, tap, true), ed, Editor.TextProperty, null);
-					return;
 				case Picker p:
 					var items = p.Items.ToList();
 					var list = string.Join(" | ", items.Take(15)) + (items.Count > 15 ? $" | …{items.Count - 15} more" : "");
@@ -228,10 +212,6 @@ namespace PhoneStandIn
 				case Switch s:
 					Add("switch", s.IsToggled ? "on" : "off", s,
 						() => ((IElementController)s).SetValueFromRenderer(Switch.IsToggledProperty, !s.IsToggled));
-					return;
-				case CheckBox cb:
-					Add("checkbox", cb.IsChecked ? "on" : "off", cb,
-						() => ((IElementController)cb).SetValueFromRenderer(CheckBox.IsCheckedProperty, !cb.IsChecked));
 					return;
 				case ActivityIndicator a:
 					if (a.IsRunning) Add("busy", "(spinning)", a, null, true);
@@ -285,35 +265,13 @@ namespace PhoneStandIn
 				}
 			else
 				for (int r = 0; r < cells.Count; r++) Row(lv, cells[r], -1, r);
-			if (lv.FooterElement is Element footer) WalkView(footer);
 		}
 
 		void Row(ListView lv, Cell cell, int g, int r)
 		{
 			if (_appeared.Add(cell)) { ((ICellController)cell).SendAppearing(); CellsAppeared = true; }
-			var row = Group("row", cell, null, () =>
-			{
-				switch (cell)
-				{
-					case ImageCell ic: Add("image", Short(ic.ImageSource), ic); Add("label", ic.Text, ic); Add("label", ic.Detail, ic); break;
-					case TextCell tc: Add("label", tc.Text, tc); Add("label", tc.Detail, tc); break;
-					case SwitchCell sc:
-						Add("label", sc.Text, sc);
-						Add("switch", sc.On ? "on" : "off", sc, () => sc.On = !sc.On);
-						break;
-					case EntryCell ec:
-						Add("label", ec.Label, ec);
-						var item = Add("entry", $"\"{ec.Placeholder}\": {ec.Text}", ec, null, true);
-						item.Type = s => ec.Text = s;
-						break;
-					case ViewCell vc: WalkView(vc.View); break;
-				}
-				foreach (var m in cell.ContextActions)
-				{
-					var mi = m;
-					Add("action", mi.Text, mi, () => ((IMenuItemController)mi).Activate());
-				}
-			});
+			// The app's rows are all ViewCells.
+			var row = Group("row", cell, null, () => WalkView(((ViewCell)cell).View));
 			if (lv.IsEnabled && cell.IsEnabled)
 				row.Select = () => { if (g < 0) lv.NotifyRowTapped(r, cell); else lv.NotifyRowTapped(g, r, cell); };
 			else row.Enabled = false;
@@ -334,7 +292,6 @@ namespace PhoneStandIn
 			{
 				case FileImageSource f: return f.File;
 				case UriImageSource u: return Short(u.Uri?.ToString());
-				case FontImageSource fi: return fi.Glyph;
 				case null: return null;
 				default: return "(" + s.GetType().Name.Replace("ImageSource", "").ToLowerInvariant() + " image)";
 			}
