@@ -49,6 +49,8 @@ namespace TORDALOR.Tests
 		{
 			Phone.Dispose();
 			Api.StopAsync().Wait();
+			Directory.Delete(ApiData, true);
+			Directory.Delete(PhoneData, true);
 			Assert.Empty(Phone.Errors);
 		}
 	}

@@ -52,10 +52,10 @@ namespace TORDALOR.Tests
 			// What each tick does, twice more: past the last promotion onto the edge copy, then back to the first.
 			var carousel = TORDALOR.Droid.Renderers.CarouselControlRenderer.CarouselControl;
 			Phone.OnMain(() => { carousel.Swipe(); return 0; });
-			Do("wait 0.5");
+			Do("screen");
 			Assert.Contains("promotionId=1&", Promotion);
 			Phone.OnMain(() => { carousel.Swipe(); return 0; });
-			Do("wait 0.6");
+			Do("screen");
 			Assert.Contains("promotionId=3&", Promotion);
 			Assert.Equal((1, 5), Phone.OnMain(() => (pager.CurrentItem, pager.Adapter.Count)));
 
@@ -146,7 +146,7 @@ namespace TORDALOR.Tests
 		[Fact]
 		public void Favourites_ListOfTheUserOpenAndDelete()
 		{
-			JsonObject Favourite(string nr, string name) => new JsonObject { ["Id"] = Data.NewId(), ["ArticleNumber"] = nr, ["ArtNr"] = nr, ["ArtId"] = nr, ["Name"] = name };
+			JsonObject Favourite(string nr, string name) => new JsonObject { ["Id"] = Data.NewId(), ["ArticleNumber"] = nr, ["ArtNr"] = nr, ["Name"] = name };
 			Data.Favourites["demo"] = new() { Favourite("1001", "Tordalor Muurverf Mat"), Favourite("2001", "Tordalor Grondlak") };
 			Data.Favourites["schilder"] = new() { Favourite("1002", "Tordalor Gevelverf Zijdeglans") };
 			SignIn();

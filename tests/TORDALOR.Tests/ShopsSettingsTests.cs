@@ -31,7 +31,7 @@ namespace TORDALOR.Tests
 		}
 
 		[Fact]
-		public void MapPinsFollowTradeSwitchesAndPinOpensShop()
+		public void ShopsMapPinsFollowTradeSwitchesDetailRouteAndCallList()
 		{
 			Open("Verkooppunten");
 			Assert.IsType<ShopLocatorPage>(Screen.Page);
@@ -46,6 +46,18 @@ namespace TORDALOR.Tests
 			Assert.IsType<ShopDetailPage>(Screen.Page);
 			Assert.Equal("Bouwmaterialen Centraal", Screen.Title);
 			Assert.True(Screen.Shows("Tel: 026-4420033"));
+			Do("tap Route");
+			Assert.Contains("dat=geo:0,0?q=Rijnkade+3+6811+HA+Arnhem", Screen.Intent);
+			Do("tap Bellen");
+			Assert.Contains("dat=tel:026-4420033 ", Screen.Intent);
+
+			Do("back");
+			Do("tap Lijst");
+			Assert.IsType<ShopListPage>(Screen.Page);
+			Assert.Equal(6, Screen.Items.Count(i => i.Kind == "row"));
+			Do("select Stukadoorsbedrijf Glad");
+			Assert.IsType<ShopDetailPage>(Screen.Page);
+			Assert.Equal("Stukadoorsbedrijf Glad", Screen.Title);
 		}
 
 		[Fact]
@@ -61,22 +73,7 @@ namespace TORDALOR.Tests
 		}
 
 		[Fact]
-		public void ShopListOpensShopWithRouteAndCall()
-		{
-			Open("Verkooppunten");
-			Do("tap Lijst");
-			Assert.IsType<ShopListPage>(Screen.Page);
-			Assert.Equal(6, Screen.Items.Count(i => i.Kind == "row"));
-			Do("select Stukadoorsbedrijf Glad");
-			Assert.IsType<ShopDetailPage>(Screen.Page);
-			Do("tap Route");
-			Assert.Contains("dat=geo:0,0?q=Biltstraat+80+3572+BG+Utrecht", Screen.Intent);
-			Do("tap Bellen");
-			Assert.Contains("dat=tel:030-2719876 ", Screen.Intent);
-		}
-
-		[Fact]
-		public void SettingsShowVersionDeliveryTextsReviewAndFeedback()
+		public void SettingsShowVersionDeliveryTextsReviewFeedbackAndAbout()
 		{
 			Open("Instellingen");
 			Assert.IsType<SettingsPage>(Screen.Page);
@@ -94,12 +91,7 @@ namespace TORDALOR.Tests
 			Do("tap Feedback");
 			Assert.Contains("act=android.intent.action.SEND typ=message/rfc822 android.intent.extra.EMAIL=[support@vendor.example]", Screen.Intent);
 			Assert.Contains("SUBJECT=Feedback for Android com.example.tordalor 1, connected to " + ApiUrl + ", sent from ", Screen.Intent);
-		}
 
-		[Fact]
-		public void AboutShowsServiceTextAndContactRowsStartIntents()
-		{
-			Open("Instellingen");
 			Do("tap Over");
 			Assert.IsType<AboutPage>(Screen.Page);
 			Assert.True(Screen.Shows("TORDALOR maakt sinds 1952 verf"));
