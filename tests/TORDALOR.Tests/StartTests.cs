@@ -130,7 +130,7 @@ namespace TORDALOR.Tests
 		[Fact]
 		public void NewerVersionShowsUpdatePageWhoseButtonOpensTheStore()
 		{
-			File.WriteAllText(Path.Combine(ApiData, "versions.json"), "[{\"Platform\": \"Android\", \"Version\": \"1.0.2.0\"}]");
+			File.WriteAllText(Path.Combine(ApiData, "versions.json"), "[{\"Version\": \"1.0.2.0\"}]");
 			StartPhone();
 			Assert.IsType<UpdatePage>(Screen.Page);
 			Do("tap Update");
