@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.Extensions.DependencyInjection;
 using Api;
 using PhoneStandIn;
 using Xunit;
@@ -29,6 +30,9 @@ namespace TORDALOR.Tests
 
 		protected string ApiUrl => Api.Urls.First();
 
+		/// <summary>The web service's data (users, articles, favourites, orders...).</summary>
+		protected ApiData Data => Api.Services.GetRequiredService<ApiData>();
+
 		/// <summary>Starts (or starts again) the phone; returns the first screen.</summary>
 		protected string StartPhone()
 		{
@@ -38,6 +42,30 @@ namespace TORDALOR.Tests
 				Phone = new Phone();
 			}
 			return Phone.Start(ApiUrl, PhoneData);
+		}
+
+		/// <summary>On the login page: types the user name and password, ticks "remember me" if asked, logs in.</summary>
+		protected void LogIn(string user = "demo", string password = "demo123", bool remember = false)
+		{
+			Do("type Gebruikersnaam " + user);
+			Do("type Wachtwoord " + password);
+			if (remember) Do("tap Onthoud mij");
+			Do("tap Inloggen");
+		}
+
+		/// <summary>Starts the phone and signs in as demo.</summary>
+		protected void SignIn()
+		{
+			StartPhone();
+			LogIn();
+		}
+
+		/// <summary>Starts the phone, skips the login (guest) and opens a section of the side menu.</summary>
+		protected void OpenAsGuest(string section)
+		{
+			StartPhone();
+			Do("tap Overslaan");
+			Do("menu " + section);
 		}
 
 		/// <summary>Runs one phone command and returns the screen after it.</summary>

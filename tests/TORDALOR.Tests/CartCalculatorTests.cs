@@ -1,6 +1,4 @@
 using System.Linq;
-using Api;
-using Microsoft.Extensions.DependencyInjection;
 using PhoneStandIn;
 using TORDALOR.Views;
 using TORDALOR.Views.Android;
@@ -12,16 +10,6 @@ namespace TORDALOR.Tests
 	/// <summary>Jobs 10 (shopping cart) and 11 (paint calculator), signed in as demo.</summary>
 	public class CartCalculatorTests : AppTest
 	{
-		ApiData Data => Api.Services.GetRequiredService<ApiData>();
-
-		void SignIn()
-		{
-			StartPhone();
-			Do("type 2 demo");
-			Do("type 3 demo123");
-			Do("tap Inloggen");
-		}
-
 		/// <summary>Adds lines of article 1001 from its page (colour, contents choice, amount each), then opens the cart.</summary>
 		void FillCart(params string[] lines)
 		{

@@ -3,8 +3,6 @@ using System.Linq;
 using System.Text.Json.Nodes;
 using Android.Support.V4.View;
 using Android.Views;
-using Api;
-using Microsoft.Extensions.DependencyInjection;
 using TORDALOR.Views;
 using Xunit;
 
@@ -13,16 +11,6 @@ namespace TORDALOR.Tests
 	/// <summary>Jobs 4–7: home (carousel, tiles), browsing and search, the article page, favourites.</summary>
 	public class CatalogueTests : AppTest
 	{
-		ApiData Data => Api.Services.GetRequiredService<ApiData>();
-
-		void SignIn()
-		{
-			StartPhone();
-			Do("type Gebruikersnaam demo");
-			Do("type Wachtwoord demo123");
-			Do("tap Inloggen");
-		}
-
 		void OpenWallPaint()
 		{
 			Do("select products.png");

@@ -1,6 +1,4 @@
 using System.Linq;
-using Api;
-using Microsoft.Extensions.DependencyInjection;
 using TORDALOR.Views;
 using TORDALOR.Views.Filter;
 using Xunit;
@@ -10,13 +8,6 @@ namespace TORDALOR.Tests
 	/// <summary>Jobs 8 (filter) and 9 (scanner), as a guest.</summary>
 	public class FilterScannerTests : AppTest
 	{
-		void Open(string section)
-		{
-			StartPhone();
-			Do("tap Overslaan");
-			Do("menu " + section);
-		}
-
 		string[] Rows() => Screen.Items.Where(i => i.Kind == "row").Select(i => i.Text).ToArray();
 
 		string[] Tags() => Screen.Items.Where(i => i.Kind == "tap").Select(i => i.Text.Split(" | ")[0]).ToArray();
@@ -24,7 +15,7 @@ namespace TORDALOR.Tests
 		[Fact]
 		public void FilterNarrowsByFacetsAndOpensAResult()
 		{
-			Open("Filter");
+			OpenAsGuest("Filter");
 			Do("select Muurverf");
 			Assert.IsType<FilterRefinementPage>(Screen.Page);
 			Assert.Equal("Muurverf", Screen.Title);
@@ -56,8 +47,8 @@ namespace TORDALOR.Tests
 		public void CategoryWithoutArticlesShowsTheEmptyResult()
 		{
 			// The service no longer holds the one Finess article.
-			Api.Services.GetRequiredService<ApiData>().Articles.RemoveAll(a => (string)a["CategoryId"] == "41");
-			Open("Filter");
+			Data.Articles.RemoveAll(a => (string)a["CategoryId"] == "41");
+			OpenAsGuest("Filter");
 			Do("select Finess");
 			Assert.IsType<FilterRefinementPage>(Screen.Page);
 			Assert.DoesNotContain(Screen.Items, i => i.Kind == "group" || i.Kind == "row");
@@ -70,7 +61,7 @@ namespace TORDALOR.Tests
 		[Fact]
 		public void ScanOpensTheArticleAndTheFlashTogglesTheTorch()
 		{
-			Open("Scanner");
+			OpenAsGuest("Scanner");
 			Assert.IsType<ScannerPage>(Screen.Page);
 			Do("tap Flash");
 			Assert.Contains("torch on", Screen.Find("camera").Text);
@@ -91,7 +82,7 @@ namespace TORDALOR.Tests
 		[Fact]
 		public void UnknownBarcodeShowsProductNotFound()
 		{
-			Open("Scanner");
+			OpenAsGuest("Scanner");
 			Do("scan 123");
 			Assert.IsType<ScannerPage>(Screen.Page);
 			Assert.Contains(Screen.Dialogs, d => d.Contains("Product niet gevonden"));

@@ -7,13 +7,6 @@ namespace TORDALOR.Tests
 	/// <summary>Jobs 12–14: colour clicker, shops (map, switches, list, detail), settings and about.</summary>
 	public class ShopsSettingsTests : AppTest
 	{
-		void Open(string section)
-		{
-			StartPhone();
-			Do("tap Overslaan");
-			Do("menu " + section);
-		}
-
 		string[] Pins => Screen.Items.Where(i => i.Kind == "pin").Select(i => i.Text.Split(" — ")[0]).ToArray();
 
 		/// <summary>Taps the n-th trade switch of the quick menu (0 Schilder, 1 Stukadoor, 2 Finess).</summary>
@@ -22,7 +15,7 @@ namespace TORDALOR.Tests
 		[Fact]
 		public void ColourClickerOpensRegistrationAndStore()
 		{
-			Open("ColorClicker");
+			OpenAsGuest("ColorClicker");
 			Assert.IsType<ColorClickerPage>(Screen.Page);
 			Do("tap Download hier de registratiecode");
 			Assert.Contains("act=android.intent.action.VIEW dat=http://register.example/", Screen.Intent);
@@ -33,7 +26,7 @@ namespace TORDALOR.Tests
 		[Fact]
 		public void ShopsMapPinsFollowTradeSwitchesDetailRouteAndCallList()
 		{
-			Open("Verkooppunten");
+			OpenAsGuest("Verkooppunten");
 			Assert.IsType<ShopLocatorPage>(Screen.Page);
 			Assert.Equal(6, Pins.Length);
 			Do("tap QuickMenu");
@@ -63,7 +56,7 @@ namespace TORDALOR.Tests
 		[Fact]
 		public void SwitchTurnedOffAgainLeavesNoPins()
 		{
-			Open("Verkooppunten");
+			OpenAsGuest("Verkooppunten");
 			Do("tap QuickMenu");
 			Switch(2);
 			Assert.Equal(new[] { "Finess Studio Noord", "Afwerking & Co", "Bouwmaterialen Centraal" }, Pins);
@@ -75,7 +68,7 @@ namespace TORDALOR.Tests
 		[Fact]
 		public void SettingsShowVersionDeliveryTextsReviewFeedbackAndAbout()
 		{
-			Open("Instellingen");
+			OpenAsGuest("Instellingen");
 			Assert.IsType<SettingsPage>(Screen.Page);
 			Assert.NotNull(Screen.Find("1.0.1.20"));
 			Do("tap Levertijden");
@@ -104,7 +97,7 @@ namespace TORDALOR.Tests
 		[Fact]
 		public async System.Threading.Tasks.Task AboutWithServiceRefusingStaysUsable()
 		{
-			Open("Instellingen");
+			OpenAsGuest("Instellingen");
 			await Api.StopAsync();
 			Do("tap Over");
 			Assert.IsType<AboutPage>(Screen.Page);

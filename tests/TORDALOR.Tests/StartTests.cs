@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using Api;
-using Microsoft.Extensions.DependencyInjection;
 using TORDALOR.Managers;
 using TORDALOR.Resx;
 using TORDALOR.Views;
@@ -13,14 +11,6 @@ namespace TORDALOR.Tests
 	/// <summary>Jobs 1, 2, 3, 15 and 16: start, sign-in, side menu, update, back on a section's root page.</summary>
 	public class StartTests : AppTest
 	{
-		void LogIn(string user, string password, bool remember = false)
-		{
-			Do("type Gebruikersnaam " + user);
-			Do("type Wachtwoord " + password);
-			if (remember) Do("tap Onthoud mij");
-			Do("tap Inloggen");
-		}
-
 		string[] MenuItems() => Screen.Items.Where(i => i.Kind == "menu").Select(i => i.Text).ToArray();
 
 		[Fact]
@@ -58,8 +48,7 @@ namespace TORDALOR.Tests
 		[Fact]
 		public void LogInOpensHomeAndMenuOpensEverySectionThenLogsOut()
 		{
-			StartPhone();
-			LogIn("demo", "demo123");
+			SignIn();
 			Assert.IsType<HomePage>(Screen.Page);
 			Assert.True(UserManager.LoggedIn);
 			Do("menu");
@@ -102,14 +91,14 @@ namespace TORDALOR.Tests
 		public void RememberOnSignsInAtNextStartRememberOffForgets()
 		{
 			StartPhone();
-			LogIn("demo", "demo123", remember: true);
+			LogIn(remember: true);
 			Assert.IsType<HomePage>(Screen.Page);
 			StartPhone();
 			Assert.IsType<HomePage>(Screen.Page);
 			Assert.Equal("demo", UserManager.CurrentUser.Username);
 			Assert.Null(Screen.Loading);
 			Do("menu Uitloggen");
-			LogIn("demo", "demo123");
+			LogIn();
 			Assert.IsType<HomePage>(Screen.Page);
 			StartPhone();
 			Assert.IsType<LoginPage>(Screen.Page);
@@ -119,8 +108,8 @@ namespace TORDALOR.Tests
 		public void RememberedCredentialsRefusedLeadToLogin()
 		{
 			StartPhone();
-			LogIn("demo", "demo123", remember: true);
-			Api.Services.GetRequiredService<ApiData>().Users.First(u => (string)u["Username"] == "demo")["Password"] = "changed";
+			LogIn(remember: true);
+			Data.Users.First(u => (string)u["Username"] == "demo")["Password"] = "changed";
 			StartPhone();
 			Assert.IsType<LoginPage>(Screen.Page);
 			Assert.Null(Screen.Loading);
@@ -140,9 +129,7 @@ namespace TORDALOR.Tests
 		[Fact]
 		public void BackOnPaintCalculatorRootStartsHome()
 		{
-			StartPhone();
-			Do("tap Overslaan");
-			Do("menu Verfcalculator");
+			OpenAsGuest("Verfcalculator");
 			Do("back");
 			Assert.Equal("Intent { act=android.intent.action.MAIN cat=[android.intent.category.HOME] }", Screen.Intent);
 		}
