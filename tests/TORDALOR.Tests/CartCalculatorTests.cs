@@ -1,8 +1,10 @@
 using System.Linq;
 using PhoneStandIn;
+using TORDALOR.Models;
 using TORDALOR.Views;
 using TORDALOR.Views.Android;
 using TORDALOR.Views.PaintCalculator;
+using Xamarin.Forms;
 using Xunit;
 
 namespace TORDALOR.Tests
@@ -117,6 +119,30 @@ namespace TORDALOR.Tests
 			Do("menu Winkelwagen");
 			Assert.Contains("Inhoud: 5 L | Kleur: Wit | € 34,95 | Aantal: 1", Row("Inhoud: 5 L").Text);
 			Assert.Contains($"Inhoud: {2.5:0.##} L | Kleur: Wit | € 34,95 | Aantal: 1", Row("Inhoud: 2").Text);
+		}
+
+		[Fact]
+		public void OneGroupUserPicksACategoryOfHisGroup()
+		{
+			StartPhone();
+			LogIn("schilder", "kwast123");
+			Do("menu Verfcalculator");
+			Do("tap Muur");
+			Do("type Breedte 5");
+			Do("type Hoogte 2,4");
+			Do("pick 2 2");
+			Do("tap Verder");
+			Assert.IsType<SelectCategoryPage>(Screen.Page);
+			Assert.Equal(new[] { "Muurverf", "Lakken", "Gereedschap" },
+				Screen.Items.Where(i => i.Kind == "row").Select(i => ((Category)((Cell)i.Target).BindingContext).Name));
+			Do("select 1");
+			Do("select Binnenmuurverf");
+			Assert.IsType<SelectPaintPage>(Screen.Page);
+			Assert.True(Screen.Shows("Tordalor Muurverf Mat"));
+			Do("tap " + Screen.Items.First(i => i.Kind == "item").Number);
+			Do("pick Kleur Wit");
+			// 24 m² × 0.125 L/m² = 3 L: two cans of 2.5 L.
+			Assert.True(Screen.Shows($"2 x {2.5:0.##} L nodig"));
 		}
 
 		[Fact]

@@ -189,18 +189,17 @@ namespace TORDALOR.ViewModels.PaintCalculator
                 parameters.Add("Article", _article);
             }
 
-            //If we are not logged in and there is no article in the parameters, or we are logged in and we have more than 1 category
-            if (!UserManager.LoggedIn && _article == null ||
+            //If there is no article in the parameters, or we are logged in and we have more than 1 category
+            if (_article == null ||
                 (UserManager.LoggedIn && UserManager.CurrentUser.AllowedCategories.Count > 1))
             {
-                // && binds tighter than ||, so the category page is chosen when logged out with no
-                // article, or when logged in with more than one allowed category, with or without
-                // an article.
+                // The category page is chosen whenever there is no article, and when logged in
+                // with more than one allowed category, with or without an article.
                 await _navigationService.NavigateAsync(nameof(Views.PaintCalculator.SelectCategoryPage), parameters);
             }
             else
             {
-                // Reached when logged in with at most one category, or logged out with an article.
+                // Reached only with an article, when logged out or logged in with at most one category.
                 await _navigationService.NavigateAsync(nameof(Views.PaintCalculator.SelectPaintPage), parameters);
             }
         }
