@@ -15,7 +15,7 @@ namespace Android.OS
 		static readonly HashSet<Timer> Timers = new HashSet<Timer>();
 		static readonly Stopwatch Clock = Stopwatch.StartNew();
 		static Thread _thread;
-		static int _operations, _busy, _app;
+		static int _operations, _busy, _results, _app, _pass, _requestPass;
 		static long _lastWork;
 
 		/// <summary>Makes the calling thread the app's main thread, with a SynchronizationContext that posts
@@ -30,7 +30,7 @@ namespace Android.OS
 				foreach (var t in Timers)
 					t.Dispose();
 				Timers.Clear();
-				_operations = _busy = 0;
+				_operations = _busy = _results = 0;
 			}
 			_thread = Thread.CurrentThread;
 			SynchronizationContext.SetSynchronizationContext(new MainThreadContext { App = _app });
@@ -102,9 +102,9 @@ namespace Android.OS
 		}
 
 		/// <summary>Runs the queue on the calling (main) thread until the app is idle: the queue empty, no async
-		/// void operation, request, animation or short timer in progress, and nothing new for 150 ms (counted
-		/// from this call at the earliest). Returns false if that did not happen within the timeout. An exception
-		/// thrown by the app's work comes out here, as an app crash would.</summary>
+		/// void operation, request (until its result is posted), animation or short timer in progress, and nothing
+		/// new for 150 ms (counted from this call at the earliest). Returns false if that did not happen within the
+		/// timeout. An exception thrown by the app's work comes out here, as an app crash would.</summary>
 		public static bool RunUntilIdle(TimeSpan timeout)
 		{
 			return Run(timeout, 150);
@@ -126,6 +126,9 @@ namespace Android.OS
 				Action next;
 				lock (Gate)
 				{
+					// A pass ends whatever the main thread ran before it (see HttpWatch).
+					_pass++;
+					Monitor.PulseAll(Gate);
 					long now = Clock.ElapsedMilliseconds;
 					if (Queue.Count == 0)
 					{
@@ -159,6 +162,14 @@ namespace Android.OS
 			public override void Post(SendOrPostCallback d, object state)
 			{
 				Looper.Post(() => d(state));
+				// From another thread this is the result of an await: that of a request, once it has stopped.
+				if (!IsMainThread)
+					lock (Gate)
+						if (_results > 0)
+						{
+							_results--;
+							Busy(-1);
+						}
 			}
 
 			public override void OperationStarted()
@@ -185,7 +196,11 @@ namespace Android.OS
 			}
 		}
 
-		/// <summary>Counts the app's HTTP requests in flight, through the events HttpClient writes.</summary>
+		/// <summary>Counts the app's HTTP requests in flight, through the events HttpClient writes. Stop comes
+		/// with the reply's headers, before the body is read and the awaiting code is posted to the main thread:
+		/// from there the request counts until a result is posted. Code that awaits the request has done so once
+		/// the main thread has finished what it was running when the request started, so the stopping thread
+		/// waits for that first; a request that stops on the main thread has its result there already.</summary>
 		sealed class HttpWatch : IObserver<DiagnosticListener>, IObserver<KeyValuePair<string, object>>
 		{
 			static IDisposable _subscription;
@@ -205,9 +220,20 @@ namespace Android.OS
 			public void OnNext(KeyValuePair<string, object> e)
 			{
 				if (e.Key == "System.Net.Http.HttpRequestOut.Start")
+				{
+					lock (Gate)
+						_requestPass = _pass;
 					Busy(1);
-				else if (e.Key == "System.Net.Http.HttpRequestOut.Stop")
+				}
+				else if (e.Key == "System.Net.Http.HttpRequestOut.Stop" && IsMainThread)
 					Busy(-1);
+				else if (e.Key == "System.Net.Http.HttpRequestOut.Stop")
+					lock (Gate)
+					{
+						while (_pass == _requestPass)
+							Monitor.Wait(Gate);
+						_results++;
+					}
 			}
 
 			public void OnCompleted() { }
