@@ -1,4 +1,4 @@
-// Replaces the maker's web service: every call the TORDALOR app makes (census server-api.md),
+// Replaces the maker's web service: every call the TORDALOR app makes,
 // answered from ApiData. Queries reply 200 with {"Model":[...]}; the app treats anything else as empty.
 using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Builder;

@@ -96,11 +96,6 @@ namespace PhoneStandIn
 
 		public static string LastIntent => Context.StartedIntents.LastOrDefault()?.ToString();
 
-		/// <summary>Snackbars shown since the given count (they stay on screen for a moment only).</summary>
-		internal static IEnumerable<string> Snackbars(int from) => Snackbar.Shown.Skip(from);
-
-		internal static int SnackbarCount => Snackbar.Shown.Count;
-
 		/// <summary>Presses a button of the dialog on top: ok, cancel, or the button's text.</summary>
 		public static bool Answer(string what)
 		{
@@ -167,14 +162,13 @@ namespace PhoneStandIn
 			return string.Join(" | ", texts);
 		}
 
-		void Extras(Phone phone)
+		void Extras()
 		{
 			foreach (var d in Host.Confirms)
 				_dialogs.Add($"confirm \"{d.Title}\": {d.Message?.Replace("\n", " / ")} [ok: {d.OkText}]" + (d.CancelText != null ? $" [cancel: {d.CancelText}]" : ""));
 			foreach (var a in Platform.Alerts)
 				_dialogs.Add($"alert \"{a.Title}\": {a.Message?.Replace("\n", " / ")} " + (a.Accept == null ? $"[{a.Cancel}]" : $"[ok: {a.Accept}] [cancel: {a.Cancel}]"));
 			Loading = UserDialogs.Instance.LoadingTitle;
-			foreach (var s in Host.Snackbars(phone.SnackbarsBefore)) _banners.Add("snackbar: " + s);
 		}
 
 		/// <summary>A custom renderer's native views, as the renderer built them.</summary>

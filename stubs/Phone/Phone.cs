@@ -31,7 +31,6 @@ namespace PhoneStandIn
 		public List<Exception> Errors { get; } = new List<Exception>();
 		/// <summary>Banner texts seen during the last command (a banner may be gone by the time it is printed).</summary>
 		internal readonly List<string> BannersSeen = new List<string>();
-		internal int SnackbarsBefore;
 		public bool IsOn => _thread != null;
 
 		/// <summary>Starts the app on its own main thread: the data folder is the app's personal folder
@@ -45,7 +44,6 @@ namespace PhoneStandIn
 			return OnMain(() =>
 			{
 				_intents = Host.IntentCount;
-				SnackbarsBefore = Host.SnackbarCount;
 				_activity = Host.Launch(apiUrl.TrimEnd('/'), dataDir, this);
 				return Look().Text;
 			});
@@ -63,7 +61,6 @@ namespace PhoneStandIn
 				BannersSeen.Clear();
 				_errors.Clear();
 				_intents = Host.IntentCount;
-				SnackbarsBefore = Host.SnackbarCount;
 				_command = command;
 				string note;
 				try { note = Run(command); }
@@ -163,8 +160,8 @@ namespace PhoneStandIn
 
 		string Type(string arg)
 		{
-			var item = Split(arg, i => (i.Target as Entry)?.Placeholder ?? (i.Target as SearchBar)?.Placeholder
-				?? (i.Target as Editor)?.Placeholder, i => i.Type != null, out var text);
+			var item = Split(arg, i => (i.Target as Entry)?.Placeholder ?? (i.Target as SearchBar)?.Placeholder,
+				i => i.Type != null, out var text);
 			if (item == null) return "type where? type N text, or type PLACEHOLDER text (see the entries on the screen)";
 			if (item.Type == null) return $"{item} takes no typing";
 			if (!item.Enabled) return $"{item} is disabled";

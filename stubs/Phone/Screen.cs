@@ -14,7 +14,7 @@ namespace PhoneStandIn
 	public sealed class Item
 	{
 		public int Number { get; internal set; }
-		/// <summary>label, button, entry, picker, switch, search, image, row, group, tap, toolbar, tab, menu, map, pin, scanner, web, busy, item (grid), page (carousel)</summary>
+		/// <summary>label, button, entry, picker, switch, search, image, row, group, tap, toolbar, tab, menu, map, pin, scanner, busy, item (grid), page (carousel)</summary>
 		public string Kind { get; internal set; }
 		public string Text { get; internal set; }
 		/// <summary>The Forms element, cell, toolbar item, pin, menu item or native view behind it.</summary>
@@ -79,7 +79,7 @@ namespace PhoneStandIn
 			var app = Application.Current;
 			var root = app?.MainPage;
 			if (root != null) WalkPage(root);
-			Extras(phone);
+			Extras();
 			Intent = Host.LastIntent;
 			foreach (var b in phone.BannersSeen)
 				if (!_banners.Contains(b)) _banners.Add(b + " (gone)");
@@ -215,9 +215,6 @@ namespace PhoneStandIn
 					return;
 				case ActivityIndicator a:
 					if (a.IsRunning) Add("busy", "(spinning)", a, null, true);
-					return;
-				case WebView w:
-					Add("web", w.Source is UrlWebViewSource u ? u.Url : w.Source is HtmlWebViewSource h ? Cut(h.Html ?? "", 80) : null, w, tap, true);
 					return;
 				case ListView lv:
 					WalkList(lv);

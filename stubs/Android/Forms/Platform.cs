@@ -1,5 +1,5 @@
 // Stands in for Xamarin.Forms.Platform.Android's platform and activity: LoadApplication shows the app's MainPage
-// (and follows it when it changes), keeps the modal stack, sends Appearing/Disappearing to the pages shown,
+// (and follows it when it changes), sends Appearing/Disappearing to the pages shown,
 // enables its pages (so that their alerts are sent), creates a renderer for each element whose type has an
 // exported renderer (and disposes it when the element leaves), passes the back button to the pages, and keeps
 // the open Page.DisplayAlert dialogs.
@@ -21,7 +21,6 @@ namespace Xamarin.Forms.Platform.Android
 		public static readonly List<AlertArguments> Alerts = new List<AlertArguments>();
 
 		readonly Application _application;
-		readonly List<Page> _modals = new List<Page>();
 		List<Page> _shown = new List<Page>();
 		Page _root;
 		bool _scheduled;
@@ -62,12 +61,9 @@ namespace Xamarin.Forms.Platform.Android
 			alert.SetResult(accept);
 		}
 
-		/// <summary>As Android: a new MainPage replaces the whole stack, modal pages included.</summary>
+		/// <summary>As Android: a new MainPage replaces the whole stack.</summary>
 		void SetPage()
 		{
-			foreach (var modal in _modals)
-				Detach(modal);
-			_modals.Clear();
 			if (_root != null)
 				Detach(_root);
 			_root = _application.MainPage;
@@ -76,19 +72,9 @@ namespace Xamarin.Forms.Platform.Android
 			Schedule();
 		}
 
-		/// <summary>The top-most root: the last modal page, else MainPage.</summary>
-		Page Top => _modals.Count > 0 ? _modals[_modals.Count - 1] : _application.MainPage;
-
 		internal bool SendBackButtonPressed()
 		{
-			if (Top == null)
-				return false;
-			if (Top.SendBackButtonPressed())
-				return true;
-			if (_modals.Count == 0)
-				return false;
-			_application.NavigationProxy.PopModalAsync();
-			return true;
+			return _root != null && _root.SendBackButtonPressed();
 		}
 
 		static void Walk(Element element, Action<Element> action)
@@ -96,13 +82,8 @@ namespace Xamarin.Forms.Platform.Android
 			action(element);
 			foreach (var child in element.LogicalChildren.ToList())
 				Walk(child, action);
-			if (element is IListViewController list)
-			{
-				if (list.HeaderElement != null)
-					Walk(list.HeaderElement, action);
-				if (list.FooterElement != null)
-					Walk(list.FooterElement, action);
-			}
+			if (element is IListViewController list && list.HeaderElement != null)
+				Walk(list.HeaderElement, action);
 		}
 
 		static void Attach(Element element)
@@ -141,7 +122,7 @@ namespace Xamarin.Forms.Platform.Android
 			Looper.Post(UpdateShown);
 		}
 
-		/// <summary>The pages on screen: the top root, the flyout and detail of a flyout page, the current page
+		/// <summary>The pages on screen: MainPage, the flyout and detail of a flyout page, the current page
 		/// of a navigation or tabbed page. Those that left disappear, those that came appear.</summary>
 		void UpdateShown()
 		{
@@ -160,7 +141,7 @@ namespace Xamarin.Forms.Platform.Android
 				else if (page is IPageContainer<Page> container)
 					Add(container.CurrentPage);
 			}
-			Add(Top);
+			Add(_root);
 			var gone = _shown.Except(shown).Reverse().ToList();
 			var come = shown.Except(_shown).ToList();
 			_shown = shown;
@@ -182,32 +163,15 @@ namespace Xamarin.Forms.Platform.Android
 				Schedule();
 		}
 
-		Task PushModal(Page modal)
-		{
-			_modals.Add(modal);
-			Attach(modal);
-			Schedule();
-			return Task.CompletedTask;
-		}
+		/// <summary>Page navigation is a NavigationPage's; nothing in the app pushes a modal page.</summary>
+		static InvalidOperationException Global(string what) => new InvalidOperationException(what + " is not offered: pages navigate in a NavigationPage.");
 
-		Task<Page> PopModal()
-		{
-			var modal = _modals[_modals.Count - 1];
-			_modals.RemoveAt(_modals.Count - 1);
-			Detach(modal);
-			Schedule();
-			return Task.FromResult(modal);
-		}
-
-		/// <summary>The window keeps only the modal stack; page navigation is a NavigationPage's.</summary>
-		static InvalidOperationException Global(string what) => new InvalidOperationException(what + " needs a NavigationPage.");
-
-		IReadOnlyList<Page> INavigation.ModalStack => _modals;
+		IReadOnlyList<Page> INavigation.ModalStack => throw Global("ModalStack");
 		IReadOnlyList<Page> INavigation.NavigationStack => new List<Page>();
-		Task INavigation.PushModalAsync(Page modal) => PushModal(modal);
-		Task INavigation.PushModalAsync(Page modal, bool animated) => PushModal(modal);
-		Task<Page> INavigation.PopModalAsync() => PopModal();
-		Task<Page> INavigation.PopModalAsync(bool animated) => PopModal();
+		Task INavigation.PushModalAsync(Page modal) => throw Global("PushModalAsync");
+		Task INavigation.PushModalAsync(Page modal, bool animated) => throw Global("PushModalAsync");
+		Task<Page> INavigation.PopModalAsync() => throw Global("PopModalAsync");
+		Task<Page> INavigation.PopModalAsync(bool animated) => throw Global("PopModalAsync");
 		void INavigation.InsertPageBefore(Page page, Page before) => throw Global("InsertPageBefore");
 		Task<Page> INavigation.PopAsync() => throw Global("PopAsync");
 		Task<Page> INavigation.PopAsync(bool animated) => throw Global("PopAsync");

@@ -60,29 +60,17 @@ namespace Android.Support.Design.Widget
 		}
 	}
 
-	/// <summary>A short message at the bottom of the screen; each one shown is kept for the phone.</summary>
+	/// <summary>A short message at the bottom of the screen (nothing in the app shows one).</summary>
 	public class Snackbar : Java.Lang.Object
 	{
 		public const int LengthShort = -1;
 
-		public static readonly List<string> Shown = new List<string>();
-
-		readonly string _text;
-
-		Snackbar(string text)
-		{
-			_text = text;
-		}
-
 		public static Snackbar Make(AView view, string text, int duration)
 		{
-			return new Snackbar(text);
+			return new Snackbar();
 		}
 
-		public void Show()
-		{
-			Shown.Add(_text);
-		}
+		public void Show() { }
 	}
 }
 
