@@ -68,6 +68,15 @@ namespace TORDALOR.Tests
 			Do("menu " + section);
 		}
 
+		/// <summary>Pulls the page's list down, as a finger does to refresh it; returns the list.</summary>
+		protected Xamarin.Forms.ListView PullToRefresh(string name)
+		{
+			var list = (Xamarin.Forms.ListView)((Xamarin.Forms.Page)Screen.Page).FindByName(name);
+			Phone.OnMain(() => { list.BeginRefresh(); return 0; });
+			Do("screen");
+			return list;
+		}
+
 		/// <summary>Runs one phone command and returns the screen after it.</summary>
 		protected string Do(string command) => Phone.Do(command);
 

@@ -168,14 +168,32 @@ namespace TORDALOR.Tests
 		}
 
 		[Fact]
-		public void FavouriteWhenTheServiceRefusesTheConnectionKeepsTheIcon()
+		public void FavouriteWhenTheServiceRefusesTheChangeOrTheConnectionKeepsTheIcon()
 		{
 			SignIn();
 			OpenWallPaint();
+			// The service no longer knows the token: it answers 401 to the post.
+			Data.Tokens.Clear();
+			Do("tap ic_unfavorite_big.png");
+			Assert.NotNull(Screen.Find("ic_unfavorite_big.png"));
+			Assert.Contains("Er is iets misgegaan.", Screen.Dialogs.Single());
+			Do("answer ok");
 			Api.StopAsync().Wait();
 			Do("tap ic_unfavorite_big.png");
 			Assert.NotNull(Screen.Find("ic_unfavorite_big.png"));
 			Assert.Null(Screen.Find("ic_favorite_big.png"));
+		}
+
+		[Fact]
+		public async System.Threading.Tasks.Task HomeRefreshedWithoutTheServiceShowsTheLoadError()
+		{
+			StartPhone();
+			Do("tap Overslaan");
+			var list = PullToRefresh("ListView");
+			Assert.False(Phone.OnMain(() => list.IsRefreshing));
+			await Api.StopAsync();
+			PullToRefresh("ListView");
+			Assert.Contains("Het laden is mislukt. Probeer het opnieuw.", Screen.Dialogs.Single());
 		}
 	}
 }

@@ -11,6 +11,7 @@ using TORDALOR.ViewModels.Base;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Net.Http;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Xamarin.Forms;
@@ -130,8 +131,9 @@ namespace TORDALOR.ViewModels
             {
                 SetValue(value);
 
-                // Picking a colour rebuilds the contents list and resets quantities.
-                // SelectedContent itself is not cleared here.
+                // Picking a colour rebuilds the contents list and resets quantities. SelectedContent
+                // is cleared, since the new colour may lack it.
+                SelectedContent = null;
                 ColorChanged();
             }
         }
@@ -289,7 +291,7 @@ namespace TORDALOR.ViewModels
             }
             catch (Exception)
             {
-
+                MessagingCenter.Send<View>(_alertService.GenerateAlertBox(AppResources.AddArticleErrorMessage, true), "OpenAlert");
             }
             finally
             {
@@ -331,13 +333,14 @@ namespace TORDALOR.ViewModels
 
 
                 // Is currently favourite
+                HttpResponseMessage result;
                 if (favourite != null)
                 {
-                    await _favouriteService.DeleteFavourite(favourite.Id);
+                    result = await _favouriteService.DeleteFavourite(favourite.Id);
                 }
                 else
                 {
-                    await _favouriteService.PostFavourite(new FavouritePost
+                    result = await _favouriteService.PostFavourite(new FavouritePost
                     {
                         Gtin = System.Convert.ToInt64(Article.Ean),
                         ArtNr = Article.ArticleNumber,
@@ -346,20 +349,23 @@ namespace TORDALOR.ViewModels
                         Name = Article.Name,
                     });
                 }
+                // A refused change leaves the icon as it is and shows the error below.
+                result.EnsureSuccessStatusCode();
 
                 // Pins the current size so the layout keeps the image's size while its source is
                 // swapped.
                 obj.HeightRequest = obj.Height;
                 obj.WidthRequest = obj.Width;
 
-                // Fades out over 250 ms, swaps the icon, then fades back in over 250 ms.
+                // Fades out over 250 ms, shows the icon of the new state, then fades back in over
+                // 250 ms.
                 await obj.FadeTo(0, 250);
-                FavouriteImageSource = FavouriteImageSource == "ic_unfavorite_big.png" ? "ic_favorite_big.png" : "ic_unfavorite_big.png";
+                FavouriteImageSource = favourite == null ? "ic_favorite_big.png" : "ic_unfavorite_big.png";
                 await obj.FadeTo(1, 250);
             }
             catch (Exception)
             {
-
+                await _dialogService.ShowErrorDialogAsync(AppResources.ErrorMessage);
             }
             finally
             {

@@ -133,9 +133,11 @@ namespace TORDALOR.ViewModels
             }
             catch
             {
+                await _dialogService.ShowWarningDialogAsync($"{AppResources.ErrorLoadMessages} {AppResources.ErrorRetryMessage}", AppResources.OK);
             }
             finally
             {
+                Refreshing = false;
                 IsBusy = false;
             }
         }

@@ -43,6 +43,9 @@ namespace TORDALOR.DataServices.Base
             // The body is always JSON in UTF-8, whatever the Accept header says.
             var content = new StringContent(JsonConvert.SerializeObject(data), Encoding.UTF8, "application/json");
             var response = await httpClient.PostAsync(uri, content);
+            // Asked for the response itself, the caller gets it as it came, with its real status.
+            if (response is TResult raw)
+                return raw;
             return await ParseApiResponseAsync<TResult>(response);
         }
 
