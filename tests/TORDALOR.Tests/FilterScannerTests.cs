@@ -1,7 +1,9 @@
 using System.Linq;
+using TORDALOR.ViewModels;
 using TORDALOR.Views;
 using TORDALOR.Views.Filter;
 using Xunit;
+using ZXing.Net.Mobile.Forms;
 
 namespace TORDALOR.Tests
 {
@@ -68,11 +70,22 @@ namespace TORDALOR.Tests
 			Do("tap Flash");
 			Assert.DoesNotContain("torch on", Screen.Find("camera").Text);
 
+			// The camera reports the code again once the lookup is done, before the article page is shown.
+			var camera = (ZXingScannerView)Screen.Find("camera").Target;
+			var scanner = (ScannerPageViewModel)Screen.Page.BindingContext;
+			var again = true;
+			scanner.PropertyChanged += (s, e) =>
+			{
+				if (e.PropertyName != "IsBusy" || scanner.IsBusy || !again) return;
+				again = false;
+				camera.RaiseScanResult(new ZXing.Result("8712341001050", null, null, ZXing.BarcodeFormat.EAN_13));
+			};
 			Do("scan 8712341001050");
 			Assert.IsType<ArticlePage>(Screen.Page);
 			Assert.Equal("Tordalor Muurverf Mat", Screen.Title);
 
 			Do("back");
+			Assert.IsType<ScannerPage>(Screen.Page);
 			Do("menu Home");
 			Do("menu Scanner");
 			Do("scan 8712342002001");

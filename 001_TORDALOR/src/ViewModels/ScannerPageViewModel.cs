@@ -101,8 +101,8 @@ namespace TORDALOR.ViewModels
         private async Task Scan()
         {
             // The scanner can report codes repeatedly, and further results are dropped while one
-            // lookup runs.
-            if (IsBusy)
+            // lookup runs and once an article is opened, until the page shows again.
+            if (IsBusy || _scanAlreadyHappened)
             {
                 return;
             }
@@ -124,17 +124,17 @@ namespace TORDALOR.ViewModels
                 p.Add("Article", result.Model[0]);
 
                 // Navigation is queued on the UI thread and this method does not wait for it, so
-                // IsBusy may be cleared before the page is pushed.
+                // IsBusy may be cleared before the page is pushed; _scanAlreadyHappened is set first.
+                _scanAlreadyHappened = true;
                 Device.BeginInvokeOnMainThread(async () =>
                 {
-                    _scanAlreadyHappened = true;
                     await _navigationService.NavigateAsync("ArticlePage", p);
 
                 });
             }
-            catch (System.Exception ex)
+            catch (System.Exception)
             {
-                // ignored
+                await _dialogService.ShowErrorDialogAsync(AppResources.ErrorMessage);
             }
             finally
             {
