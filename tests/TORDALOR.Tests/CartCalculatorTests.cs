@@ -90,6 +90,23 @@ namespace TORDALOR.Tests
 		}
 
 		[Fact]
+		public async System.Threading.Tasks.Task CartWithoutTheServiceShowsTheErrorAndEmptiesTheTotal()
+		{
+			FillCart("Wit #2 3");
+			var list = PullToRefresh("ShoppingCartList");
+			Assert.False(Phone.OnMain(() => list.IsRefreshing));
+			await Api.StopAsync();
+			Do("select " + Row("Wit").Number);
+			Assert.IsType<ShoppingCartPage>(Screen.Page);
+			Assert.Contains("Er is iets misgegaan.", Screen.Dialogs.Single());
+			Do("answer ok");
+			// The lines can no longer be refreshed: the list and its total are emptied.
+			PullToRefresh("ShoppingCartList");
+			Assert.True(Screen.Shows("Je winkelwagen is leeg"));
+			Assert.Equal(0.0, ((ViewModels.ShoppingCartViewModel)Screen.Page.BindingContext).ShoppingCartTotal);
+		}
+
+		[Fact]
 		public void CalculatorFindsCansAndAddsThemToTheCart()
 		{
 			SignIn();
@@ -124,6 +141,9 @@ namespace TORDALOR.Tests
 		[Fact]
 		public void OneGroupUserPicksACategoryOfHisGroup()
 		{
+			// Lichtgrijs has no efficiency: nothing can be worked out for it.
+			foreach (var sub in Data.Articles.Single(a => (string)a["ArticleNumber"] == "1001")["SubArticles"].AsArray())
+				if ((string)sub["Color"] == "Lichtgrijs") sub["Efficiency"] = null;
 			StartPhone();
 			LogIn("schilder", "kwast123");
 			Do("menu Verfcalculator");
@@ -143,6 +163,10 @@ namespace TORDALOR.Tests
 			Do("pick Kleur Wit");
 			// 24 m² × 0.125 L/m² = 3 L: two cans of 2.5 L.
 			Assert.True(Screen.Shows($"2 x {2.5:0.##} L nodig"));
+			Do("pick Kleur Lichtgrijs");
+			Assert.False(Screen.Shows("nodig"));
+			Do("tap ic_add_shopping_cart.png");
+			Assert.Contains("Het artikel kon niet worden toegevoegd", Screen.Banners.Single());
 		}
 
 		[Fact]

@@ -52,8 +52,9 @@ namespace TORDALOR.DataServices
                 }
             }
 
-            catch (HttpRequestException)
+            catch (System.Exception e) when (e is HttpRequestException || e is TaskCanceledException)
             {
+                // A post that runs past the timeout is cancelled, also a transport error.
                 return null;
             }
         }

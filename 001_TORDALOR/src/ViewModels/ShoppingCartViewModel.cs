@@ -110,11 +110,18 @@ namespace TORDALOR.ViewModels
 
             var shopArticle = (Article)listView.SelectedItem;
 
-            using (UserDialogs.Instance.Loading(Resx.AppResources.Loading, null, null, true, null))
+            try
             {
-                var result = await _searchService.GetArticleByArticleNumber(shopArticle.ArticleNumber);
-                var parameters = new NavigationParameters { { "Article", result.Model.FirstOrDefault() } };
-                await _navigationService.NavigateAsync(nameof(Views.ArticlePage), parameters, useModalNavigation: false);
+                using (UserDialogs.Instance.Loading(Resx.AppResources.Loading, null, null, true, null))
+                {
+                    var result = await _searchService.GetArticleByArticleNumber(shopArticle.ArticleNumber);
+                    var parameters = new NavigationParameters { { "Article", result.Model.FirstOrDefault() } };
+                    await _navigationService.NavigateAsync(nameof(Views.ArticlePage), parameters, useModalNavigation: false);
+                }
+            }
+            catch (Exception)
+            {
+                await _dialogService.ShowErrorDialogAsync(Resx.AppResources.ErrorMessage);
             }
 
             // Clearing the selection after navigating lets the same row be tapped again.
@@ -187,11 +194,13 @@ namespace TORDALOR.ViewModels
             catch (Exception)
             {
                 // Any failure, including a single lookup, shows an empty list rather than a partly
-                // refreshed one.
+                // refreshed one, with a total of zero.
                 ShoppingCartArticles = new ObservableCollection<Article>();
+                ShoppingCartTotal = 0;
             }
             finally
             {
+                Refreshing = false;
                 IsBusy = false;
             }
 

@@ -108,6 +108,10 @@ namespace TORDALOR.ViewModels.PaintCalculator
                 var efficienciesPerM2 =
                     SelectedArticle.SubArticles.FirstOrDefault(x => x.Color == SelectedColor)?.Efficiency;
                 var efficiencyPerM2 = 0.0;
+                // A colour without a usable efficiency leaves no amounts, so adding it to the cart
+                // fails instead of saving the previous colour's.
+                RequiredAmount = string.Empty;
+                _requiredAmounts = null;
                 if (double.TryParse(efficienciesPerM2, NumberStyles.Any, CultureInfo.InvariantCulture,
                     out efficiencyPerM2))
                 {
@@ -119,7 +123,6 @@ namespace TORDALOR.ViewModels.PaintCalculator
                     var referenceContents = SelectedArticle.SubArticles.Where(x => x.Color == SelectedColor)
                         .OrderByDescending(x => x.DoubleContents)
                         .GroupBy(x => x.DoubleContents);
-                    RequiredAmount = string.Empty;
                     var referenceCollection = referenceContents as IList<IGrouping<double, SubArticle>> ??
                                               referenceContents.ToList();
                     _requiredAmounts = new List<KeyValuePair<string, int>>();
