@@ -56,6 +56,9 @@ namespace TORDALOR.Tests
 		[Fact]
 		public void SwitchTurnedOffAgainLeavesNoPins()
 		{
+			// No shop is a Stukadoor any more.
+			foreach (var shop in Data.Shops)
+				shop["Category"] = ((string)shop["Category"]).Replace("Stukadoor", "Behanger");
 			OpenAsGuest("Verkooppunten");
 			Do("tap QuickMenu");
 			Switch(2);
@@ -63,6 +66,26 @@ namespace TORDALOR.Tests
 			Switch(2);
 			Assert.Empty(Pins);
 			Assert.Equal(new[] { "off", "off", "off" }, Screen.Items.Where(i => i.Kind == "switch").Select(i => i.Text));
+			// Stukadoor and Schilder: no shop is both.
+			Switch(1);
+			Switch(0);
+			Assert.Empty(Pins);
+		}
+
+		[Fact]
+		public async System.Threading.Tasks.Task ShopsWithoutTheServiceShowTheLoadErrorAndSwitchesShowNoPins()
+		{
+			OpenAsGuest("Instellingen");
+			await Api.StopAsync();
+			Do("menu Verkooppunten");
+			Assert.IsType<ShopLocatorPage>(Screen.Page);
+			Assert.Null(Screen.Loading);
+			Assert.Equal(2, Screen.Dialogs.Count(d => d.Contains("Het laden is mislukt. Probeer het opnieuw.")));
+			Do("answer ok");
+			Do("answer ok");
+			Do("tap QuickMenu");
+			Switch(0);
+			Assert.Empty(Pins);
 		}
 
 		[Fact]
@@ -95,6 +118,17 @@ namespace TORDALOR.Tests
 		}
 
 		[Fact]
+		public void AboutWebsiteThatIsNoAddressOpensNothing()
+		{
+			Data.Contact.Single(c => (string)c["Id"] == "url")["Value"] = "www.tordalor.example";
+			OpenAsGuest("Instellingen");
+			Do("tap Over");
+			Do("tap www.tordalor.example");
+			Assert.IsType<AboutPage>(Screen.Page);
+			Assert.False(Screen.Shows("-- intent"));
+		}
+
+		[Fact]
 		public async System.Threading.Tasks.Task AboutWithServiceRefusingStaysUsable()
 		{
 			OpenAsGuest("Instellingen");
@@ -102,7 +136,8 @@ namespace TORDALOR.Tests
 			Do("tap Over");
 			Assert.IsType<AboutPage>(Screen.Page);
 			Assert.False(Screen.Shows("TORDALOR maakt sinds 1952"));
-			Assert.Empty(Screen.Dialogs);
+			Assert.Contains("Het laden is mislukt. Probeer het opnieuw.", Screen.Dialogs.Single());
+			Do("answer ok");
 			Do("tap www.nortenix.be");
 			Assert.Contains("dat=http://www.vendor.example/", Screen.Intent);
 			Do("back");

@@ -5,6 +5,8 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using TORDALOR.DataServices.Interfaces;
 using TORDALOR.Models;
+using TORDALOR.Resx;
+using TORDALOR.Services.Interfaces;
 using TORDALOR.ViewModels.Base;
 using Xamarin.Forms;
 
@@ -17,6 +19,7 @@ namespace TORDALOR.ViewModels
     public class AboutViewModel : BaseViewModel
     {
         private readonly ISettingsService _settingsService;
+        private readonly IDialogService _dialogService;
         private ICommand _websiteNorteNixClickedCommand;
         private ICommand _addressNorteNixClickedCommand;
         private ICommand _websiteSyratroClickedCommand;
@@ -77,9 +80,10 @@ namespace TORDALOR.ViewModels
             }
         }
 
-        public AboutViewModel(ISettingsService settingsService)
+        public AboutViewModel(ISettingsService settingsService, IDialogService dialogService)
         {
             _settingsService = settingsService;
+            _dialogService = dialogService;
             LoadMemberInfoCommand.Execute(null);
         }
 
@@ -107,6 +111,7 @@ namespace TORDALOR.ViewModels
             }
             catch (Exception)
             {
+                await _dialogService.ShowWarningDialogAsync($"{AppResources.ErrorLoadMessages} {AppResources.ErrorRetryMessage}", AppResources.OK);
             }
             finally
             {
@@ -147,11 +152,10 @@ namespace TORDALOR.ViewModels
 
         private void WebsiteMemberClicked()
         {
-            if(string.IsNullOrEmpty(Website?.Value))
+            // A stored value that is not an absolute URI opens nothing.
+            if(string.IsNullOrEmpty(Website?.Value) || !Uri.TryCreate(Website.Value, UriKind.Absolute, out var uri))
                 return;
-            // new Uri throws UriFormatException if the stored value is not an absolute URI, and
-            // this handler does not catch it.
-            Device.OpenUri(new Uri(Website.Value));
+            Device.OpenUri(uri);
         }
 
         /// <summary>

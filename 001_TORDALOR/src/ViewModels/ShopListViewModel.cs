@@ -5,6 +5,7 @@ using System.Windows.Input;
 using Prism.Navigation;
 using TORDALOR.DataServices.Interfaces;
 using TORDALOR.Models;
+using TORDALOR.Resx;
 using TORDALOR.Services.Interfaces;
 using TORDALOR.ViewModels.Base;
 using Xamarin.Forms;
@@ -75,7 +76,8 @@ namespace TORDALOR.ViewModels
 
 
         /// <summary>
-        /// On failure Shops keeps its previous value, which is null on the first load.
+        /// On failure Shops keeps its previous value, which is null on the first load, and the
+        /// error is shown.
         /// </summary>
         private async Task LoadViewModel()
         {
@@ -93,9 +95,9 @@ namespace TORDALOR.ViewModels
 
                 Shops = new ObservableCollection<Shop>(models);
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                // ignored
+                await _dialogService.ShowWarningDialogAsync($"{AppResources.ErrorLoadMessages} {AppResources.ErrorRetryMessage}", AppResources.OK);
             }
             finally
             {

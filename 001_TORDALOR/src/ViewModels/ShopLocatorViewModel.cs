@@ -30,7 +30,7 @@ namespace TORDALOR.ViewModels
         private readonly IShopService _shopService;
         private readonly IDialogService _dialogService;
         private readonly INavigationService _navigationService;
-        private ObservableCollection<Shop> _shops;
+        private ObservableCollection<Shop> _shops = new ObservableCollection<Shop>();
         private bool _schilderToggled;
         private bool _stukadoorToggled;
         private bool _finessToggled;
@@ -108,7 +108,7 @@ namespace TORDALOR.ViewModels
         /// </summary>
         private void HandleSwitchChanged()
         {
-            _queryShops = new List<Shop>();
+            _queryShops = null;
             if (_stukadoorToggled)
             {
                 FillShopCollection("Stukadoor");
@@ -124,18 +124,17 @@ namespace TORDALOR.ViewModels
                 FillShopCollection("Finess");
             }
 
-            Shops = new ObservableCollection<Shop>(_queryShops);
+            Shops = new ObservableCollection<Shop>(_queryShops ?? new List<Shop>());
         }
 
         /// <summary>
-        /// The first category with matches fills _queryShops from the full list, and each later one
+        /// The first category switched on fills _queryShops from the full list, and each later one
         /// keeps only the shops that also match it. Example: with Stukadoor and Schilder on, the
-        /// result is shops whose Category contains both. If a step leaves the list empty, the next
-        /// category starts again from the full list.
+        /// result is shops whose Category contains both.
         /// </summary>
         private void FillShopCollection(string categoryName)
         {
-            if (_queryShops.Any())
+            if (_queryShops != null)
             {
                 List<Shop> removeList =
                     new List<Shop>(_queryShops.Where(x => x.Category.Contains(categoryName)));
@@ -148,7 +147,8 @@ namespace TORDALOR.ViewModels
 
             else
             {
-                // Reads _shops, which is only set once LoadViewModel has finished.
+                // Reads _shops, which holds no shops until LoadViewModel has finished.
+                _queryShops = new List<Shop>();
                 foreach (var shop in _shops.Where(x => x.Category.Contains(categoryName)))
                 {
                     _queryShops.Add(shop);
@@ -201,9 +201,10 @@ namespace TORDALOR.ViewModels
                 _queryShops = new List<Shop>(_shops);
                 UserDialogs.Instance.HideLoading();
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                // ignored
+                UserDialogs.Instance.HideLoading();
+                await _dialogService.ShowWarningDialogAsync($"{AppResources.ErrorLoadMessages} {AppResources.ErrorRetryMessage}", AppResources.OK);
             }
             finally
             {
