@@ -74,12 +74,13 @@ namespace TORDALOR.Controls
             GestureRecognizers.Add(_tapGestureRecognizer);
 
             // Returning false makes the timer fire once. DismissAlert touches the view tree, so it
-            // runs on the main thread.
+            // runs on the main thread, and only while this alert is still the one shown.
             Device.StartTimer(TimeSpan.FromSeconds(2), () =>
             {
                 Device.BeginInvokeOnMainThread(async () =>
                 {
-                    await DismissAlert();
+                    if (_dialogBox == alertBoxView)
+                        await DismissAlert();
                     return;
                 });
 
@@ -98,6 +99,7 @@ namespace TORDALOR.Controls
                 try
                 {
                     _tapGestureRecognizer.Tapped -= TapGestureRecognizer_Tapped;
+                    GestureRecognizers.Remove(_tapGestureRecognizer);
                     await Task.WhenAll(_dialogBox.FadeTo(0, 250));
                     Children.Remove(_dialogBox);
                     _dialogBox = null;

@@ -12,7 +12,7 @@ namespace TORDALOR.Controls
         /// only on real changes.
         /// </summary>
         public static readonly BindableProperty IsShowAnimProperty =
-                    BindableProperty.Create("IsShowAnimChanged", typeof(bool), typeof(PaintSelectAnimControl), false, BindingMode.TwoWay, null, IsShowAnimChanged);
+                    BindableProperty.Create("IsShowAnim", typeof(bool), typeof(PaintSelectAnimControl), false, BindingMode.TwoWay, null, IsShowAnimChanged);
 
         public event EventHandler<EventArgs> ShowAnimEvent;
 

@@ -8,7 +8,7 @@ namespace TORDALOR.Controls
 		#region Bindable
 		public static readonly BindableProperty IsShowAnimProperty =
 			BindableProperty.Create(
-				"IsShowAnimChanged",
+				"IsShowAnim",
 				typeof(bool),
 				typeof(PopupAnimControl),
 				false,

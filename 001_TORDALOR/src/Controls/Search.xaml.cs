@@ -19,7 +19,7 @@ namespace TORDALOR.Controls
         {
             SearchBar.Focus();
 
-            var parent = Parent;
+            Element parent = this;
 
             // Must sit under a ContentPage, or the walk reaches a null parent and throws.
             do

@@ -103,7 +103,10 @@ namespace TORDALOR.Controls
 
             foreach (var item in ItemsSource)
             {
-                _itemsStackLayout.Children.Add(GetItemView(item));
+                // Items whose template gives no View are left out.
+                var itemView = GetItemView(item);
+                if (itemView != null)
+                    _itemsStackLayout.Children.Add(itemView);
             }
 
             // Clears any selection left from the previous items.

@@ -22,9 +22,8 @@ namespace TORDALOR.DataServices
                 return;
 
             _dbConn = DependencyService.Get<ISQLite>().GetConnection();
-                      // Table creation is started but not awaited, so early queries can run before
-                      // it finishes.
-                      _dbConn.CreateTableAsync<Article>();
+                      // Waits for the table, so the first queries find it.
+                      _dbConn.CreateTableAsync<Article>().Wait();
         }
 
         /// <summary>
