@@ -8,6 +8,7 @@ using Android.Support.V4.View;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
+using Newtonsoft.Json;
 using TORDALOR.Controls;
 using Object = Java.Lang.Object;
 
@@ -178,6 +179,19 @@ namespace TORDALOR.Droid.Infinite
 
         private string _imageSource;
 
+        public override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+
+            // A page that Android recreates (after a configuration change or a process restore) gets
+            // back only its arguments.
+            if (Promotion == null && Arguments != null)
+            {
+                Promotion = JsonConvert.DeserializeObject<Models.Promotion>(Arguments.GetString("Promotion"));
+                _imageSource = Promotion.Image;
+            }
+        }
+
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             var returnView = inflater.Inflate(Resource.Layout.pagerdetail, container, false);
@@ -211,6 +225,8 @@ namespace TORDALOR.Droid.Infinite
         {
             _imageSource = promotion.Image;
             Promotion = promotion;
+            Arguments = new Bundle();
+            Arguments.PutString("Promotion", JsonConvert.SerializeObject(promotion));
         }
     }
 }

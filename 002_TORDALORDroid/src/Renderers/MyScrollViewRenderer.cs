@@ -15,6 +15,9 @@ namespace TORDALOR.Droid.Renderers
         {
             base.OnElementChanged(e);
 
+            if (e.OldElement != null)
+                e.OldElement.PropertyChanged -= OnElementPropertyChanged;
+
             if (e.OldElement != null || Element == null)
                 return;
 

@@ -66,7 +66,14 @@ namespace Android.Runtime
 
 namespace Android.OS
 {
-	public sealed class Bundle : Java.Lang.Object { }
+	public sealed class Bundle : Java.Lang.Object
+	{
+		readonly System.Collections.Generic.Dictionary<string, string> _strings = new System.Collections.Generic.Dictionary<string, string>();
+
+		public void PutString(string key, string value) => _strings[key] = value;
+
+		public string GetString(string key) => _strings.TryGetValue(key, out var value) ? value : null;
+	}
 
 	/// <summary>What the device says about itself.</summary>
 	public static class Build

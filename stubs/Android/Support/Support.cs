@@ -80,6 +80,10 @@ namespace Android.Support.V4.App
 	{
 		public AView View { get; private set; }
 
+		public global::Android.OS.Bundle Arguments { get; set; }
+
+		public virtual void OnCreate(global::Android.OS.Bundle savedInstanceState) { }
+
 		public virtual AView OnCreateView(LayoutInflater inflater, ViewGroup container, global::Android.OS.Bundle savedInstanceState)
 		{
 			return null;
@@ -90,6 +94,7 @@ namespace Android.Support.V4.App
 		/// <summary>What the fragment manager does when the fragment is added to a container.</summary>
 		internal void AddTo(ViewGroup container)
 		{
+			OnCreate(null);
 			View = OnCreateView(LayoutInflater.From(container.Context), container, null);
 			OnViewCreated(View, null);
 			container.AddView(View);
