@@ -49,7 +49,7 @@ namespace TORDALOR.DataServices
 
                 httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/x-www-form-urlencoded"));
 
-                HttpResponseMessage httpResponseMessage = await httpClient.PostAsync(ApplicationConstants.RootUri + "/api/modules/user-management/authentication/usernameAndPassword", formContent);
+                HttpResponseMessage httpResponseMessage = await httpClient.PostAsync(ApplicationConstants.RootUri + ApplicationConstants.AuthenticationRequest, formContent);
                 if (!httpResponseMessage.IsSuccessStatusCode) return false;
                 string htmlResponse = await httpResponseMessage.Content.ReadAsStringAsync();
                 var authenticationResponse = JsonConvert.DeserializeObject<AuthenticationResponse>(htmlResponse);

@@ -30,7 +30,7 @@ namespace TORDALOR.DataServices
         {
             var query = new Query();
             
-            return await _requestProvider.PostAsync<Query, ResponseModel<Favourite>>(ApplicationConstants.RootUri + "/api/modules/favorite/query",
+            return await _requestProvider.PostAsync<Query, ResponseModel<Favourite>>(ApplicationConstants.RootUri + ApplicationConstants.FavouritesRequest,
                 query);
         }
 
@@ -51,7 +51,7 @@ namespace TORDALOR.DataServices
                 }
             };
 
-            return await _requestProvider.PostAsync<Query, ResponseModel<Favourite>>(ApplicationConstants.RootUri + "/api/modules/favorite/query",
+            return await _requestProvider.PostAsync<Query, ResponseModel<Favourite>>(ApplicationConstants.RootUri + ApplicationConstants.FavouritesRequest,
                 query);
         }
 
@@ -60,14 +60,14 @@ namespace TORDALOR.DataServices
         /// </summary>
         public async Task<HttpResponseMessage> PostFavourite(FavouritePost favourite)
         {
-            return await _requestProvider.PostAsync(ApplicationConstants.RootUri + "/api/modules/favorite/create", favourite);
+            return await _requestProvider.PostAsync(ApplicationConstants.RootUri + ApplicationConstants.CreateFavouriteRequest, favourite);
         }
 
         public async Task<HttpResponseMessage> DeleteFavourite(string id)
         {
             // The id is handed to the provider as the whole request body rather than wrapped in an
             // object.
-            return await _requestProvider.PostAsync(ApplicationConstants.RootUri + "/api/modules/favorite/delete", id);
+            return await _requestProvider.PostAsync(ApplicationConstants.RootUri + ApplicationConstants.DeleteFavouriteRequest, id);
         }
     }
 }

@@ -43,7 +43,7 @@ namespace TORDALOR.DataServices
                 }
             };
 
-            return await _requestProvider.PostAsync<Query, ResponseModel<Promotion>>(ApplicationConstants.RootUri + "/api/modules/promotion/query", query);
+            return await _requestProvider.PostAsync<Query, ResponseModel<Promotion>>(ApplicationConstants.RootUri + ApplicationConstants.PromotionsRequest, query);
         }
     }
 }

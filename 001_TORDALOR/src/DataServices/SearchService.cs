@@ -38,7 +38,7 @@ namespace TORDALOR.DataServices
                 };
 
                 return await _requestProvider.PostAsync<SearchQuery, ResponseModel<Property>>(
-                    ApplicationConstants.RootUri + "/api/modules/tordalor/article/getArticleProperties", query);
+                    ApplicationConstants.RootUri + ApplicationConstants.FilterRequest, query);
             }
         }
 
@@ -100,7 +100,7 @@ namespace TORDALOR.DataServices
                 };
 
                 return await _requestProvider.PostAsync<SearchQuery, ResponseModel<Article>>(
-                    ApplicationConstants.RootUri + "/api/modules/tordalor/article/getFilteredArticlesResults", query);
+                    ApplicationConstants.RootUri + ApplicationConstants.FilterResultRequest, query);
             }
         }
 
@@ -124,7 +124,7 @@ namespace TORDALOR.DataServices
                 }
             };
 
-            return await _requestProvider.PostAsync<Query, ResponseModel<Article>>(ApplicationConstants.RootUri + "/api/modules/tordalor/article/query", query);
+            return await _requestProvider.PostAsync<Query, ResponseModel<Article>>(ApplicationConstants.RootUri + ApplicationConstants.ArticlesRequest, query);
         }
 
         public async Task<ResponseModel<Article>> GetArticlesByParentArticleNumber(string parentArticleNumber)
@@ -143,7 +143,7 @@ namespace TORDALOR.DataServices
                 }
             };
 
-            return await _requestProvider.PostAsync<Query, ResponseModel<Article>>(ApplicationConstants.RootUri + "/api/modules/tordalor/article/query", query);
+            return await _requestProvider.PostAsync<Query, ResponseModel<Article>>(ApplicationConstants.RootUri + ApplicationConstants.ArticlesRequest, query);
         }
 
         public async Task<ResponseModel<Article>> GetArticleByEan(string ean)
@@ -165,7 +165,7 @@ namespace TORDALOR.DataServices
                 }
             };
 
-            return await _requestProvider.PostAsync<Query, ResponseModel<Article>>(ApplicationConstants.RootUri + "/api/modules/tordalor/article/query", query);
+            return await _requestProvider.PostAsync<Query, ResponseModel<Article>>(ApplicationConstants.RootUri + ApplicationConstants.ArticlesRequest, query);
 
         }
 
@@ -186,7 +186,7 @@ namespace TORDALOR.DataServices
                 }
             };
 
-            return await _requestProvider.PostAsync<Query, ResponseModel<Article>>(ApplicationConstants.RootUri + "/api/modules/tordalor/article/query", query);
+            return await _requestProvider.PostAsync<Query, ResponseModel<Article>>(ApplicationConstants.RootUri + ApplicationConstants.ArticlesRequest, query);
 
 
         }

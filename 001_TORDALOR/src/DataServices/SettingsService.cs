@@ -24,7 +24,7 @@ namespace TORDALOR.DataServices
         public async Task<ResponseModel<ContactInfo>> GetContactInfo()
         {
 
-            return await _requestProvider.PostAsync<Query, ResponseModel<ContactInfo>>(ApplicationConstants.RootUri + "/api/about/query", BuildQuery());
+            return await _requestProvider.PostAsync<Query, ResponseModel<ContactInfo>>(ApplicationConstants.RootUri + ApplicationConstants.AboutContactInfoRequest, BuildQuery());
 
         }
 
@@ -71,7 +71,7 @@ namespace TORDALOR.DataServices
 
 
             // The response body is returned raw, not parsed as JSON.
-            HttpResponseMessage httpResponseMessage = await client.GetAsync(ApplicationConstants.RootUri + "/api/modules/localization/translation/getTranslation?resourceKey=About&translation=NL");
+            HttpResponseMessage httpResponseMessage = await client.GetAsync(ApplicationConstants.RootUri + ApplicationConstants.AboutRequest + "NL");
             if (!httpResponseMessage.IsSuccessStatusCode)
             {
                 return string.Empty;
@@ -93,7 +93,7 @@ namespace TORDALOR.DataServices
 
 
             // Same request shape as GetAboutInfo, with resourceKey DeliveryTimes.
-            HttpResponseMessage httpResponseMessage = await client.GetAsync(ApplicationConstants.RootUri + "/api/modules/localization/translation/getTranslation?resourceKey=DeliveryTimes&translation=NL");
+            HttpResponseMessage httpResponseMessage = await client.GetAsync(ApplicationConstants.RootUri + ApplicationConstants.AboutDeliverytimesRequest + "NL");
             if (!httpResponseMessage.IsSuccessStatusCode)
             {
                 return string.Empty;
@@ -115,7 +115,7 @@ namespace TORDALOR.DataServices
 
 
             // Same request shape as GetAboutInfo, with resourceKey DeliveryConditions.
-            HttpResponseMessage httpResponseMessage = await client.GetAsync(ApplicationConstants.RootUri + "/api/modules/localization/translation/getTranslation?resourceKey=DeliveryConditions&translation=NL");
+            HttpResponseMessage httpResponseMessage = await client.GetAsync(ApplicationConstants.RootUri + ApplicationConstants.AboutDeliveryConditionsRequest + "NL");
             if (!httpResponseMessage.IsSuccessStatusCode)
             {
                 return string.Empty;

@@ -27,7 +27,7 @@ namespace TORDALOR.DataServices
             {
                Limit = 0
             };
-            return await _requestProvider.PostAsync<Query, ResponseModel<Shop>>(ApplicationConstants.RootUri + "/api/modules/store/query", query);
+            return await _requestProvider.PostAsync<Query, ResponseModel<Shop>>(ApplicationConstants.RootUri + ApplicationConstants.ShopsRequest, query);
         }
 
        

@@ -36,7 +36,7 @@ namespace TORDALOR.DataServices
                 client.DefaultRequestHeaders.Add("Authorization", $"Bearer {UserManager.CurrentUser?.AuthenticationToken}");
 
                 var stringContent = new StringContent(JsonConvert.SerializeObject(data), Encoding.UTF8, "application/json");
-                HttpResponseMessage httpResponseMessage = await client.PostAsync(ApplicationConstants.RootUri + "/api/modules/shopping-cart/ShoppingCart/postShoppingCart", stringContent);
+                HttpResponseMessage httpResponseMessage = await client.PostAsync(ApplicationConstants.RootUri + ApplicationConstants.PostShoppingCart, stringContent);
                
                 // Only exactly 200 counts as success here; other 2xx statuses are returned as
                 // their names.
