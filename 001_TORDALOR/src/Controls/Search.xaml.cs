@@ -1,4 +1,5 @@
 using System;
+using TORDALOR.Constants;
 using TORDALOR.Resx;
 using TORDALOR.ViewModels.Base;
 using TORDALOR.ViewModels;
@@ -12,7 +13,7 @@ namespace TORDALOR.Controls
         {
             InitializeComponent();
             // Any SearchBaseViewModel sending "ShowSearch" focuses this search field.
-            MessagingCenter.Subscribe<SearchBaseViewModel>(this, "ShowSearch", sender => SetFocus());
+            MessagingCenter.Subscribe<SearchBaseViewModel>(this, ApplicationConstants.ShowSearchMessage, sender => SetFocus());
         }
 
         public void SetFocus ()

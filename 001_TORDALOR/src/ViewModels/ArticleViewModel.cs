@@ -1,4 +1,5 @@
 using Prism.Navigation;
+using TORDALOR.Constants;
 using TORDALOR.Controls;
 using TORDALOR.DataServices.Interfaces;
 using TORDALOR.Interfaces;
@@ -152,7 +153,7 @@ namespace TORDALOR.ViewModels
         {
             var navigationParams = new NavigationParameters()
             {
-                { "Article", Article }
+                { ApplicationConstants.ArticleParameter, Article }
             };
 
             await _navigationService.NavigateAsync("PaintCalculatorPage", navigationParams);
@@ -278,7 +279,7 @@ namespace TORDALOR.ViewModels
                 var databaseResult = await _articleDatabaseService.SaveArticle(updatingArticle, true);
 
                 MessagingCenter.Send<View>(databaseResult == 1 ? _alertService.GenerateAlertBox(AppResources.AddArticleMessage, false)
-                                                               : _alertService.GenerateAlertBox(AppResources.AddArticleErrorMessage, true), "OpenAlert");
+                                                               : _alertService.GenerateAlertBox(AppResources.AddArticleErrorMessage, true), ApplicationConstants.OpenAlertMessage);
                 HideAnim();
 
                 // After adding, the popup closes and the pickers start over from fresh collections
@@ -291,7 +292,7 @@ namespace TORDALOR.ViewModels
             }
             catch (Exception)
             {
-                MessagingCenter.Send<View>(_alertService.GenerateAlertBox(AppResources.AddArticleErrorMessage, true), "OpenAlert");
+                MessagingCenter.Send<View>(_alertService.GenerateAlertBox(AppResources.AddArticleErrorMessage, true), ApplicationConstants.OpenAlertMessage);
             }
             finally
             {
@@ -389,7 +390,7 @@ namespace TORDALOR.ViewModels
         /// </summary>
         private void VeiligheidsbladClicked()
         {
-            if (Device.RuntimePlatform == "Android")
+            if (Device.RuntimePlatform == Device.Android)
             {
                 var pdfViewer = DependencyService.Get<IPdfViewer>();
 
@@ -399,9 +400,9 @@ namespace TORDALOR.ViewModels
             {
                 var navigationParams = new NavigationParameters()
                 {
-                    { "Uri", Article.Veiligheid },
-                    { "Article", Article},
-                    { "File", "Veiligheidsblad" }
+                    { ApplicationConstants.UriParameter, Article.Veiligheid },
+                    { ApplicationConstants.ArticleParameter, Article},
+                    { ApplicationConstants.FileParameter, "Veiligheidsblad" }
                 };
 
                 _navigationService.NavigateAsync("WebPage", navigationParams);
@@ -410,7 +411,7 @@ namespace TORDALOR.ViewModels
 
         private void KenmerkBladClicked()
         {
-            if (Device.RuntimePlatform == "Android")
+            if (Device.RuntimePlatform == Device.Android)
             {
                 var pdfViewer = DependencyService.Get<IPdfViewer>();
 
@@ -420,9 +421,9 @@ namespace TORDALOR.ViewModels
             {
                 var navigationParams = new NavigationParameters()
                 {
-                    { "Uri", Article.Technisch },
-                    { "Article", Article },
-                    { "File", "Kenmerkblad" }
+                    { ApplicationConstants.UriParameter, Article.Technisch },
+                    { ApplicationConstants.ArticleParameter, Article },
+                    { ApplicationConstants.FileParameter, "Kenmerkblad" }
                 };
 
                 _navigationService.NavigateAsync("WebPage", navigationParams);
@@ -438,10 +439,10 @@ namespace TORDALOR.ViewModels
         {
             // Navigations that carry no article, such as coming back from another page, keep the
             // current state.
-            if (!parameters.ContainsKey("Article"))
+            if (!parameters.ContainsKey(ApplicationConstants.ArticleParameter))
                 return;
 
-            Article = (Article)parameters["Article"];
+            Article = (Article)parameters[ApplicationConstants.ArticleParameter];
             // Visible only for a logged-in user and a buyable article.
             IsVisible = UserManager.LoggedIn && Article.Buyable;
             Title = Article.Name;

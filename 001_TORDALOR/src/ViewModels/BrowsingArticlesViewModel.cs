@@ -5,6 +5,7 @@ using System.Windows.Input;
 using Xamarin.Forms;
 using Prism.Mvvm;
 using Prism.Navigation;
+using TORDALOR.Constants;
 using TORDALOR.Models;
 using TORDALOR.Managers;
 using TORDALOR.DataServices.Interfaces;
@@ -75,7 +76,7 @@ namespace TORDALOR.ViewModels
 
             var navigationParams = new NavigationParameters()
             {
-                { "Article", selectedArticle }
+                { ApplicationConstants.ArticleParameter, selectedArticle }
             };
 
             await _navigationService.NavigateAsync("ArticlePage", navigationParams);
@@ -92,9 +93,9 @@ namespace TORDALOR.ViewModels
         public void OnNavigatedTo(NavigationParameters parameters)
         {
             // The category is optional. Without one, the previous category and title stay.
-            if (parameters.ContainsKey("Category"))
+            if (parameters.ContainsKey(ApplicationConstants.CategoryParameter))
             {
-                SelectedCategory = (Category)parameters["Category"];
+                SelectedCategory = (Category)parameters[ApplicationConstants.CategoryParameter];
                 Title = SelectedCategory.Name;
             }
 

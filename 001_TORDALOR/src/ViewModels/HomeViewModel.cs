@@ -3,6 +3,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Prism.Navigation;
+using TORDALOR.Constants;
 using TORDALOR.DataServices.Interfaces;
 using TORDALOR.Helpers;
 using TORDALOR.Managers;
@@ -80,7 +81,7 @@ namespace TORDALOR.ViewModels
 
             if (article != null)
             {
-                await _navigationService.NavigateAsync(nameof(Views.ArticlePage), new NavigationParameters { { "Article", article } });
+                await _navigationService.NavigateAsync(nameof(Views.ArticlePage), new NavigationParameters { { ApplicationConstants.ArticleParameter, article } });
             }
         }
 

@@ -95,7 +95,7 @@ namespace TORDALOR.ViewModels
         /// </summary>
         private void NavigateToHomePage()
         {
-            if (Device.RuntimePlatform == "iOS")
+            if (Device.RuntimePlatform == Device.iOS)
             {
                 Application.Current.MainPage = new MyNavigationPage(new RootPageiOS());
             }

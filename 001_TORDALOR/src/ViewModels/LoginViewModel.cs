@@ -85,7 +85,7 @@ namespace TORDALOR.ViewModels
         /// </summary>
         private async Task SkipLogin()
         {
-            Username = "guest";
+            Username = ApplicationConstants.WebApiGuestAuthenticationUsername;
             Password = "mobileapp";
             await Login();
         }
@@ -109,7 +109,7 @@ namespace TORDALOR.ViewModels
 
                 // Only for the user "apple" on iOS, compared case-insensitively, do requests go to
                 // a different server. The switch stays in place after a successful login.
-                if (Username.ToLower() == "apple" && Device.RuntimePlatform == "iOS")
+                if (Username.ToLower() == "apple" && Device.RuntimePlatform == Device.iOS)
                 {
                     ApplicationConstants.RootUri = "https://api-appserver.example";
                 }
@@ -152,7 +152,7 @@ namespace TORDALOR.ViewModels
         /// </summary>
         private void NavigateToHomePage()
         {
-            if (Device.RuntimePlatform == "iOS")
+            if (Device.RuntimePlatform == Device.iOS)
             {
                 Application.Current.MainPage = new MyNavigationPage(new RootPageiOS());
             }

@@ -2,6 +2,7 @@ using System;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Prism.Navigation;
+using TORDALOR.Constants;
 using TORDALOR.DataServices.Interfaces;
 using TORDALOR.Models;
 using TORDALOR.Resx;
@@ -121,7 +122,7 @@ namespace TORDALOR.ViewModels
 
                 NavigationParameters p = new NavigationParameters();
                 p.Add("Details", true);
-                p.Add("Article", result.Model[0]);
+                p.Add(ApplicationConstants.ArticleParameter, result.Model[0]);
 
                 // Navigation is queued on the UI thread and this method does not wait for it, so
                 // IsBusy may be cleared before the page is pushed; _scanAlreadyHappened is set first.

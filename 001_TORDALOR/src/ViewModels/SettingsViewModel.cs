@@ -18,8 +18,7 @@ namespace TORDALOR.ViewModels
             INavigationService navigationService)
         {
             _navigationService = navigationService;
-            // This is a literal, so it must be edited here by hand for each release.
-            VersionNumber = "1.0.1.20";
+            VersionNumber = ApplicationConstants.VersionNumber;
         }
 
         #region Properties

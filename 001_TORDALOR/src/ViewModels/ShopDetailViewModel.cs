@@ -2,6 +2,7 @@ using System;
 using System.Net;
 using System.Windows.Input;
 using Prism.Navigation;
+using TORDALOR.Constants;
 using TORDALOR.Models;
 using TORDALOR.ViewModels.Base;
 using Xamarin.Forms;
@@ -45,10 +46,10 @@ namespace TORDALOR.ViewModels
             // EscapeDataString, which gives "%20". Other platforms open nothing.
             switch (Device.RuntimePlatform)
             {
-                case "iOS":
+                case Device.iOS:
                     Device.OpenUri(new Uri(string.Format("http://maps.apple.com/?q={0}", WebUtility.UrlEncode(adres))));
                     break;
-                case "Android":
+                case Device.Android:
                     Device.OpenUri(new Uri(string.Format("geo:0,0?q={0}", WebUtility.UrlEncode(adres))));
                     break;
                 case "WinPhone":
@@ -85,13 +86,13 @@ namespace TORDALOR.ViewModels
         public void OnNavigatedTo(NavigationParameters parameters)
         {
             // Without a "Shop" parameter, the previously shown shop and title are kept.
-            if (!parameters.ContainsKey("Shop"))
+            if (!parameters.ContainsKey(ApplicationConstants.ShopParameter))
             {
                 return;
             }
 
             // ShopListViewModel and ShopLocatorViewModel both pass the shop under "Shop".
-            Shop = (Shop)parameters["Shop"];
+            Shop = (Shop)parameters[ApplicationConstants.ShopParameter];
             Title = Shop.Name;
         }
     }

@@ -3,6 +3,7 @@ using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Prism.Navigation;
+using TORDALOR.Constants;
 using TORDALOR.DataServices.Interfaces;
 using TORDALOR.Models;
 using TORDALOR.Resx;
@@ -66,7 +67,7 @@ namespace TORDALOR.ViewModels
             IsBusy = true;
 
             var selectedShop = listView.SelectedItem as Shop;
-            NavigationParameters p = new NavigationParameters { { "Shop", selectedShop } };
+            NavigationParameters p = new NavigationParameters { { ApplicationConstants.ShopParameter, selectedShop } };
             await _navigationService.NavigateAsync("ShopDetailPage", p, false);
             // Cleared after navigating so the same shop can be tapped again later.
             listView.SelectedItem = null;

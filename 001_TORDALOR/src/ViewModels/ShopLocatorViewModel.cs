@@ -90,7 +90,7 @@ namespace TORDALOR.ViewModels
             // The pin's BindingContext is passed as the shop, and ShopDetailViewModel casts it to
             // Shop. NavigateAsync is not awaited, so the command returns before navigation
             // finishes.
-            NavigationParameters p = new NavigationParameters { { "Shop", pin.BindingContext } };
+            NavigationParameters p = new NavigationParameters { { ApplicationConstants.ShopParameter, pin.BindingContext } };
             _navigationService.NavigateAsync("ShopDetailPage", p, false);
         }
 
@@ -111,17 +111,17 @@ namespace TORDALOR.ViewModels
             _queryShops = null;
             if (_stukadoorToggled)
             {
-                FillShopCollection("Stukadoor");
+                FillShopCollection(ApplicationConstants.StukadoorDataName);
             }
 
             if (_schilderToggled)
             {
-                FillShopCollection("Schilder");
+                FillShopCollection(ApplicationConstants.SchilderDataName);
             }
 
             if (_finessToggled)
             {
-                FillShopCollection("Finess");
+                FillShopCollection(ApplicationConstants.FinessDataName);
             }
 
             Shops = new ObservableCollection<Shop>(_queryShops ?? new List<Shop>());

@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using Acr.UserDialogs;
 using Prism.Navigation;
+using TORDALOR.Constants;
 using TORDALOR.DataServices.Interfaces;
 using TORDALOR.Managers;
 using TORDALOR.Models;
@@ -115,7 +116,7 @@ namespace TORDALOR.ViewModels
                 using (UserDialogs.Instance.Loading(Resx.AppResources.Loading, null, null, true, null))
                 {
                     var result = await _searchService.GetArticleByArticleNumber(shopArticle.ArticleNumber);
-                    var parameters = new NavigationParameters { { "Article", result.Model.FirstOrDefault() } };
+                    var parameters = new NavigationParameters { { ApplicationConstants.ArticleParameter, result.Model.FirstOrDefault() } };
                     await _navigationService.NavigateAsync(nameof(Views.ArticlePage), parameters, useModalNavigation: false);
                 }
             }
@@ -296,7 +297,7 @@ namespace TORDALOR.ViewModels
 
                     // Replacing MainPage discards the whole navigation stack; on iOS the root is
                     // wrapped in a navigation page.
-                    if (Device.RuntimePlatform == "iOS")
+                    if (Device.RuntimePlatform == Device.iOS)
                     {
                         Application.Current.MainPage = new Controls.MyNavigationPage(new Views.iOS.RootPageiOS());
                     }

@@ -2,6 +2,7 @@ using System;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Prism.Navigation;
+using TORDALOR.Constants;
 using TORDALOR.Interfaces;
 using TORDALOR.Models;
 using TORDALOR.Resx;
@@ -87,19 +88,19 @@ namespace TORDALOR.ViewModels
         /// </summary>
         public void OnNavigatedTo(NavigationParameters parameters)
         {
-            if (parameters.ContainsKey("Uri"))
+            if (parameters.ContainsKey(ApplicationConstants.UriParameter))
             {
-                Uri = (string)parameters["Uri"];
+                Uri = (string)parameters[ApplicationConstants.UriParameter];
             }
 
-            if (parameters.ContainsKey("Article"))
+            if (parameters.ContainsKey(ApplicationConstants.ArticleParameter))
             {
-                Article = (Article)parameters["Article"];
+                Article = (Article)parameters[ApplicationConstants.ArticleParameter];
             }
 
-            if (parameters.ContainsKey("File"))
+            if (parameters.ContainsKey(ApplicationConstants.FileParameter))
             {
-                FileType = (string)parameters["File"];
+                FileType = (string)parameters[ApplicationConstants.FileParameter];
             }
         }
     }

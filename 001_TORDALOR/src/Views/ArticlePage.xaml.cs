@@ -1,4 +1,5 @@
 using Xamarin.Forms;
+using TORDALOR.Constants;
 
 namespace TORDALOR.Views
 {
@@ -10,7 +11,7 @@ namespace TORDALOR.Views
 
             // Every "OpenAlert" message sent with a View sender is shown in this page's Alert
             // layout.
-            MessagingCenter.Subscribe<View>(this, "OpenAlert", async (view) => {
+            MessagingCenter.Subscribe<View>(this, ApplicationConstants.OpenAlertMessage, async (view) => {
                 await Alert.ShowAlert(view);
             });
         }

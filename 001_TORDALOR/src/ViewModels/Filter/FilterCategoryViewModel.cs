@@ -3,6 +3,7 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using Acr.UserDialogs;
 using Prism.Navigation;
+using TORDALOR.Constants;
 using TORDALOR.DataServices.Interfaces;
 using TORDALOR.Managers;
 using TORDALOR.Models;
@@ -74,7 +75,7 @@ namespace TORDALOR.ViewModels.Filter
             IsBusy = true;
             var category = (Category)listView.SelectedItem;
             UserManager.SetSelectedArticleGroup(category.AppId);
-            var navparams = new NavigationParameters {{"Category", category}};
+            var navparams = new NavigationParameters {{ApplicationConstants.CategoryParameter, category}};
             await _navigationService.NavigateAsync(nameof(FilterRefinementPage), navparams);
             // The selection and the busy flag are reset only after navigation returns, so the row
             // can be picked again.
@@ -106,9 +107,9 @@ namespace TORDALOR.ViewModels.Filter
         public void OnNavigatedTo(NavigationParameters parameters)
         {
             // The category is optional; without it the title is left unchanged.
-            if (parameters.ContainsKey("Category"))
+            if (parameters.ContainsKey(ApplicationConstants.CategoryParameter))
             {
-                SelectedCategory = (Category)parameters["Category"];
+                SelectedCategory = (Category)parameters[ApplicationConstants.CategoryParameter];
                 Title = $"{AppResources.FilterTitle} {SelectedCategory.Name}";
             }
             // The list is reloaded on every arrival and always at the top level; a passed category

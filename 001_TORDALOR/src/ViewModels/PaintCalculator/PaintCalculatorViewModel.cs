@@ -2,6 +2,7 @@ using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Prism.Navigation;
+using TORDALOR.Constants;
 using TORDALOR.Enums;
 using TORDALOR.Models;
 using TORDALOR.Managers;
@@ -180,13 +181,13 @@ namespace TORDALOR.ViewModels.PaintCalculator
 
             var parameters = new NavigationParameters
             {
-                {"TotalSurface", InteriorElements.Total}
+                {ApplicationConstants.TotalSurfaceParameter, InteriorElements.Total}
             };
 
             // _article is set only when this page was opened with an Article parameter.
             if (_article != null)
             {
-                parameters.Add("Article", _article);
+                parameters.Add(ApplicationConstants.ArticleParameter, _article);
             }
 
             //If there is no article in the parameters, or we are logged in and we have more than 1 category
@@ -213,9 +214,9 @@ namespace TORDALOR.ViewModels.PaintCalculator
         /// </summary>
         public void OnNavigatedTo(NavigationParameters parameters)
         {
-            if (parameters.ContainsKey("Article"))
+            if (parameters.ContainsKey(ApplicationConstants.ArticleParameter))
             {
-                _article = (Article)parameters["Article"];
+                _article = (Article)parameters[ApplicationConstants.ArticleParameter];
             }
         }
     }

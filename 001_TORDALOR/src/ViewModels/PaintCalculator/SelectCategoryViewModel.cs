@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using Acr.UserDialogs;
 using Prism.Navigation;
+using TORDALOR.Constants;
 using TORDALOR.DataServices.Interfaces;
 using TORDALOR.Helpers;
 using TORDALOR.Models;
@@ -82,7 +83,7 @@ namespace TORDALOR.ViewModels.PaintCalculator
             }
             else
             {
-                var navparams = new NavigationParameters {{"Category", category}, {"TotalSurface", _totalSurface}};
+                var navparams = new NavigationParameters {{ApplicationConstants.CategoryParameter, category}, {ApplicationConstants.TotalSurfaceParameter, _totalSurface}};
                 await _navigationService.NavigateAsync(nameof(SelectPaintPage), navparams);
             }
             // Clearing the selection lets the same row be picked again. A call with no selection
@@ -120,7 +121,7 @@ namespace TORDALOR.ViewModels.PaintCalculator
             }
             else
             {
-                var navparams = new NavigationParameters {{"Category", category}, {"TotalSurface", _totalSurface}};
+                var navparams = new NavigationParameters {{ApplicationConstants.CategoryParameter, category}, {ApplicationConstants.TotalSurfaceParameter, _totalSurface}};
                 await _navigationService.NavigateAsync(nameof(SelectPaintPage), navparams);
             }
         }
@@ -133,9 +134,9 @@ namespace TORDALOR.ViewModels.PaintCalculator
         {
             // Without a surface the value stays 0, and the paint page then needs 0 × efficiency =
             // 0, so no cans are listed.
-            if (parameters.ContainsKey("TotalSurface"))
+            if (parameters.ContainsKey(ApplicationConstants.TotalSurfaceParameter))
             {
-                _totalSurface = (double)parameters["TotalSurface"];
+                _totalSurface = (double)parameters[ApplicationConstants.TotalSurfaceParameter];
             }
         }
     }

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows.Input;
 using Acr.UserDialogs;
 using Prism.Navigation;
+using TORDALOR.Constants;
 using TORDALOR.DataServices.Interfaces;
 using TORDALOR.Enums;
 using TORDALOR.Helpers;
@@ -207,12 +208,12 @@ namespace TORDALOR.ViewModels.PaintCalculator
                 }
                 // Subscribers must listen for "OpenAlert" with View as the sender type to receive
                 // this.
-                MessagingCenter.Send<View>(_alertService.GenerateAlertBox(AppResources.AddArticleMessage, false), "OpenAlert");
+                MessagingCenter.Send<View>(_alertService.GenerateAlertBox(AppResources.AddArticleMessage, false), ApplicationConstants.OpenAlertMessage);
                 HideAnim();
             }
             catch (Exception)
             {
-                MessagingCenter.Send<View>(_alertService.GenerateAlertBox(AppResources.AddArticleErrorMessage, true), "OpenAlert");
+                MessagingCenter.Send<View>(_alertService.GenerateAlertBox(AppResources.AddArticleErrorMessage, true), ApplicationConstants.OpenAlertMessage);
             }
         }
 
@@ -288,18 +289,18 @@ namespace TORDALOR.ViewModels.PaintCalculator
         {
             // The surface is read before loading starts. "Article" wins over "Category" when both
             // are present.
-            if (parameters.ContainsKey("TotalSurface"))
+            if (parameters.ContainsKey(ApplicationConstants.TotalSurfaceParameter))
             {
-                TotalSurface = (double)parameters["TotalSurface"];
+                TotalSurface = (double)parameters[ApplicationConstants.TotalSurfaceParameter];
             }
-            if (parameters.ContainsKey("Article"))
+            if (parameters.ContainsKey(ApplicationConstants.ArticleParameter))
             {
-                _article = (Article)parameters["Article"];
+                _article = (Article)parameters[ApplicationConstants.ArticleParameter];
                 LoadPaintCommand.Execute(null);
             }
-            else if (parameters.ContainsKey("Category"))
+            else if (parameters.ContainsKey(ApplicationConstants.CategoryParameter))
             {
-                _selectedCategory = (Category)parameters["Category"];
+                _selectedCategory = (Category)parameters[ApplicationConstants.CategoryParameter];
                 LoadPaintCommand.Execute(null);
             }
         }

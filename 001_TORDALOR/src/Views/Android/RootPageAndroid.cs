@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Prism.Navigation;
+using TORDALOR.Constants;
 using TORDALOR.Controls;
 using TORDALOR.Views.Filter;
 using TORDALOR.Views.PaintCalculator;
@@ -22,9 +23,9 @@ namespace TORDALOR.Views.Android
 
 			// Caching id 0 here makes the startup home page the same instance the home menu item
 			// returns to.
-			_pages.Add(0, new MyNavigationPage(new HomePage()));
+			_pages.Add((int)NavigationConstants.Index.Home, new MyNavigationPage(new HomePage()));
 
-            Detail = _pages[0];
+            Detail = _pages[(int)NavigationConstants.Index.Home];
 		}
 
 	    /// <summary>
@@ -38,34 +39,34 @@ namespace TORDALOR.Views.Android
 	        {
                 switch (menuId)
                 {
-                    case 0:
+                    case (int)NavigationConstants.Index.Home:
                         _pages.Add(menuId, new MyNavigationPage(new HomePage()));
                         break;
-                    case 1:
+                    case (int)NavigationConstants.Index.Scanner:
                         _pages.Add(menuId, new MyNavigationPage(new ScannerPage()));
                         break;
-                    case 2:
+                    case (int)NavigationConstants.Index.Favourites:
                         _pages.Add(menuId, new MyNavigationPage(new FavouritesPage()));
                         break;
-                    case 3:
+                    case (int)NavigationConstants.Index.Filter:
                         _pages.Add(menuId, new MyNavigationPage(new FilterCategoryPage()));
                         break;
-                    case 8:
+                    case (int)NavigationConstants.Index.Calculator:
                         _pages.Add(menuId, new MyNavigationPage(new PaintCalculatorPage()));
                         break;
-                    case 6:
+                    case (int)NavigationConstants.Index.ColorClicker:
                         _pages.Add(menuId, new MyNavigationPage(new ColorClickerPage()));
                         break;
-                    case 5:
+                    case (int)NavigationConstants.Index.ShoppingCart:
                         _pages.Add(menuId, new MyNavigationPage(new ShoppingCartPage()));
                         break;
-                    case 7:
+                    case (int)NavigationConstants.Index.Shop:
                         _pages.Add(menuId, new MyNavigationPage(new ShopsPage()));
                         break;
-                    case 9:
+                    case (int)NavigationConstants.Index.Settings:
                         _pages.Add(menuId, new MyNavigationPage(new SettingsPage()));
                         break;
-                    case 10:
+                    case (int)NavigationConstants.Index.LogInOut:
                         Application.Current.MainPage = new LoginPage();
                         return;
 	            }

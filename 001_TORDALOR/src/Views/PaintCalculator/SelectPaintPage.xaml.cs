@@ -1,4 +1,5 @@
 using Prism.Mvvm;
+using TORDALOR.Constants;
 using TORDALOR.Resx;
 using System;
 using Xamarin.Forms;
@@ -14,7 +15,7 @@ namespace TORDALOR.Views.PaintCalculator
 
             // Every "OpenAlert" message sent with a View sender is shown in this page's Alert
             // layout.
-            MessagingCenter.Subscribe<View>(this, "OpenAlert", async (view) => {
+            MessagingCenter.Subscribe<View>(this, ApplicationConstants.OpenAlertMessage, async (view) => {
                 await Alert.ShowAlert(view);
             });
         }
