@@ -7,16 +7,16 @@ namespace TORDALOR.Cells
     {
         public FlowCellImage()
         {
-            var image1 = new Image {Aspect = Aspect.AspectFill};
+            var image = new Image {Aspect = Aspect.AspectFill};
 
             // Binds to the item's "Image" property; AspectFill crops the picture to fill the cell.
-            image1.SetBinding(Image.SourceProperty, "Image");
+            image.SetBinding(Image.SourceProperty, "Image");
 
             // Height is read once when the cell is constructed; later page width changes do not
             // resize it.
             HeightRequest = Application.Current.MainPage.Width/2;
 
-            Content = image1;
+            Content = image;
         }
     }
 }

@@ -11,7 +11,7 @@ using TORDALOR.Models;
 using TORDALOR.Resx;
 using TORDALOR.ViewModels.Base;
 using Xamarin.Forms;
-using DialogService = TORDALOR.Services.Interfaces.IDialogService;
+using TORDALOR.Services.Interfaces;
 
 namespace TORDALOR.ViewModels
 {
@@ -23,7 +23,7 @@ namespace TORDALOR.ViewModels
         private readonly IPromotionService _promotionService;
         private readonly ISearchService _searchService;
         private readonly INavigationService _navigationService;
-        private readonly DialogService _dialogService;
+        private readonly IDialogService _dialogService;
         private ICommand _itemSelectedCommand;
         private ICommand _loadItemsCommand;
         private ICommand _navigateToArticleCommand;
@@ -31,7 +31,7 @@ namespace TORDALOR.ViewModels
         public HomeViewModel(IPromotionService promotionService,
             ISearchService searchService,
             INavigationService navigationService,
-            DialogService dialogService)
+            IDialogService dialogService)
         {
             _promotionService = promotionService;
             _searchService = searchService;

@@ -37,8 +37,8 @@ namespace TORDALOR.ViewModels
         private ICommand _feedbackClickedCommand;
         public ICommand FeedbackClickedCommand => _feedbackClickedCommand ?? (_feedbackClickedCommand = new Command(FeedbackClicked));
 
-        private ICommand _reviewbackClickedCommand;
-        public ICommand ReviewClickedCommand => _reviewbackClickedCommand ?? (_reviewbackClickedCommand = new Command(ReviewClicked));
+        private ICommand _reviewClickedCommand;
+        public ICommand ReviewClickedCommand => _reviewClickedCommand ?? (_reviewClickedCommand = new Command(ReviewClicked));
 
         private ICommand _termsClickedCommand;
         public ICommand TermsClickedCommand => _termsClickedCommand ?? (_termsClickedCommand = new Command(async () => await TermsClicked()));

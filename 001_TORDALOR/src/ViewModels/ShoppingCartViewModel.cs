@@ -12,7 +12,7 @@ using TORDALOR.Managers;
 using TORDALOR.Models;
 using TORDALOR.ViewModels.Base;
 using Xamarin.Forms;
-using DialogService = TORDALOR.Services.Interfaces.IDialogService;
+using TORDALOR.Services.Interfaces;
 
 namespace TORDALOR.ViewModels
 {
@@ -25,7 +25,7 @@ namespace TORDALOR.ViewModels
         private readonly ISearchService _searchService;
         private readonly IArticleDatabaseService _articleDatabaseService;
         private readonly INavigationService _navigationService;
-        private readonly DialogService _dialogService;
+        private readonly IDialogService _dialogService;
         private readonly IShoppingCartService _shoppingCartService;
         private ICommand _loadShoppingCartCommand;
         private ICommand _articleSelectedCommand;
@@ -35,7 +35,7 @@ namespace TORDALOR.ViewModels
         public ShoppingCartViewModel(ISearchService searchService,
             IArticleDatabaseService articleDatabaseService,
             INavigationService navigationService,
-            DialogService dialogService,
+            IDialogService dialogService,
             IShoppingCartService shoppingCartService)
         {
             _searchService = searchService;

@@ -8,7 +8,7 @@ using TORDALOR.Models;
 using TORDALOR.Resx;
 using TORDALOR.ViewModels.Base;
 using Xamarin.Forms;
-using DialogService = TORDALOR.Services.Interfaces.IDialogService;
+using TORDALOR.Services.Interfaces;
 
 namespace TORDALOR.ViewModels
 {
@@ -18,10 +18,10 @@ namespace TORDALOR.ViewModels
     /// </summary>
     public class WebPageViewModel : BaseViewModel, INavigationAware
     {
-        private readonly DialogService _dialogService;
+        private readonly IDialogService _dialogService;
         private ICommand _shareClickedCommand;
 
-        public WebPageViewModel(DialogService dialogService)
+        public WebPageViewModel(IDialogService dialogService)
         {
             _dialogService = dialogService;
 

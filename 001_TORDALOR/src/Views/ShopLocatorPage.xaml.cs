@@ -20,10 +20,10 @@ namespace TORDALOR.Views
 
         private void TapGestureRecognizer_OnTapped(object sender, EventArgs e)
         {
-            var sn = sender as QuickMenu;
+            var quickMenu = sender as QuickMenu;
             // Opens the menu only when the sender is a QuickMenu with IsShown false; other senders
             // are ignored.
-            if (sn != null && !sn.IsShown)
+            if (quickMenu != null && !quickMenu.IsShown)
             {
                 ShowMenu();
             }

@@ -9,7 +9,7 @@ using TORDALOR.Managers;
 using TORDALOR.Resx;
 using TORDALOR.ViewModels.Base;
 using Xamarin.Forms;
-using DialogService = TORDALOR.Services.Interfaces.IDialogService;
+using TORDALOR.Services.Interfaces;
 
 
 namespace TORDALOR.ViewModels.PaintCalculator
@@ -20,7 +20,7 @@ namespace TORDALOR.ViewModels.PaintCalculator
     /// </summary>
     public class PaintCalculatorViewModel : BaseViewModel, INavigationAware
     {
-        private readonly DialogService _dialogService;
+        private readonly IDialogService _dialogService;
         private ICommand _calculatePaintCommand;
         private ICommand _addWallCommand;
         private ICommand _addDoorCommand;
@@ -31,7 +31,7 @@ namespace TORDALOR.ViewModels.PaintCalculator
         private readonly INavigationService _navigationService;
         private Article _article;
 
-        public PaintCalculatorViewModel(DialogService dialogService, INavigationService navigationService)
+        public PaintCalculatorViewModel(IDialogService dialogService, INavigationService navigationService)
         {
             _dialogService = dialogService;
             _navigationService = navigationService;
