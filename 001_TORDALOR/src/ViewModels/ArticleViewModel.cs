@@ -206,8 +206,7 @@ namespace TORDALOR.ViewModels
         {
             var subArticles = Article.SubArticles
                                          .Where(subArticle => subArticle.Color == SelectedColor)
-                                         .GroupBy(subArticle => subArticle.ContentsWithUom)
-                                         .Select(subArticleGroup => subArticleGroup);
+                                         .GroupBy(subArticle => subArticle.ContentsWithUom);
             ArticleContents = new ObservableCollection<string>();
             foreach (var content in subArticles)
             {

@@ -137,7 +137,7 @@ namespace TORDALOR.ViewModels
                 NavigateToHomePage();
            }
 
-            catch (Exception e)
+            catch (Exception)
             {
                 UserDialogs.Instance.HideLoading();
                 // Set the Uri back on the default uri.
@@ -196,7 +196,7 @@ namespace TORDALOR.ViewModels
                     await image.FadeTo(1, 250);
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 // ignored
             }

@@ -18,7 +18,6 @@ namespace TORDALOR.ViewModels
         private readonly IShopService _shopService;
         private readonly IDialogService _dialogService;
         private readonly INavigationService _navigationService;
-        private ObservableCollection<Shop> _shops;
         public ShopListViewModel(
             IShopService shopService, IDialogService dialogService, INavigationService navigationService)
         {

@@ -35,7 +35,6 @@ namespace TORDALOR.ViewModels
         private bool _stukadoorToggled;
         private bool _finessToggled;
         private List<Shop> _queryShops;
-        private ICommand _quickMenuClickedCommand;
 
         #endregion
 

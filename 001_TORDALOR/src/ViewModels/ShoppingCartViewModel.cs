@@ -113,7 +113,7 @@ namespace TORDALOR.ViewModels
 
             try
             {
-                using (UserDialogs.Instance.Loading(Resx.AppResources.Loading, null, null, true, null))
+                using (UserDialogs.Instance.Loading(Resx.AppResources.Loading))
                 {
                     var result = await _searchService.GetArticleByArticleNumber(shopArticle.ArticleNumber);
                     var parameters = new NavigationParameters { { ApplicationConstants.ArticleParameter, result.Model.FirstOrDefault() } };
@@ -280,7 +280,7 @@ namespace TORDALOR.ViewModels
             {
                 string postResult;
 
-                using (UserDialogs.Instance.Loading(Resx.AppResources.Loading, null, null, true, null))
+                using (UserDialogs.Instance.Loading(Resx.AppResources.Loading))
                 {
                     postResult = await _shoppingCartService.PostShoppingCart(postShoppingCart);
                 }

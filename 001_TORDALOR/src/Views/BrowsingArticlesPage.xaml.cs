@@ -6,7 +6,6 @@ namespace TORDALOR.Views
 {
     public partial class BrowsingArticlesPage : ContentPage
     {
-        Animation animation;
         public BrowsingArticlesPage()
         {
             // Builds the XAML controls; Search and ArticleListView stay null until this runs.

@@ -136,14 +136,14 @@ namespace TORDALOR.ViewModels.PaintCalculator
                         if (i == referenceCollection.Count() - 1)
                         {
                             units = (int)Math.Ceiling(totalEfficiency /
-                                                      Convert.ToDouble(referenceCollection.ElementAt(i).Key));
+                                                      referenceCollection.ElementAt(i).Key);
                         }
                         else
                         {
-                            units = (int)(totalEfficiency / Convert.ToDouble(referenceCollection.ElementAt(i).Key));
+                            units = (int)(totalEfficiency / referenceCollection.ElementAt(i).Key);
                         }
                         // After the last size the remainder may go negative; it is not read again.
-                        totalEfficiency -= units * Convert.ToDouble(referenceCollection.ElementAt(i).Key);
+                        totalEfficiency -= units * referenceCollection.ElementAt(i).Key;
                         // Sizes needing no cans appear neither in the text nor in the cart list.
                         if (units > 0)
                         {
