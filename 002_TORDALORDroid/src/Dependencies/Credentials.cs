@@ -1,6 +1,7 @@
 using System.Linq;
 using Xamarin.Auth;
 using Xamarin.Forms;
+using TORDALOR.Constants;
 using TORDALOR.Interfaces;
 using TORDALOR.Droid.Dependencies;
 
@@ -23,24 +24,24 @@ namespace TORDALOR.Droid.Dependencies
             var account = new Account
             { Username = userName };
             account.Properties.Add("Password", password);
-            AccountStore.Create(Forms.Context).Save(account, "TORDALOR");
+            AccountStore.Create(Forms.Context).Save(account, ApplicationConstants.AppName);
         }
 
         public bool CheckCredentials()
         {
-            return AccountStore.Create(Forms.Context).FindAccountsForService("TORDALOR").FirstOrDefault() != null;
+            return AccountStore.Create(Forms.Context).FindAccountsForService(ApplicationConstants.AppName).FirstOrDefault() != null;
         }
 
         public string GetStoredUserName()
         {
-            return AccountStore.Create(Forms.Context).FindAccountsForService("TORDALOR").FirstOrDefault()?.Username;
+            return AccountStore.Create(Forms.Context).FindAccountsForService(ApplicationConstants.AppName).FirstOrDefault()?.Username;
         }
 
         public string GetStoredPassWord()
         {
             // Returns null when no account exists. It throws if an account has no "Password"
             // property.
-            return AccountStore.Create(Forms.Context).FindAccountsForService("TORDALOR").FirstOrDefault()?.Properties["Password"];
+            return AccountStore.Create(Forms.Context).FindAccountsForService(ApplicationConstants.AppName).FirstOrDefault()?.Properties["Password"];
         }
 
         /// <summary>
@@ -48,11 +49,11 @@ namespace TORDALOR.Droid.Dependencies
         /// </summary>
         public void RemoveStoredCredentials()
         {
-            var account = AccountStore.Create(Forms.Context).FindAccountsForService("TORDALOR").FirstOrDefault();
+            var account = AccountStore.Create(Forms.Context).FindAccountsForService(ApplicationConstants.AppName).FirstOrDefault();
 
             if (account != null)
             {
-                AccountStore.Create(Forms.Context).Delete(account, "TORDALOR");
+                AccountStore.Create(Forms.Context).Delete(account, ApplicationConstants.AppName);
             }
         }
     }

@@ -149,12 +149,12 @@ namespace TORDALOR.Droid.Infinite
         public override int Count => PagerFragments?.Count ?? 0;
 
         /// <summary>
-        /// Returning -2 (POSITION_NONE) makes the pager rebuild every page whenever the data set
+        /// Returning PositionNone makes the pager rebuild every page whenever the data set
         /// changes.
         /// </summary>
         public override int GetItemPosition(Object p0)
         {
-            return -2;
+            return PositionNone;
         }
 
         public override Fragment GetItem(int position)

@@ -139,7 +139,7 @@ namespace TORDALOR.Droid.Renderers
             _previousItem = e.MenuItem;
 
             // An id with no case falls back to 0, the home index.
-            int index = 0;//home
+            int index = (int)NavigationConstants.Index.Home;
 
             switch (e.MenuItem.ItemId)
             {
