@@ -21,7 +21,7 @@ namespace TORDALOR.Droid.Dependencies
             var release = Build.VERSION.Release;
             var versionNumber = Build.VERSION.Sdk;
             var idiom = Device.Idiom;
-            var subject = "Feedback for " + Device.RuntimePlatform + " " + Forms.Context.PackageName + " " + Forms.Context.PackageManager.GetPackageInfo(Forms.Context.PackageName, 0).VersionCode + ", connected to " + TORDALOR.Constants.ApplicationConstants.RootUri + ", sent from " + manufacturer + " " + idiom + " " + model + " " + release + " (" + versionNumber + ")";
+            var subject = "Feedback for " + Device.RuntimePlatform + " " + Forms.Context.PackageName + " " + Forms.Context.PackageManager.GetPackageInfo(Forms.Context.PackageName, 0).VersionCode + ", connected to " + ApplicationConstants.RootUri + ", sent from " + manufacturer + " " + idiom + " " + model + " " + release + " (" + versionNumber + ")";
             intent.PutExtra(Intent.ExtraSubject, subject);
             // The message/rfc822 type limits the chooser to e-mail apps.
             intent.SetType("message/rfc822");

@@ -17,7 +17,6 @@ namespace TORDALOR.Droid.Dependencies
     {
         public void ChangeToolbarColor(string hex)
         {
-            var context = Forms.Context;
         }
     }
 }
